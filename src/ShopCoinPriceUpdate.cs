@@ -1,0 +1,96 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShopCoinPriceUpdate : MonoBehaviour
+{
+    private AdsManager adsManager;
+    private Text adsTime;
+    public Transform items;
+
+    void Start()
+    {
+        adsManager = FindObjectOfType<AdsManager>();
+        UpdatePrice();
+    }
+
+    void Update () {
+		UpdateADsTime();
+	}
+
+	public void UpdateADsTime()
+	{
+		for (int i = 0; i < items.childCount; i++)
+		{
+			if (!items.GetChild(i).gameObject.activeInHierarchy)
+			{
+				return;
+			}
+			
+			GlobalCoinFunction.ShopCoinItem ShopCoinItem = ShopCoinPref.coinsInformation.items[i];
+
+			Transform t = items.GetChild(i);
+			adsTime = t.Find("Preview/Buy/Text").GetComponent<Text>();
+
+			if (i == 0)
+			{
+				adsTime.text = adsManager.GetADsTime("Coins_3500") + " / " + ShopCoinItem.price;
+			}
+			else if (i == 1)
+			{
+				adsTime.text = adsManager.GetADsTime("Coins_11000") + " / " + ShopCoinItem.price;
+			}
+			else if (i == 2)
+			{
+				adsTime.text = adsManager.GetADsTime("Coins_19000") + " / " + ShopCoinItem.price;
+			}
+		}
+	}
+
+	public void UpdatePrice()
+	{
+		for (int i = 0; i < items.childCount; i++)
+		{
+			if (!items.GetChild(i).gameObject.activeInHierarchy)
+			{
+				return;
+			}
+
+			Transform t = items.GetChild(i);
+			int index = t.GetSiblingIndex();
+			GlobalCoinFunction.ShopCoinItem ShopCoinItem = ShopCoinPref.coinsInformation.items[index];
+			Text coin = t.Find("Preview/NumberOfCoin").GetComponentInChildren<Text>();
+			Text BonusCoin = t.Find("Preview/Bonus Coin").GetComponentInChildren<Text>();
+			Text price = t.Find("Preview/Buy/Text").GetComponent<Text>();
+
+			if ( ShopCoinPref.coinsInformation.BestPriceIndex == index )
+			{
+				t.Find("Preview/Best Price").gameObject.SetActive(true);
+			}
+			t.Find("Preview/Best Price").gameObject.SetActive(false);
+
+			if ( ShopCoinPref.coinsInformation.MostPopularIndex == index )
+			{
+				t.Find("Preview/Most Popular").gameObject.SetActive(true);
+			}
+			t.Find("Preview/Most Popular").gameObject.SetActive(false);
+
+            t.Find("Preview/Buyfirsttime").gameObject.SetActive(false);
+
+			// calculate value for coin 
+            int numberOfCoin    = ShopCoinItem.coin;
+			coin.text = numberOfCoin + " 金币";
+            BonusCoin.text = string.Empty;
+
+			ShopCoinPref.onCoinValueChanged += delegate
+			{
+
+				if (this != null && coin != null && price != null )
+				{
+					coin.text = numberOfCoin + " 金币";
+					BonusCoin.text = string.Empty;
+					price.text = ShopCoinItem.price;
+				}
+			};
+		}
+	}
+}

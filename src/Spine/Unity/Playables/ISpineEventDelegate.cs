@@ -1,0 +1,6 @@
+namespace Spine.Unity.Playables {
+	/// <summary>
+	/// The handler signature for Spine events raised by Timeline playables.
+	/// </summary>
+	public delegate void SpineEventDelegate (Event e);
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class StartScreenNotificationChecker : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Shares the 30-second window with StartSceneController, so the two never show the notice
+        // back to back.
+        float diffNoticeA = Time.unscaledTime - StartSceneController.lastNotificationTime;
+        if (diffNoticeA > 30f)
+        {
+            StartScreenNotificationController.ShowNotification();
+            StartSceneController.lastNotificationTime = Time.unscaledTime;
+        }
+    }
+}
