@@ -3,8 +3,6 @@ using System.Text.RegularExpressions;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 /// <summary>
 /// Shop panel for one armor character: shows its price, IAP sale, video-ad count and chooses which

@@ -5,8 +5,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System;
 using Random = UnityEngine.Random;
-using DG.Tweening.Core;
-using DG.Tweening.Core.Easing;
 
 /// <summary>
 /// Builds the level picker: ten buttons per stage page, 30 pages for 300 levels, locked beyond the

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;
-using CysaNo;
 
 /// <summary>
 /// Drives one playing scene: spawns and respawns the player, raises enemy difficulty with score or

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Spine.Unity;
-using StickmanArcherEnum;
 using System;
 using System.Linq;
 using DG.Tweening;

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using IsoFirst;
-using State;
 using DG.Tweening;
 
 public static class ShopPackageFunction {

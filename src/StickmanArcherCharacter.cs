@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using System.Linq;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine.SceneManagement;
 
 /// <summary>

@@ -1,0 +1,35 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class BootTests : GameTest
+{
+    [Fact]
+    public void BootSceneLoadsItsNextSceneAfterItsWait()
+    {
+        var loader = Make<LoadScence>();
+        Set(loader, "WaitTime", 2f);
+        Set(loader, "ScenceName", "Menu");
+        string loaded = null;
+        SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+
+        Host.StepSeconds(1.9f);
+        Assert.Null(loaded);
+        Host.StepSeconds(0.2f);
+        Assert.Equal("Menu", loaded);
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.True(loader == null);
+    }
+
+    [Fact]
+    public void BootWaitIsHeldBackByAZeroTimeScale()
+    {
+        var loader = Make<LoadScence>();
+        Set(loader, "WaitTime", 1f);
+        Set(loader, "ScenceName", "Menu");
+        Time.timeScale = 0f;
+
+        Host.StepSeconds(5f);
+        Assert.Equal("", SceneManager.GetActiveScene().name);
+    }
+}
