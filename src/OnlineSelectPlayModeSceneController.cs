@@ -35,7 +35,7 @@ public class OnlineSelectPlayModeSceneController : MonoBehaviour
         }
         else if(OpenChestPopupController.IsAvailable())
         {
-            OpenChestPopupController.OpenChest(ad, error);
+            OpenChestPopupController.OpenChest(ad);
         }
         else if (DailyRewardController.isAvailable())
         {

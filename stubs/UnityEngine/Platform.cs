@@ -149,7 +149,13 @@ namespace UnityEngine
             return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         }
 
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
+        }
+
         public static void SetInt(string key, int value) { Values[key] = JsonSerializer.SerializeToElement(value); }
+        public static void SetFloat(string key, float value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static void SetString(string key, string value) { Values[key] = JsonSerializer.SerializeToElement(value); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }

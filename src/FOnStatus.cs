@@ -1,0 +1,37 @@
+using System;
+using socketplugin;
+
+/// <summary>
+/// The online status the start menu sets up: the link object, the game server's address and a fresh
+/// ranking.
+/// </summary>
+public static class FOnStatus
+{
+    public static string host = "localhost";
+    public static int port = 7770;
+
+    public static void Init()
+    {
+        OnlineCommunicateLoginController.Init();
+    }
+
+    /// <summary>
+    /// The address comes from the GAME_SERVER setting ("host:port"); without it the server is on this
+    /// machine.
+    /// </summary>
+    public static void IPPortInitialize()
+    {
+        string setting = Environment.GetEnvironmentVariable("GAME_SERVER");
+        if (string.IsNullOrEmpty(setting))
+            return;
+        int colon = setting.LastIndexOf(':');
+        host = setting.Substring(0, colon);
+        port = int.Parse(setting.Substring(colon + 1));
+    }
+
+    public static void ResetTopRank()
+    {
+        FOnTopPlayer.setPlayerList(null);
+        ShareNetWork.liranking = null;
+    }
+}
