@@ -72,5 +72,6 @@ public enum SDKType
 {
     NORMAL,
     DEMO,
-    AD
+    AD,
+    CHANNEL
 }

@@ -14,6 +14,15 @@ public class OnlineTopAchievement : ArchievementInterface
         return String.Format(GameLanguage.getText("AchievementOnlineTopRank"), rank + 1);
     }
 
+    /// <summary>
+    /// The coins the server set for this rank (saved by OnlineTopAchievementPref), else the
+    /// asset's own.
+    /// </summary>
+    public override int getBonusCoin()
+    {
+        return PlayerPrefs.GetInt("OTA" + rank, bonusCoin);
+    }
+
     public override void resetArchievement()
     {
     }

@@ -26,10 +26,15 @@ public static class WeaponPref
     }
 
     /// <summary>
-    /// Returns the first weapon whose index equals the stored active index, or null if none does.
+    /// Returns the weapon on trial for this match (SceneManager.trialScene), else the first weapon
+    /// whose index equals the stored active index, or null if none does.
     /// </summary>
     public static WeaponPref.WeaponProperty getCurrentActiveWeapon()
     {
+        if (SceneManager.trialWeaponID >= 0)
+        {
+            return weapons[SceneManager.trialWeaponID];
+        }
         foreach (var weaponProperty in weapons)
         {
             if (weaponProperty.isActive())

@@ -11,7 +11,7 @@ public class BootTests : GameTest
         Set(loader, "WaitTime", 2f);
         Set(loader, "ScenceName", "Menu");
         string loaded = null;
-        SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 
         Host.StepSeconds(1.9f);
         Assert.Null(loaded);
