@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,8 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public class TextValueCountTo : MonoBehaviour
 {
-    TweenAction count;
-
     /// <summary>
     /// After delay seconds, counts from the number shown to target over duration seconds. A new
     /// call replaces a count still running.
@@ -16,19 +15,19 @@ public class TextValueCountTo : MonoBehaviour
     public void newValueTo(long target, float duration, float delay)
     {
         StopAllCoroutines();
-        if (count != null)
+        StartCoroutine(countTo(GetComponent<Text>(), target, duration, delay));
+    }
+
+    IEnumerator countTo(Text text, long target, float duration, float delay)
+    {
+        yield return new WaitForSecondsRealtime(delay);
+        long from;
+        long.TryParse(text.text, out from);
+        for (float time = 0; time < duration; time += Time.unscaledDeltaTime)
         {
-            Destroy(count);
+            text.text = (from + (long)System.Math.Round((target - from) * (double)(time / duration))).ToString();
+            yield return null;
         }
-        Text text = GetComponent<Text>();
-        StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
-        {
-            long from;
-            long.TryParse(text.text, out from);
-            count = TweenAction.addTweenAction(gameObject, (value) =>
-            {
-                text.text = (from + (long)System.Math.Round((target - from) * (double)value)).ToString();
-            }, new Vector2(0, 1), duration).ignoreTimeScale(true);
-        }, delay));
+        text.text = target.ToString();
     }
 }
