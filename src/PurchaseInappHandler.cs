@@ -142,9 +142,13 @@ public class PurchaseInappHandler : MonoBehaviour
         this.BuyProductID(namesku);
     }
     
+    /// <summary>
+    /// The store answers at once; only a paid product completes the request.
+    /// </summary>
     private void BuyProductID(string productId)
 	{
-       
+        if (Store.Buy(productId))
+            successpurchase();
     }
     
     public void RestorePurchases(UnityEngine.Events.UnityEvent e)

@@ -15,7 +15,8 @@ public class RemoveAdsButtonController : MonoBehaviour
 
     public void ButtonClicked()
     {
-        // Reuses the popup after the first click. ShowPopup can return null.
+        // Reuses the popup after the first click; a closed popup destroys itself, so the next click
+        // creates a new one.
         if (Popup == null)
             Popup = RemoveAdsPopupController.ShowPopup();
         Popup.Popup.show();

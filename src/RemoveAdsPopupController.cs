@@ -51,6 +51,6 @@ public class RemoveAdsPopupController : MonoBehaviour
     public static RemoveAdsPopupController ShowPopup()
     {
         print("RemoveAdsPopupController ShowPopup");
-        return null;
+        return UniGOFunc.InstantiatePopupAdsSize<RemoveAdsPopupController>("Remove Ads Popup");
     }
 }

@@ -422,7 +422,7 @@ public class SDKManager : MonoBehaviour {
     /// <summary>
     /// 跳转到应用市场
     /// </summary>
-    void UJump2Market()
+    public void UJump2Market()
     {
         if (Hide)
         {
@@ -438,7 +438,7 @@ public class SDKManager : MonoBehaviour {
     /// <summary>
     /// 推广
     /// </summary>
-    void UPopularize()
+    public void UPopularize()
     {
         if (Hide)
         {
