@@ -15,6 +15,7 @@ public class GamePlayGuideController : MonoBehaviour
 	public ItemPanelButton itemPanelButton;
 	public Transform congratulationView;
 	void Start () {
+		StartCoroutine (startGuide ());
 	}
 	IEnumerator startGuide()
 	{

@@ -102,6 +102,7 @@ public class PlayingSceneController : MonoBehaviour
                 }
             }
             player = updater.stickman;
+            player.IsMine = true;
             // The first spawn gets no respawn shield; later spawns get a five-unit shield and a
             // sound two frames later, once the stickman exists.
             if (!firstPlayer)
@@ -125,9 +126,6 @@ public class PlayingSceneController : MonoBehaviour
         });
         playerIns.gameObject.SetActive(true);
 		playingStickman = playerIns;
-        // This runs before onInitialized fires, so it targets the player already held, which on
-        // the first spawn may be null.
-        player.IsMine = true;
     }
     bool firstPlayer = true;
     

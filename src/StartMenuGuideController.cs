@@ -12,12 +12,13 @@ public class StartMenuGuideController : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits one frame so layout settles; no guide step follows yet.
+    /// Waits one frame so layout settles, then shows the play button guide until it is done once.
     /// </summary>
     IEnumerator startGuide()
     {
         yield return new WaitForEndOfFrame();
         yield return new WaitForSeconds(0f);
+        if (GuidePref.isStartGuided.getValue() == false) startPlayButtonGuide(() => { });
     }
 
     void startPlayButtonGuide(System.Action onComplete)

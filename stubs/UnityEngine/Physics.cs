@@ -81,6 +81,8 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+
         /// <summary>There is no physics world here, so a ray hits nothing.</summary>
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) { return new RaycastHit2D[0]; }
     }
