@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs that run through the stand-ins of outside code (iTween, Spine, ads, share sheet).</summary>
+public class OutsideTests : GameTest
+{
+    [Fact]
+    public void MovingArcherWalksToItsFirstPointThenPatrolsBackAndForth()
+    {
+        var points = new GameObject("StickmanMovePoint").transform;
+        new GameObject("a").transform.SetParent(points, false);
+        new GameObject("b").transform.SetParent(points, false);
+        points.GetChild(0).position = new Vector3(100, 0, 0);
+        points.GetChild(1).position = new Vector3(300, 0, 0);
+        var archer = Make<MovableObject>("Archer");
+        archer.speed = 100;
+        archer.loopType = iTween.LoopType.pingPong;
+        archer.points = points;
+
+        Host.StepSeconds(0.5f);
+        Assert.InRange(archer.transform.position.x, 47, 53);
+        Host.StepSeconds(1.5f);
+        Assert.InRange(archer.transform.position.x, 195, 201);
+        Host.StepSeconds(1.5f);
+        Assert.InRange(archer.transform.position.x, 249, 256);
+        Host.StepSeconds(1f);
+        Assert.InRange(archer.transform.position.x, 149, 156);
+
+        archer.stopMove();
+        Host.Step();
+        var stopped = archer.transform.position;
+        Host.StepSeconds(1f);
+        Assert.Equal(stopped, archer.transform.position);
+    }
+}
