@@ -54,4 +54,18 @@ public class OutsideTests : GameTest
         Host.Step(3);
         Assert.Equal(new[] { "complete loop", "complete loop", "complete loop" }, seen);
     }
+
+    [Fact]
+    public void OnlineAvatarIdlesAndPlaysItsSkillAfterARandomWait()
+    {
+        var avatar = Make<OnlineCharacterSpineAvatarController>("Avatar");
+        avatar.SkeletonGraphic = avatar.gameObject.AddComponent<SkeletonGraphic>();
+        var started = new List<string>();
+        avatar.SkeletonGraphic.AnimationState.Start += e => started.Add(e.Animation.Name);
+
+        Host.StepSeconds(1.9f);
+        Assert.Equal(new[] { "iddle" }, started);
+        Host.StepSeconds(5.2f);
+        Assert.Equal(new[] { "iddle", "skill", "iddle" }, started.GetRange(0, 3));
+    }
 }
