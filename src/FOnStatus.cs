@@ -29,6 +29,24 @@ public static class FOnStatus
         port = int.Parse(setting.Substring(colon + 1));
     }
 
+    [Serializable]
+    public class ListRequest
+    {
+        public string name;
+    }
+
+    /// <summary>
+    /// Asks the game server for one of the lists it keeps for the game by name (such as the top-rank
+    /// rewards) and hands over its JSON when it comes; with no server there, nothing comes.
+    /// </summary>
+    public static void requestList(string name, Action<string> onList)
+    {
+        if (!OnlineCommunicateLoginController.IsConnecting() && !OnlineCommunicateLoginController.i.Connect())
+            return;
+        OnlineCommunicateLoginController.i.listenOnce(name, onList);
+        OnlineCommunicateLoginController.i.send("list", new ListRequest() { name = name });
+    }
+
     public static void ResetTopRank()
     {
         FOnTopPlayer.setPlayerList(null);

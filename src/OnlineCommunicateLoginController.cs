@@ -39,6 +39,7 @@ public class OnlineCommunicateLoginController : MonoBehaviour
         send("logout", null);
         ShareNetWork.Close();
         OnlineLoginUIController.successInfo = null;
+        FOnStatus.ResetTopRank();
     }
 
     public void send(string command, object data)

@@ -42,7 +42,8 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
-        public static object FromJson(string json, Type type) { return JsonSerializer.Deserialize(json, type, options); }
+        /// <summary>An empty string gives null, as in Unity.</summary>
+        public static object FromJson(string json, Type type) { return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options); }
     }
 
     /// <summary>A plain web request through HttpClient, usable as a yield.</summary>

@@ -55,6 +55,7 @@ namespace socketplugin
         readonly TcpListener listener;
         readonly List<Session> sessions = new List<Session>();
         readonly List<Player> players = new List<Player>();
+        readonly Dictionary<string, string> lists = new Dictionary<string, string>();
         int opponents;
 
         /// <summary>Listens on the loopback address; port 0 takes a free one (see port).</summary>
@@ -109,6 +110,12 @@ namespace socketplugin
                 Send(session, "count", new { countdown = Count(1), survival = Count(0) });
                 Send(session, "login", new { name });
                 Send(session, "ranking", RankingFor(session.player));
+                return;
+            }
+            if (command == "list")
+            {
+                string name = (string)data["name"];
+                if (lists.TryGetValue(name, out var list)) Send(session, name, list);
                 return;
             }
             if (session.player == null) return;
@@ -208,10 +215,12 @@ namespace socketplugin
 
         void Send(Session session, string command, object data)
         {
-            try { session.writer.WriteLine(command + " " + JsonSerializer.Serialize(data, new JsonSerializerOptions { IncludeFields = true })); }
+            try { session.writer.WriteLine(command + " " + (data as string ?? Json(data))); }
             catch (IOException) { }
             catch (ObjectDisposedException) { }
         }
+
+        static string Json(object data) { return JsonSerializer.Serialize(data, new JsonSerializerOptions { IncludeFields = true }); }
 
         void Close(Session session)
         {
@@ -225,7 +234,13 @@ namespace socketplugin
             return sessions.Select(s => s.match).FirstOrDefault(m => m != null && m.session.player.name == player);
         }
 
-        // ---- the host's part: what the stand-in opponent of a player's match does ----
+        // ---- the host's part: the lists the server keeps, and what a match's stand-in opponent does ----
+
+        /// <summary>Holds a list the game may ask for by name (request "list"); none is held unless set.</summary>
+        public void SetList(string name, object list)
+        {
+            lock (gate) lists[name] = Json(list);
+        }
 
         public void OpponentScore(string player, int score, byte scoreID)
         {
