@@ -11,7 +11,6 @@ public static class OnlineLoadingCommunicate
     public class PairedInformation
     {
         public string name;
-        public string countryCode;
     }
 
     [Serializable]

@@ -23,7 +23,7 @@ namespace socketplugin
 
         class Player
         {
-            public string name, country = "";
+            public string name;
             public int win, draw, lose, mwin, streak, kills, headshot;
             public float best_survival_time;
             public long score;
@@ -129,7 +129,7 @@ namespace socketplugin
                 case "pair":
                     Leave(session);
                     session.match = new Match { session = session, mode = (int)data["mode"], bet = (long)data["bet"], opponent = "Archer " + ++opponents };
-                    Send(session, "paired", new { name = session.match.opponent, countryCode = "" });
+                    Send(session, "paired", new { name = session.match.opponent });
                     break;
                 case "ready":
                     if (match == null) Send(session, "gameover", new { gameOverType = new { Type = 3, PlayerScore = 0, CompetitorScore = 0 } });
@@ -168,7 +168,7 @@ namespace socketplugin
         List<Ranking> RankingFor(Player player)
         {
             var order = players.OrderByDescending(p => p.score).ToList();
-            var rows = order.Select((p, i) => new Ranking { i = i, name = p.name, countrycode = p.country, score = p.score }).ToList();
+            var rows = order.Select((p, i) => new Ranking { i = i, name = p.name, countrycode = "", score = p.score }).ToList();
             int own = order.IndexOf(player);
             return rows.Take(10).Concat(own >= 10 ? new[] { rows[own] } : new Ranking[0]).ToList();
         }
