@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class CoreTests : GameTest
+public partial class CoreTests : GameTest
 {
     /// <summary>A component on an inactive object, so its fields can be set before Awake, as a scene holds them.</summary>
     static T MakeInactive<T>() where T : Component
