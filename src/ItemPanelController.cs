@@ -16,26 +16,28 @@ public class ItemPanelController : MonoBehaviour
 
 	public void takeShieldItem(Transform item, float moveScale)
 	{
-		takeAway(item, shieldSlot.position, moveScale);
-		addItem(ItemPref.addShieldItem, 1);
+		take(item, moveScale, shieldSlot, ItemPref.addShieldItem);
 	}
 
 	public void takeHealthItem(Transform item, float moveScale)
 	{
-		takeAway(item, healthSlot.position, moveScale);
-		addItem(ItemPref.addHealthItem, 1);
+		take(item, moveScale, healthSlot, ItemPref.addHealthItem);
 	}
 
 	public void takeFreezeItem(Transform item, float moveScale)
 	{
-		takeAway(item, freezeSlot.position, moveScale);
-		addItem(ItemPref.addFreezeItem, 1);
+		take(item, moveScale, freezeSlot, ItemPref.addFreezeItem);
 	}
 
 	public void takeSuperArrowItem(Transform item, float moveScale)
 	{
-		takeAway(item, superArrowSlot.position, moveScale);
-		addItem(ItemPref.addSuperDamageItem, 1);
+		take(item, moveScale, superArrowSlot, ItemPref.addSuperDamageItem);
+	}
+
+	static void take(Transform item, float moveScale, Transform slot, Action<int> addStock)
+	{
+		takeAway(item, slot.position, moveScale);
+		addItem(addStock, 1);
 	}
 
 	public void useShield()
