@@ -49,6 +49,14 @@ public class StickmanUpdater : MonoBehaviour
 		stickman.health.maximumHealth = (stickman.health.maximumHealth + boostHealth) * healthScale;
 		stickman.health.currentHealth = stickman.health.maximumHealth;
 		stickman.onDie.AddListener(onDie.Invoke);
+	}
+
+	/// <summary>
+	/// The fighter is built on waking, so other parts can use it in their Start; onInitialized
+	/// comes with this first frame, after whoever activated the updater has gone on.
+	/// </summary>
+	void Start()
+	{
 		onInitialized.Invoke(this);
 	}
 }
