@@ -1,0 +1,198 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The game's way out to the outside services: ads through ShowAds, purchases through
+/// PurchaseInappHandler and the store, the leaderboard, the share sheet, gift codes and the game
+/// server's lists. A callback's true means done or paid; the caller decides what to grant.
+/// </summary>
+public static class GlobalFunction
+{
+    public static string VIPMemberProductID = "vipmember";
+    public static string RemoveAdsProductID = "removeads";
+
+    /// <summary>
+    /// Kept by RequestBannerAdsVisibility and told of every banner show or hide.
+    /// </summary>
+    public static Action<bool> returnBannerVisibility;
+
+    #region Purchases
+    /// <summary>
+    /// Reports whether the store holds the VIP subscription. The price stays the saved one, as the
+    /// store gives none here.
+    /// </summary>
+    public static void InitVIPMember(Action<bool> isVip, Action<string> price)
+    {
+        isVip(Store.Restore().Contains(VIPMemberProductID));
+    }
+
+    public static void PurchaseVIPMember(Action onBought)
+    {
+        PurchaseInappHandler.mInstance.BuySubscription(onBought, VIPMemberProductID);
+    }
+
+    public static void PurchaseRemoveAd(Action<bool> success)
+    {
+        PurchaseInappHandler.mInstance.BuyConsumable(success, RemoveAdsProductID);
+    }
+
+    /// <summary>
+    /// Each outfit is sold under its ID.
+    /// </summary>
+    public static void purchaseCharacter(ShopArmorList.Armor armor, Action<bool> success)
+    {
+        PurchaseInappHandler.mInstance.BuyConsumable(success, armor.ID);
+    }
+
+    /// <summary>
+    /// Each item package is sold under its resource name.
+    /// </summary>
+    public static void purchaseItemsPackage(int packageIndex, Action<bool> success)
+    {
+        PurchaseInappHandler.mInstance.BuyConsumable(success, ShopItemPackagesPref.packages[packageIndex].resourceName);
+    }
+
+    /// <summary>
+    /// Grants again every product the store lists as paid, then records the restore. The VIP
+    /// subscription is not granted here: InitVIPMember reads it on every start.
+    /// </summary>
+    public static void RestorePurchase()
+    {
+        foreach (string productID in Store.Restore())
+        {
+            ShopArmorList.Armor armor = ShopArmorList.armors.FirstOrDefault(a => a.ID == productID);
+            ShopItemPackagesPref.ItemPackageInfo package = ShopItemPackagesPref.packages.FirstOrDefault(p => p.resourceName == productID);
+            if (productID == RemoveAdsProductID)
+                RestorePurchasePref.RemoveAds();
+            else if (armor != null)
+                RestorePurchasePref.ActiveCharacter(armor);
+            else if (package != null)
+                RestorePurchasePref.ActiveItemPackage(package);
+        }
+        RestorePurchasePref.setPurchaseRestored();
+    }
+    #endregion
+
+    #region Ads
+    public static void itemVideoRewardAds(Action onStart, Action<bool> onFinish)
+    {
+        ShowAds.Instance.ShowAd(onStart, onFinish);
+    }
+
+    /// <summary>
+    /// A rewarded video can be shown while the ad helper is alive.
+    /// </summary>
+    public static bool checkreadyvideoads()
+    {
+        return ShowAds.Instance != null;
+    }
+
+    public static void showInterstitialAds()
+    {
+        ShowAds.Instance.ShowInterstitial();
+    }
+
+    /// <summary>
+    /// Shows or hides the banner, then tells the listener the new state.
+    /// </summary>
+    public static void showAds(bool visible)
+    {
+        if (visible)
+            ShowAds.Instance.showBanner();
+        else
+            ShowAds.Instance.hideBanner();
+        if (returnBannerVisibility != null)
+            returnBannerVisibility(visible);
+    }
+
+    public static void RequestBannerAdsVisibility(Action<bool> listener)
+    {
+        returnBannerVisibility = listener;
+    }
+    #endregion
+
+    #region Store page, leaderboard and share
+    public static void rateButton()
+    {
+        SDKManager.GetInstance().UJump2Market();
+    }
+
+    public static void moreGameButton()
+    {
+        SDKManager.GetInstance().UPopularize();
+    }
+
+    public static void Rank()
+    {
+        Leaderboard.Show(GPGSIds.leaderboard_highscore);
+    }
+
+    public static void NewHighScore(int score)
+    {
+        Leaderboard.ReportScore(GPGSIds.leaderboard_highscore, score);
+    }
+
+    /// <summary>
+    /// Shares a screenshot of the score; the persistent ad helper runs the capture.
+    /// </summary>
+    public static void onePlayerShareScore()
+    {
+        ShowAds.Instance.StartCoroutine(TakeSSAndShare());
+    }
+
+    private static IEnumerator TakeSSAndShare()
+    {
+        // Waits for the end of the frame so ReadPixels captures the fully rendered screen.
+        yield return new WaitForEndOfFrame();
+
+        Texture2D ss = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        ss.Apply();
+
+        string filePath = Path.Combine(Application.temporaryCachePath, "sharedimg.png");
+        File.WriteAllBytes(filePath, ss.EncodeToPNG());
+
+        // To avoid memory leaks
+        UnityEngine.Object.Destroy(ss);
+
+        new NativeShare().AddFile(filePath)
+            .SetSubject("Stickarchery Master").SetText("Great game, Let play with me!")
+            .Share();
+    }
+    #endregion
+
+    #region Game server
+    /// <summary>
+    /// A code the server holds pays its coins.
+    /// </summary>
+    public static void RequestGiftCode(string code, Action<bool> success)
+    {
+        int coins;
+        if (GiftCodes.Redeem(code, out coins))
+        {
+            GamePref.addCoin(coins);
+            CoinController.UpdateUIAll(0, 0.6f);
+            success(true);
+        }
+        else
+        {
+            success(false);
+        }
+    }
+
+    /// <summary>
+    /// The game server's lists plug in here. Until it answers, the callers keep the defaults they
+    /// hold: the stored queue 0..5 and the saved top-rank coins.
+    /// </summary>
+    public static void requestStartScreenNotificationQueue(Action<int[]> onQueue)
+    {
+    }
+
+    public static void requestOnlineTopAchievement(Action<OnlineTopAchievementPref.Achieve[]> onTable)
+    {
+    }
+    #endregion
+}
