@@ -210,11 +210,11 @@ public class GameplayTests : GameTest
     }
 
     /// <summary>The player drags back on the pad and lets go.</summary>
-    void Shoot(Vector2 drag = default)
+    void Shoot()
     {
         var pad = psc.playingStickman.GetComponentInChildren<DragConsoleController>();
         pad.OnBeginDrag(new PointerEventData { position = Vector2.zero });
-        pad.OnDrag(new PointerEventData { position = drag == default ? new Vector2(-150, -60) : drag });
+        pad.OnDrag(new PointerEventData { position = new Vector2(-150, -60) });
         pad.OnEndDrag(new PointerEventData());
     }
 
