@@ -144,9 +144,10 @@ namespace UnityEngine
             return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
         }
 
+        /// <summary>A null default comes back as "", as Unity hands strings back.</summary>
         public static string GetString(string key, string defaultValue = "")
         {
-            return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
+            return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue ?? "";
         }
 
         public static float GetFloat(string key, float defaultValue = 0f)
