@@ -184,15 +184,21 @@ public static class GlobalFunction
     }
 
     /// <summary>
-    /// The game server's lists plug in here. Until it answers, the callers keep the defaults they
-    /// hold: the stored queue 0..5 and the saved top-rank coins.
+    /// The popup order, from the game server's list "SSNqueue"; without an answer the stored queue
+    /// stays.
     /// </summary>
     public static void requestStartScreenNotificationQueue(Action<int[]> onQueue)
     {
+        FOnStatus.requestList("SSNqueue", json => onQueue(JsonUtility.FromJson<StartScreenNotificationController.QueueArray>(json).value));
     }
 
+    /// <summary>
+    /// The coins per top-list rank, from the game server's list "OTA"; without an answer the saved
+    /// ones stay.
+    /// </summary>
     public static void requestOnlineTopAchievement(Action<OnlineTopAchievementPref.Achieve[]> onTable)
     {
+        FOnStatus.requestList("OTA", json => onTable(JsonUtility.FromJson<OnlineTopAchievementPref.Achieve[]>(json)));
     }
     #endregion
 }

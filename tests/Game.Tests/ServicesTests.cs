@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Threading;
+using socketplugin;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -82,6 +84,12 @@ public class ServicesTests : GameTest
         return shop;
     }
 
+    /// <summary>The start menu's Awake alone: the menu is gone before its Start.</summary>
+    static void StartMenuAwake()
+    {
+        Object.DestroyImmediate(Make<StartSceneController>().gameObject);
+    }
+
     static Button AdButton(ClickType type)
     {
         var button = Make<Button>(type.ToString());
@@ -103,6 +111,29 @@ public class ServicesTests : GameTest
         button.OnPointerClick(null);
         Assert.Equal(500 + 500, GamePref.getCoin());
         Assert.False(Shown(offer.popup));
+    }
+
+    [Fact]
+    public void StartScreenQueueOffersTheFreeVideoAndTheDoubleCoinPack()
+    {
+        Boot();
+        FOnStatus.Init();
+        Prefab<FreeVideoBenefitController>("Free Video Benefit");
+        Prefab<DuplicateCoinNotificationController>("Duplicate Coin Notification");
+        StartScreenNotificationController.SetNotificationQueue(new[] { 3, 5 });
+        for (int i = 0; i < 50; i++)
+            StartScreenNotificationController.ShowNotification();
+        Assert.NotNull(Object.FindObjectOfType<FreeVideoBenefitController>());
+        Assert.NotNull(Object.FindObjectOfType<DuplicateCoinNotificationController>());
+
+        // Once every coin pack has had its first buy, the double-coin pack is no longer offered.
+        foreach (var popup in Object.FindObjectsOfType<DuplicateCoinNotificationController>())
+            Object.DestroyImmediate(popup.gameObject);
+        for (int i = 0; i < ShopCoinPref.coinsInformation.items.Length; i++)
+            ShopCoinFirstBuyController.setIDHadBought(i);
+        for (int i = 0; i < 50; i++)
+            StartScreenNotificationController.ShowNotification();
+        Assert.Null(Object.FindObjectOfType<DuplicateCoinNotificationController>());
     }
 
     [Fact]
@@ -197,6 +228,15 @@ public class ServicesTests : GameTest
     public void VipMembershipTakesEffectOnlyWhenPaid()
     {
         Boot();
+        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
+        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
+        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
+        Host.RegisterAsset("Background Music", music);
+        // Each start menu asks the store: a saved membership the store does not hold lapses.
+        GamePref.UpdateVipMemberStatus(true);
+        StartMenuAwake();
+        Assert.False(GamePref.isVipMember.getValue());
+
         Prefab<VIPMemberPopupController>("VIP Member Popup");
         Prefab<OpenChestPopupController>("Open Chest Popup");
         OnlineModePref.isOnlineMode.setValue(true);
@@ -218,6 +258,8 @@ public class ServicesTests : GameTest
         Assert.True(RemoveAdsPref.IsAdRemoved());
         Assert.False(vipButton.gameObject.activeSelf);
         Assert.NotNull(Object.FindObjectOfType<OpenChestPopupController>());
+        StartMenuAwake();
+        Assert.True(GamePref.isVipMember.getValue());
     }
 
     [Fact]
@@ -283,6 +325,39 @@ public class ServicesTests : GameTest
         popup.RedeemButton();
         Assert.Equal(500 + 1000, GamePref.getCoin());
         Assert.False(Shown(popup.popup));
+    }
+
+    [Fact]
+    public void TopRankRewardsComeFromTheGameServer()
+    {
+        using (var server = new GameServer())
+        {
+            server.SetList("OTA", new[] { new { coin = 9000 }, new { coin = 7000 } });
+            Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
+            try
+            {
+                FOnStatus.Init();
+                FOnStatus.IPPortInitialize();
+                OnlineTopAchievementPref.UpdateOnlineTopAchievement();
+                for (int i = 0; i < 500 && !PlayerPrefs.HasKey("OTA1"); i++)
+                {
+                    Host.Step();
+                    Thread.Sleep(2);
+                }
+                var go = new GameObject("Top Rank Guide");
+                go.SetActive(false);
+                var guide = go.AddComponent<OnlineAchievementGuideController>();
+                Fill(guide);
+                go.SetActive(true);
+                Host.Step();
+                Assert.Equal("Top 1: 9000          + 1", guide.Top1.text);
+            }
+            finally
+            {
+                OnlineCommunicateLoginController.i.LogOut();
+                Environment.SetEnvironmentVariable("GAME_SERVER", null);
+            }
+        }
     }
 
     [Fact]
