@@ -63,13 +63,11 @@ public static class GlobalFunction
     {
         foreach (string productID in Store.Restore())
         {
-            ShopArmorList.Armor armor = ShopArmorList.armors.FirstOrDefault(a => a.ID == productID);
-            ShopItemPackagesPref.ItemPackageInfo package = ShopItemPackagesPref.packages.FirstOrDefault(p => p.resourceName == productID);
             if (productID == RemoveAdsProductID)
                 RestorePurchasePref.RemoveAds();
-            else if (armor != null)
+            foreach (ShopArmorList.Armor armor in ShopArmorList.armors.Where(a => a.ID == productID))
                 RestorePurchasePref.ActiveCharacter(armor);
-            else if (package != null)
+            foreach (ShopItemPackagesPref.ItemPackageInfo package in ShopItemPackagesPref.packages.Where(p => p.resourceName == productID))
                 RestorePurchasePref.ActiveItemPackage(package);
         }
         RestorePurchasePref.setPurchaseRestored();

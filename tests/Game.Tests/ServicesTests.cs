@@ -11,6 +11,9 @@ using Object = UnityEngine.Object;
 /// <summary>Ads, purchases, gift codes, rating, sharing and the leaderboard, through GlobalFunction.</summary>
 public class ServicesTests : GameTest
 {
+    /// <summary>The coins a new player starts with.</summary>
+    const int Start = 500;
+
     public ServicesTests()
     {
         Store.Reset();
@@ -109,7 +112,7 @@ public class ServicesTests : GameTest
         Host.Step();
 
         button.OnPointerClick(null);
-        Assert.Equal(500 + 500, GamePref.getCoin());
+        Assert.Equal(Start + 500, GamePref.getCoin());
         Assert.False(Shown(offer.popup));
     }
 
@@ -213,13 +216,13 @@ public class ServicesTests : GameTest
         popup.BuyButton();
         Host.Step();
         Assert.False(RemoveAdsPref.IsAdRemoved());
-        Assert.Equal(500, GamePref.getCoin());
+        Assert.Equal(Start, GamePref.getCoin());
 
         Store.SetPaid(GlobalFunction.RemoveAdsProductID);
         popup.BuyButton();
         Host.Step();
         Assert.True(RemoveAdsPref.IsAdRemoved());
-        Assert.Equal(500 + 3500, GamePref.getCoin());
+        Assert.Equal(Start + 3500, GamePref.getCoin());
         Assert.False(BannerAdsVisibility.AdsVisible);
         Assert.True(removeAds == null);
     }
@@ -318,12 +321,12 @@ public class ServicesTests : GameTest
             Assert.Equal("", popup.Text.text);
             Assert.True(Shown(popup.popup));
         }
-        Assert.Equal(500, GamePref.getCoin());
+        Assert.Equal(Start, GamePref.getCoin());
 
         GiftCodes.Add("SPRING", 1000);
         popup.Text.text = "SPRING";
         popup.RedeemButton();
-        Assert.Equal(500 + 1000, GamePref.getCoin());
+        Assert.Equal(Start + 1000, GamePref.getCoin());
         Assert.False(Shown(popup.popup));
     }
 
@@ -372,7 +375,7 @@ public class ServicesTests : GameTest
         Assert.Equal("Rate the game and get 500 coins", rateMe.Description.text);
 
         rateMe.rate();
-        Assert.Equal(500 + 500, GamePref.getCoin());
+        Assert.Equal(Start + 500, GamePref.getCoin());
         Assert.True(RateMeController.isRated());
         Assert.False(Shown(rateMe.popup));
     }
@@ -423,7 +426,7 @@ public class ServicesTests : GameTest
         var clear = Make<ClearPlayerPref>();
         clear.clearPlayerPref();
         Host.Step();
-        Assert.Equal(500, GamePref.getCoin());
+        Assert.Equal(Start, GamePref.getCoin());
         Assert.Equal("StartMenu", SceneManager.GetActiveScene().name);
         Assert.True(clear == null);
         Assert.True(Application.quitRequested);
