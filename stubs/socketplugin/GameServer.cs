@@ -18,7 +18,7 @@ namespace socketplugin
     public sealed class GameServer : IDisposable
     {
         /// <summary>How long a death waits before the match ends, so deaths that cross end in a draw.</summary>
-        public float settleSeconds = 0.2f;
+        public float settleSeconds = 0.5f;
         public readonly int port;
 
         class Player

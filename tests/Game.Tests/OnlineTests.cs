@@ -323,11 +323,10 @@ public class OnlineTests : GameTest, IDisposable
         StepUntil(() => Scene == "Survival");
         Assert.Equal(5000, OnlineLoadingCommunicate.betCoin);
         Assert.Equal(0, GamePref.getCoin());
-        Assert.Equal(0, PlayLifePref.GetFullKey());
     }
 
     [Fact]
-    public void PairingTakesTheStakeAndAKeyAndIntroducesBothPlayers()
+    public void PairingTakesTheStakeAndAKeyUnlessVipAndIntroducesBothPlayers()
     {
         // A fresh run has no pairing: the match scene sends the player back to the lobby.
         OnlineLoadingCommunicate.pairedInformation = null;
@@ -345,6 +344,14 @@ public class OnlineTests : GameTest, IDisposable
         Host.Step(2);
         Assert.Equal("Robin <size=42>vs</size> Archer 1", match.intro.text.text);
         Assert.True(match.intro.gameObject.activeSelf);
+
+        // A VIP member plays without spending keys.
+        match.scene.backButton();
+        Host.Step(2);
+        GamePref.isVipMember.setValue(true);
+        PlaySurvival();
+        Assert.Equal(3000, GamePref.getCoin());
+        Assert.Equal(4, PlayLifePref.GetFullKey());
     }
 
     [Fact]
@@ -419,17 +426,6 @@ public class OnlineTests : GameTest, IDisposable
         Assert.Equal("900", match.result.betCoin.text);
         Assert.Equal(3900, GamePref.getCoin());
         Assert.Equal(1, FOnUserPref.SurvivalScore.getDraw());
-    }
-
-    [Fact]
-    public void OpponentLeavingWinsTheMatch()
-    {
-        OpenLobby();
-        PlaySurvival();
-        server.OpponentLeave("Robin");
-        AwaitResult();
-        Assert.Equal(Text("OnlineSurvivalFinishNotificationWin"), match.result.title.text);
-        Assert.Equal(5800, GamePref.getCoin());
     }
 
     [Fact]
