@@ -7,8 +7,8 @@ using socketplugin;
 /// </summary>
 public static class FOnStatus
 {
-    public static string host = "localhost";
-    public static int port = 7770;
+    public static string host;
+    public static int port;
 
     public static void Init()
     {
@@ -23,7 +23,7 @@ public static class FOnStatus
     {
         string setting = Environment.GetEnvironmentVariable("GAME_SERVER");
         if (string.IsNullOrEmpty(setting))
-            return;
+            setting = "localhost:7770";
         int colon = setting.LastIndexOf(':');
         host = setting.Substring(0, colon);
         port = int.Parse(setting.Substring(colon + 1));
