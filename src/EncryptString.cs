@@ -8,7 +8,7 @@ using System.Text;
 /// </summary>
 public static class EncryptString
 {
-    static readonly byte[] key = Encoding.UTF8.GetBytes("stickman archer");
+    static readonly byte[] key = Encoding.UTF8.GetBytes("saved coin store");
 
     public static string SimpleEncrypt(string text)
     {

@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -134,31 +132,12 @@ public static class GlobalFunction
     }
 
     /// <summary>
-    /// Shares a screenshot of the score; the persistent ad helper runs the capture.
+    /// Shares a screenshot of the score as the online result screen does; the persistent ad helper
+    /// runs the capture.
     /// </summary>
     public static void onePlayerShareScore()
     {
-        ShowAds.Instance.StartCoroutine(TakeSSAndShare());
-    }
-
-    private static IEnumerator TakeSSAndShare()
-    {
-        // Waits for the end of the frame so ReadPixels captures the fully rendered screen.
-        yield return new WaitForEndOfFrame();
-
-        Texture2D ss = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
-        ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-        ss.Apply();
-
-        string filePath = Path.Combine(Application.temporaryCachePath, "sharedimg.png");
-        File.WriteAllBytes(filePath, ss.EncodeToPNG());
-
-        // To avoid memory leaks
-        UnityEngine.Object.Destroy(ss);
-
-        new NativeShare().AddFile(filePath)
-            .SetSubject("Stickarchery Master").SetText("Great game, Let play with me!")
-            .Share();
+        ShowAds.Instance.StartCoroutine(OnlineSurvivalGameOverController.TakeSSAndShare());
     }
     #endregion
 

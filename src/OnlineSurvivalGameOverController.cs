@@ -181,7 +181,27 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
     }
     public void shareButton()
     {
-        GlobalFunction.onePlayerShareScore();
+        StartCoroutine(TakeSSAndShare());
+    }
+
+    public static IEnumerator TakeSSAndShare()
+    {
+        // Waits for the end of the frame so ReadPixels captures the fully rendered screen.
+        yield return new WaitForEndOfFrame();
+
+        Texture2D ss = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        ss.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+        ss.Apply();
+
+        string filePath = Path.Combine(Application.temporaryCachePath, "sharedimg.png");
+        File.WriteAllBytes(filePath, ss.EncodeToPNG());
+
+        // To avoid memory leaks
+        Destroy(ss);
+
+        new NativeShare().AddFile(filePath)
+            .SetSubject("Stickarchery Master").SetText("Great game, Let play with me!")
+            .Share();
     }
 
     public static void StopAllSound()

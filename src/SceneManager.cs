@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// files that import UnityEngine.SceneManagement, so it also forwards LoadScene and
 /// GetActiveScene to it.
 /// </summary>
-public static partial class SceneManager
+public static class SceneManager
 {
     public const string StartMenuScene = "StartMenu";
     public const string SelectCharacterScene = "SelectCharacter";
@@ -73,5 +73,23 @@ public static partial class SceneManager
     public static Scene GetActiveScene()
     {
         return UnityEngine.SceneManagement.SceneManager.GetActiveScene();
+    }
+
+    /// <summary>
+    /// One match in the playing scene with a weapon or an outfit the player may not own; 0, the
+    /// starting weapon or outfit, means none is tried. The outfit trial is ShopArmorList's, which
+    /// the playing scene ends after one match.
+    /// </summary>
+    public static void trialScene(int weaponID, int armorID)
+    {
+        if (armorID > 0)
+        {
+            ShopArmorList.setWeaponTrial(armorID);
+        }
+        load(PlayingScene);
+        if (weaponID > 0)
+        {
+            trialWeaponID = weaponID;
+        }
     }
 }

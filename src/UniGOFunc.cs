@@ -8,7 +8,7 @@ using UnityEngine;
 /// Helpers for the scene's objects: parents, popups on the top canvas, delayed calls for
 /// StartCoroutine, component copies. Also holds the getAllChildren extension.
 /// </summary>
-public static partial class UniGOFunc
+public static class UniGOFunc
 {
     /// <summary>
     /// The nearest ancestor (not the transform itself) holding a component of that type, or null.
@@ -115,5 +115,19 @@ public static partial class UniGOFunc
             .Where(t => t != gameObject.transform)
             .Select(t => t.gameObject)
             .ToArray();
+    }
+
+    /// <summary>
+    /// Like InstantiatePopup, and the popup keeps clear of the banner ad while one shows
+    /// (RectTransformResizeByAds on its root).
+    /// </summary>
+    public static T InstantiatePopupAdsSize<T>(string resourceName) where T : Component
+    {
+        T popup = InstantiatePopup<T>(resourceName);
+        if (popup.GetComponent<RectTransformResizeByAds>() == null)
+        {
+            popup.gameObject.AddComponent<RectTransformResizeByAds>();
+        }
+        return popup;
     }
 }
