@@ -82,6 +82,23 @@ namespace UnityEngine
 
         static bool IsEngineType(Type t) { return t.Assembly == engine; }
 
+        /// <summary>
+        /// Gives each serialized field left null a blank value, as a scene or prefab file never holds
+        /// null there: "" for text, an empty array or list, a new instance of a [Serializable] class.
+        /// </summary>
+        internal static void FillSerialized(object obj)
+        {
+            if (IsEngineType(obj.GetType())) return;
+            foreach (var f in Fields(obj.GetType()))
+            {
+                var t = f.FieldType;
+                if (f.GetValue(obj) != null || !Serializable(t) || typeof(Object).IsAssignableFrom(t) || t.IsValueType) continue;
+                object blank = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true);
+                f.SetValue(obj, blank);
+                if (!(blank is string) && !(blank is Array) && !(blank is IList)) FillSerialized(blank);
+            }
+        }
+
         static IEnumerable<FieldInfo> Fields(Type type)
         {
             for (var t = type; t != null && t != typeof(Object) && t != typeof(Component); t = t.BaseType)

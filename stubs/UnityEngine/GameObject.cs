@@ -64,6 +64,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.FillSerialized(c);
             c.Attach(this);
             components.Add(c);
             Runtime.ComponentAdded(c);
