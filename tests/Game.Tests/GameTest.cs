@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,4 +37,59 @@ public abstract class GameTest : IDisposable
         if (parent != null) go.transform.SetParent(parent, false);
         return go.AddComponent<T>();
     }
+
+    /// <summary>What the boot scene keeps for the whole run (ads, billing, the Android bridge, the ad
+    /// rewards) and the start menu's canvas.</summary>
+    protected static Canvas Boot()
+    {
+        Make<ShowAds>();
+        Make<PurchaseInappHandler>();
+        Make<SDKManager>();
+        Make<AdsManager>();
+        var canvas = Make<Canvas>("Canvas");
+        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
+        Host.Step();
+        return canvas;
+    }
+
+    /// <summary>A popup prefab under its Resources path.</summary>
+    protected static T Prefab<T>(string path) where T : Component
+    {
+        var component = Popup<T>(Host.NewPrefab(path));
+        Host.RegisterAsset(path, component);
+        return component;
+    }
+
+    /// <summary>A popup on an object: the component, its Popup and Animator, and blank UI.</summary>
+    protected static T Popup<T>(GameObject go) where T : Component
+    {
+        go.AddComponent<Animator>();
+        var popup = go.AddComponent<Popup>();
+        popup.popupEvent = new Popup.Event { onPotentialShow = new UnityEvent(), onShow = new UnityEvent(), onPotentialHide = new UnityEvent(), onHide = new UnityEvent() };
+        var component = go.AddComponent<T>();
+        Fill(component);
+        return component;
+    }
+
+    /// <summary>Gives each empty UI field of a component a blank object, as the prefab would.</summary>
+    protected static void Fill(Component component)
+    {
+        foreach (var field in component.GetType().GetFields())
+        {
+            var type = field.FieldType;
+            if (field.GetValue(component) != null || type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) continue;
+            if (type.IsArray)
+                field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+            else if (typeof(Component).IsAssignableFrom(type))
+            {
+                var child = new GameObject(field.Name);
+                child.transform.SetParent(component.transform, false);
+                field.SetValue(component, typeof(Transform).IsAssignableFrom(type) ? child.transform : child.AddComponent(type));
+            }
+        }
+        foreach (var field in component.GetType().GetFields())
+            if (field.FieldType == typeof(Popup)) field.SetValue(component, component.GetComponent<Popup>());
+    }
+
+    protected static bool Shown(Popup popup) { return popup.anim.GetBool("show"); }
 }

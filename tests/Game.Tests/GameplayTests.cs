@@ -36,7 +36,7 @@ public class GameplayTests : GameTest
     }
 
     /// <summary>Gives every empty UI field of a component a child of its own, as a scene file would.</summary>
-    static void Fill(Component owner)
+    static new void Fill(Component owner)
     {
         foreach (var field in owner.GetType().GetFields().Where(f => f.GetValue(owner) == null))
         {

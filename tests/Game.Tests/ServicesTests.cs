@@ -21,61 +21,6 @@ public class ServicesTests : GameTest
         Leaderboard.Reset();
     }
 
-    /// <summary>What the boot scene keeps for the whole run (ads, billing, the Android bridge, the ad
-    /// rewards) and the start menu's canvas.</summary>
-    static Canvas Boot()
-    {
-        Make<ShowAds>();
-        Make<PurchaseInappHandler>();
-        Make<SDKManager>();
-        Make<AdsManager>();
-        var canvas = Make<Canvas>("Canvas");
-        canvas.GetComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
-        Host.Step();
-        return canvas;
-    }
-
-    /// <summary>A popup prefab under its Resources path.</summary>
-    static T Prefab<T>(string path) where T : Component
-    {
-        var component = Popup<T>(Host.NewPrefab(path));
-        Host.RegisterAsset(path, component);
-        return component;
-    }
-
-    /// <summary>A popup on an object: the component, its Popup and Animator, and blank UI.</summary>
-    static T Popup<T>(GameObject go) where T : Component
-    {
-        go.AddComponent<Animator>();
-        var popup = go.AddComponent<Popup>();
-        popup.popupEvent = new Popup.Event { onPotentialShow = new UnityEvent(), onShow = new UnityEvent(), onPotentialHide = new UnityEvent(), onHide = new UnityEvent() };
-        var component = go.AddComponent<T>();
-        Fill(component);
-        return component;
-    }
-
-    /// <summary>Gives each empty UI field of a component a blank object, as the prefab would.</summary>
-    static void Fill(Component component)
-    {
-        foreach (var field in component.GetType().GetFields())
-        {
-            var type = field.FieldType;
-            if (field.GetValue(component) != null || type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) continue;
-            if (type.IsArray)
-                field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
-            else if (typeof(Component).IsAssignableFrom(type))
-            {
-                var child = new GameObject(field.Name);
-                child.transform.SetParent(component.transform, false);
-                field.SetValue(component, type == typeof(Transform) ? child.transform : child.AddComponent(type));
-            }
-        }
-        foreach (var field in component.GetType().GetFields())
-            if (field.FieldType == typeof(Popup)) field.SetValue(component, component.GetComponent<Popup>());
-    }
-
-    static bool Shown(Popup popup) { return popup.anim.GetBool("show"); }
-
     /// <summary>The coin shop, closed, as the start menu holds it.</summary>
     static ShopCoinController Shop(Transform parent)
     {

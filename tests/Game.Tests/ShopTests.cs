@@ -1,0 +1,351 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>The shop: its pages, weapons, outfits, character views, packs, packages, chests and keys.</summary>
+public class ShopTests : GameTest
+{
+    /// <summary>The coins a new player starts with.</summary>
+    const int Start = 500;
+
+    public ShopTests()
+    {
+        Store.Reset();
+        ShopArmorList.setWeaponTrial(-1);
+        SelectCharacterController.SinglePlayer = true;
+        CharacterFreeTrialController.TrialCount = 0;
+    }
+
+    /// <summary>An object at a path of names below root, made as needed, with a component.</summary>
+    protected static T Add<T>(Transform root, string path) where T : Component
+    {
+        foreach (var name in path.Split('/'))
+        {
+            var child = root.Find(name);
+            if (child == null)
+            {
+                child = new GameObject(name).transform;
+                child.SetParent(root, false);
+            }
+            root = child;
+        }
+        return root.GetComponent<T>() ?? root.gameObject.AddComponent<T>();
+    }
+
+    protected static bool Active(Component owner, string path) { return owner.transform.Find(path).gameObject.activeSelf; }
+
+    /// <summary>
+    /// The start menu as its scene holds it: the boot objects, the link to the game server, the
+    /// package assets and the coin display. The shop's close shows the start screen's notices, which
+    /// read them.
+    /// </summary>
+    protected static CoinController StartMenu()
+    {
+        Host.SetBuildScenes("StartMenu", "SelectCharacter", "Spin", "PlayingScene");
+        Host.StartScene("StartMenu");
+        var canvas = Boot();
+        FOnStatus.Init();
+        FOnStatus.IPPortInitialize();
+        for (int i = 0; i < ShopItemPackagesPref.packages.Length; i++)
+        {
+            var package = ShopItemPackagesPref.packages[i];
+            ShopPackageInterface script;
+            if (i < 5)
+                script = ScriptableObject.CreateInstance<WeaponsPackage>();
+            else
+                script = ScriptableObject.CreateInstance<CoinAndItemsPackage>();
+            Set(script, "itemID", i);
+            // The weapon packages hold the weapons their sale items show ("PackWeaponTenis").
+            if (i < 5) Set(script, "weapons", package.salePopupItems.Select(item => "Stickman" + item.Substring(10)).ToArray());
+            Host.RegisterAsset("script_" + package.resourceName, script);
+        }
+        var coins = new GameObject("Coins");
+        coins.transform.SetParent(canvas.transform, false);
+        Make<Text>("Number", coins.transform);
+        return coins.AddComponent<CoinController>();
+    }
+
+    /// <summary>
+    /// The "ShopCoins" prefab: a page (a scroll list) and a tab each for weapons, coins, chests and
+    /// outfits.
+    /// </summary>
+    static ShopCoinController ShopPrefab()
+    {
+        var shop = Host.NewPrefab("ShopCoins").AddComponent<ShopCoinController>();
+        Fill(shop);
+        shop.collectedCoinSimulate = Add<CollectedCoinController>(shop.transform, "Coin");
+        var pages = new[] { "Weapons", "ShopCoinPanel", "Chests", "Armors" };
+        shop.Panels = pages.Select(page => Add<Transform>(shop.transform, "Panels/" + page)).ToArray();
+        shop.Tabs = pages.Select(page => Add<Button>(shop.transform, "Tabs/" + page)).ToArray();
+        foreach (var page in shop.Panels)
+            Add<ScrollRect>(page, "ScrollPanel").content = Add<RectTransform>(page, "ScrollPanel/Content");
+        Host.RegisterAsset("ShopCoins", shop);
+        return shop;
+    }
+
+    static Transform Page(ShopCoinController shop, int page) { return shop.Panels[page].Find("ScrollPanel/Content"); }
+
+    static bool[] Pages(ShopCoinController shop) { return shop.Panels.Select(page => page.gameObject.activeSelf).ToArray(); }
+
+    [Fact]
+    public void TheShopOpensOnTheAskedPageSwitchesTabsAndIgnoresACloseOnTheOpeningTap()
+    {
+        var coins = StartMenu();
+        ShopPrefab();
+        coins.showWeapons();
+        var shop = Object.FindObjectOfType<ShopCoinController>();
+        Assert.Equal(new[] { true, false, false, false }, Pages(shop));
+        Assert.False(shop.Tabs[0].interactable);
+
+        shop.switchTab(2);
+        Assert.Equal(new[] { false, false, true, false }, Pages(shop));
+        Assert.True(shop.Tabs[0].interactable);
+        Assert.False(shop.Tabs[2].interactable);
+
+        shop.close();
+        Assert.True(shop.gameObject.activeSelf);
+        Host.StepSeconds(0.5f);
+        shop.close();
+        Assert.False(shop.gameObject.activeSelf);
+
+        coins.showArmor();
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.Equal(new[] { false, false, false, true }, Pages(shop));
+        coins.showShopCoin();
+        Assert.Equal(new[] { false, true, false, false }, Pages(shop));
+        Assert.Single(Object.FindObjectsOfType<ShopCoinController>());
+    }
+
+    /// <summary>A weapon's card in the shop's weapon page, as the prefab holds it.</summary>
+    static void WeaponCard(Transform page, int weapon)
+    {
+        var card = Add<RectTransform>(page, "Weapon " + weapon);
+        foreach (var path in new[] { "Name", "Locked/Buy/Cost", "Info/Delay/Value", "Info/Power/Value", "Info/Damage/Name", "Info/Power/Name" })
+            Add<Text>(card, path);
+        Add<Image>(card, "Info/Damage/Value/Image");
+        foreach (var path in new[] { "Enabled/ActiveMark", "Enabled/ActiveButton", "Enabled/Using Button" })
+            Add<Transform>(card, path);
+        card.gameObject.AddComponent<WeaponItemController>().WeaponID = weapon;
+    }
+
+    [Fact]
+    public void AWeaponIsBoughtWithEnoughCoinsEquippedAndTriedForOneMatch()
+    {
+        var coins = StartMenu();
+        var prefab = ShopPrefab();
+        foreach (var weapon in new[] { 0, 1, 3 })
+            WeaponCard(Page(prefab, 0), weapon);
+        coins.showWeapons();
+        Host.Step();
+        var cards = Object.FindObjectsOfType<WeaponItemController>().OrderBy(card => card.WeaponID).ToArray();
+        var tenis = cards[2];
+        Assert.Equal("6000", tenis.transform.Find("Locked/Buy/Cost").GetComponent<Text>().text);
+
+        tenis.buyButtonClicked();
+        Host.Step();
+        Assert.Equal(Start, GamePref.getCoin());
+        Assert.True(Active(tenis, "Locked"));
+        Assert.NotNull(coins.GetComponent<TweenAction>());
+
+        GamePref.addCoin(6000);
+        tenis.buyButtonClicked();
+        Assert.Equal(Start, GamePref.getCoin());
+        Assert.Equal(3, WeaponPref.GetNextUseWeapon());
+        Assert.True(Active(tenis, "Enabled/Using Button"));
+        Assert.True(Active(cards[0], "Enabled/ActiveButton"));
+        cards[0].activeButtonClicked();
+        Assert.Equal(0, WeaponPref.GetNextUseWeapon());
+        Assert.True(Active(tenis, "Enabled/ActiveButton"));
+
+        // The axe, not owned, is tried for one match after the video; the next load ends the trial.
+        cards[1].trialButtonClicked();
+        Host.Step();
+        Assert.Equal("PlayingScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, WeaponPref.GetNextUseWeapon());
+        Assert.False(WeaponPref.weapons[1].isTakeOwn());
+        SceneManager.startMenu();
+        Host.Step();
+        Assert.Equal(0, WeaponPref.GetNextUseWeapon());
+    }
+
+    /// <summary>The start menu with the shop open on its outfit page: a card per outfit, in the list's order.</summary>
+    static ShopArmorItemController[] ArmorShop()
+    {
+        var coins = StartMenu();
+        var prefab = ShopPrefab();
+        foreach (var armor in ShopArmorList.armors)
+        {
+            var card = Add<RectTransform>(Page(prefab, 3), armor.ID).gameObject.AddComponent<ShopArmorItemController>();
+            Fill(card);
+            card.countdownPrefab = Add<CountdownController>(card.transform, "Countdown");
+        }
+        coins.showArmor();
+        Host.Step();
+        return Object.FindObjectsOfType<ShopArmorItemController>().OrderBy(card => card.transform.GetSiblingIndex()).ToArray();
+    }
+
+    static void BoughtDaysAgo(ShopArmorList.Armor armor, int days)
+    {
+        PlayerPrefs.SetString(armor.ID + "pref", (DateTime.Now.AddDays(-days).Ticks / TimeSpan.TicksPerMillisecond).ToString());
+    }
+
+    [Fact]
+    public void AnOutfitIsBoughtWithCoinsDiamondsOrVideosOwnedForAYearEquippedAndTried()
+    {
+        var cards = ArmorShop();
+        var armors = ShopArmorList.armors;
+        Assert.True(cards[0].usingButton.gameObject.activeSelf);
+        cards[1].buy();
+        Assert.False(armors[1].isHasBought());
+        Assert.Equal(Start, GamePref.getCoin());
+
+        GamePref.addCoin(7500);
+        cards[1].buy();
+        Assert.Equal(Start, GamePref.getCoin());
+        Assert.True(cards[1].usingButton.gameObject.activeSelf);
+        Assert.True(cards[0].equipButton.gameObject.activeSelf);
+
+        cards[3].BuyDiamond();
+        Assert.False(armors[3].isHasBought());
+        GamePref.addDiamond(500);
+        cards[3].BuyDiamond();
+        Assert.Equal(0, GamePref.getDiamond());
+        Assert.Equal(3, ShopArmorList.getCurrentArmor().index);
+
+        cards[2].BuyVideoAds();
+        Assert.Equal("(<color=#FFDD18>1</color>/2)", cards[2].videoAdsCount.text);
+        Assert.False(armors[2].isHasBought());
+        cards[2].BuyVideoAds();
+        Assert.True(cards[2].usingButton.gameObject.activeSelf);
+
+        // The store answers unpaid.
+        cards[4].BuyPurchase();
+        Host.Step();
+        Assert.False(armors[4].isHasBought());
+        Assert.True(cards[4].buyButton.gameObject.activeSelf);
+
+        // An outfit is owned for 365 days from its purchase.
+        BoughtDaysAgo(armors[1], 364);
+        Assert.True(armors[1].isHasBought());
+        BoughtDaysAgo(armors[1], 366);
+        ShopArmorItemController.UpdateUIAll();
+        Assert.True(cards[1].buyButton.gameObject.activeSelf);
+        Assert.False(armors[1].isHasBought());
+
+        // Equipping another outfit reloads the menu when the shop closes.
+        cards[0].equip();
+        Assert.Equal(0, ShopArmorList.GetNextUseArmor());
+        Host.StepSeconds(0.5f);
+        var shop = Object.FindObjectOfType<ShopCoinController>();
+        shop.close();
+        Host.Step();
+        Assert.True(shop == null);
+
+        // An outfit not owned is tried for one match after the video.
+        ArmorShop()[5].trailButtonClicked();
+        Host.Step();
+        Assert.Equal("PlayingScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(5, ShopArmorList.GetNextUseArmor());
+        Assert.False(armors[5].isHasBought());
+    }
+
+    /// <summary>Each outfit's animated picture, as its Resources prefab holds it.</summary>
+    static void OutfitPictures()
+    {
+        foreach (var armor in ShopArmorList.armors)
+        {
+            var picture = Host.NewPrefab(armor.animationImage).AddComponent<ShopCharacterAnimationImageController>();
+            picture.MainGrapic = picture.transform;
+            Host.RegisterAsset(armor.animationImage, picture);
+        }
+    }
+
+    [Fact]
+    public void TheCharacterViewOffersAnOutfitNotOwnedAndEquipsAnOwnedOneForTheChoosingPlayer()
+    {
+        OutfitPictures();
+        var go = new GameObject("View");
+        go.SetActive(false);
+        var view = go.AddComponent<CharacterViewController>();
+        Fill(view);
+        go.SetActive(true);
+
+        view.SetView(2);
+        Assert.Equal("X-CAP", view.title.text);
+        Assert.Equal("9000", view.price.text);
+        Assert.Equal("112", view.healthPercentage.text);
+        Assert.Equal("(<color=#FFDD18>0</color>/2)", view.videoAdsCount.text);
+        Assert.Equal(new[] { false, false, true, false, false }, Enumerable.Range(0, 5).Select(i => view.AnimationImage.GetChild(i).gameObject.activeSelf));
+        Assert.True(view.buyButton.gameObject.activeSelf && view.buyAdsButton.gameObject.activeSelf && view.trialButton.gameObject.activeSelf);
+        Assert.False(view.buyPurchaseButton.gameObject.activeSelf || view.playButton.gameObject.activeSelf);
+
+        // Showing the same outfit again changes nothing; another one, then it, shows it owned.
+        ShopArmorList.armors[2].pref.buy();
+        view.SetView(2);
+        Assert.False(view.playButton.gameObject.activeSelf);
+        view.SetView(0);
+        view.SetView(2);
+        Assert.True(view.playButton.gameObject.activeSelf);
+        Assert.False(view.buyButton.gameObject.activeSelf || view.trialButton.gameObject.activeSelf);
+        Assert.Equal(2, ShopArmorList.getCurrentArmor().index);
+
+        // With two players, the right player's pick is equipped for them alone, and no trial is offered.
+        SelectCharacterController.SinglePlayer = false;
+        SelectCharacterController.TwoPlayerSelectState = 1;
+        view.SetView(3);
+        Assert.False(view.trialButton.gameObject.activeSelf);
+        view.SetView(0);
+        Assert.Equal(0, ShopArmorList.TwoPlayerArmorRight.getValue());
+        view.SetView(2);
+        Assert.Equal(2, ShopArmorList.TwoPlayerArmorRight.getValue());
+        Assert.Equal(0, ShopArmorList.TwoPlayerArmorLeft.getValue());
+        Assert.Equal(2, ShopArmorList.getCurrentArmor().index);
+    }
+
+    [Fact]
+    public void AfterFiveVisitsTheDearestAffordableOutfitIsOfferedAndOneFreeTrialPerRun()
+    {
+        StartMenu();
+        OutfitPictures();
+        Prefab<BuyArmorNotificationController>("Buy Armor Notification");
+        Prefab<CharacterFreeTrialController>("Character Free Trial");
+        GamePref.addCoin(9500);
+        for (int visit = 1; visit < 5; visit++)
+            BuyArmorNotificationController.ShowEnoughCoinNotification();
+        Assert.Null(Object.FindObjectOfType<BuyArmorNotificationController>());
+        BuyArmorNotificationController.ShowEnoughCoinNotification();
+        var offer = Object.FindObjectOfType<BuyArmorNotificationController>();
+        Host.Step();
+        Assert.Equal("YOU CAN BUY WITCH NOW", offer.TitleDescription.text);
+        Assert.Equal("10000", offer.CoinText.text);
+        Assert.True(offer.CoinButton.gameObject.activeSelf && offer.VideoAdsButton.gameObject.activeSelf);
+        Assert.False(offer.IAPButton.gameObject.activeSelf);
+        offer.BuyCoin();
+        Assert.Equal(0, GamePref.getCoin());
+        Assert.Equal(3, ShopArmorList.getCurrentArmor().index);
+        Assert.False(Shown(offer.popup));
+
+        // With no coins left, the coins are refused; the videos count towards the outfit.
+        BuyArmorNotificationController.ShowNotification();
+        offer = Object.FindObjectsOfType<BuyArmorNotificationController>().Single(popup => popup != offer);
+        Host.Step();
+        offer.BuyCoin();
+        Assert.False(offer.Armor.isHasBought());
+        offer.BuyVideoAds();
+        Assert.Equal(offer.Armor.video == 1, offer.Armor.isHasBought());
+
+        Assert.True(CharacterFreeTrialController.isNotificationAvailable());
+        var trial = CharacterFreeTrialController.ShowNotification();
+        Host.Step();
+        Assert.Equal("Try " + trial.Armor.name + " for free", trial.Title.text);
+        trial.ButtonClicked();
+        Host.Step();
+        Assert.Equal("PlayingScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(trial.Armor.index, ShopArmorList.GetNextUseArmor());
+        Assert.False(trial.Armor.isHasBought());
+        Assert.False(CharacterFreeTrialController.isNotificationAvailable());
+    }
+}
