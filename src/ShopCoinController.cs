@@ -67,6 +67,12 @@ public class ShopCoinController : MonoBehaviour
         var coinItem        = ShopCoinPref.coinsInformation.items[this.lastTouchButton.GetSiblingIndex()];
         int numberOfCoin    = coinItem.coin;
         int adHaveMore      = coinItem.freecoin;
+        // A pack's first buy pays double (the start screen's double-coin offer), and only once.
+        if (isFirstTimeBuyItem)
+        {
+            numberOfCoin *= 2;
+            ShopCoinFirstBuyController.setIDHadBought(this.lastTouchButton.GetSiblingIndex());
+        }
         this.firstbuyController.UpdateView();
 
         this.priceUpdate.UpdatePrice();

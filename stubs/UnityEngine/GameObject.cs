@@ -109,9 +109,11 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 
+        /// <summary>The object itself is searched whether active or not; its children only while active, unless asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            var own = GetComponent(typeof(T));
+            return own != null ? (T)(object)own : GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -5,19 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The shop: its pages, weapons, outfits, character views, packs, packages, chests and keys.</summary>
-public class ShopTests : GameTest
+/// <summary>The start menu's parts that the shop and the rewards share.</summary>
+public abstract class MenuTest : GameTest
 {
     /// <summary>The coins a new player starts with.</summary>
-    const int Start = 500;
-
-    public ShopTests()
-    {
-        Store.Reset();
-        ShopArmorList.setWeaponTrial(-1);
-        SelectCharacterController.SinglePlayer = true;
-        CharacterFreeTrialController.TrialCount = 0;
-    }
+    protected const int Start = 500;
 
     /// <summary>An object at a path of names below root, made as needed, with a component.</summary>
     protected static T Add<T>(Transform root, string path) where T : Component
@@ -54,18 +46,51 @@ public class ShopTests : GameTest
             var package = ShopItemPackagesPref.packages[i];
             ShopPackageInterface script;
             if (i < 5)
-                script = ScriptableObject.CreateInstance<WeaponsPackage>();
+            {
+                // The weapon packages hold the weapons their sale items show ("PackWeaponTenis").
+                var weapons = ScriptableObject.CreateInstance<WeaponsPackage>();
+                weapons.itemID = i;
+                weapons.weapons = package.salePopupItems.Select(item => "Stickman" + item.Substring(10)).ToArray();
+                script = weapons;
+            }
             else
-                script = ScriptableObject.CreateInstance<CoinAndItemsPackage>();
-            Set(script, "itemID", i);
-            // The weapon packages hold the weapons their sale items show ("PackWeaponTenis").
-            if (i < 5) Set(script, "weapons", package.salePopupItems.Select(item => "Stickman" + item.Substring(10)).ToArray());
+            {
+                var items = ScriptableObject.CreateInstance<CoinAndItemsPackage>();
+                items.itemID = i;
+                script = items;
+            }
             Host.RegisterAsset("script_" + package.resourceName, script);
         }
         var coins = new GameObject("Coins");
         coins.transform.SetParent(canvas.transform, false);
         Make<Text>("Number", coins.transform);
         return coins.AddComponent<CoinController>();
+    }
+
+    /// <summary>The keys (play lives) display: its number and its countdown to the next key.</summary>
+    protected static PlayLifeViewController KeyView()
+    {
+        var go = new GameObject("Keys");
+        go.SetActive(false);
+        var view = go.AddComponent<PlayLifeViewController>();
+        view.Texts = new[] { Add<Text>(go.transform, "Number") };
+        view.countdown = Add<PlayLifeViewCountdownController>(go.transform, "Countdown");
+        view.countdown.timeCount = Add<Text>(go.transform, "Countdown/Time");
+        view.countdown.Controller = view;
+        go.SetActive(true);
+        return view;
+    }
+}
+
+/// <summary>The shop: its pages, weapons, outfits, character views, packs, packages, chests and keys.</summary>
+public class ShopTests : MenuTest
+{
+    public ShopTests()
+    {
+        Store.Reset();
+        ShopArmorList.setWeaponTrial(-1);
+        SelectCharacterController.SinglePlayer = true;
+        CharacterFreeTrialController.TrialCount = 0;
     }
 
     /// <summary>
@@ -347,5 +372,182 @@ public class ShopTests : GameTest
         Assert.Equal(trial.Armor.index, ShopArmorList.GetNextUseArmor());
         Assert.False(trial.Armor.isHasBought());
         Assert.False(CharacterFreeTrialController.isNotificationAvailable());
+    }
+
+    /// <summary>The coin page's packs, each with its preview, the page's price updater and the first-buy marks.</summary>
+    static void CoinPacks(ShopCoinController prefab)
+    {
+        var page = Page(prefab, 1);
+        for (int pack = 0; pack < ShopCoinPref.coinsInformation.items.Length; pack++)
+        {
+            var preview = Add<Transform>(page, "Pack " + pack + "/Preview");
+            foreach (var path in new[] { "NumberOfCoin", "Bonus Coin", "Buy/Text" })
+                Add<Text>(preview, path);
+            foreach (var path in new[] { "Buyfirsttime", "Best Price", "Most Popular" })
+                Add<Transform>(preview, path);
+        }
+        page.gameObject.AddComponent<ShopCoinPriceUpdate>().items = page;
+        prefab.gameObject.AddComponent<ShopCoinFirstBuyController>();
+    }
+
+    static ShopItemPackageController PackageCard(Transform page, int package)
+    {
+        var card = Add<ShopItemPackageController>(page, "Package " + package);
+        card.packageID = package;
+        Add<Text>(card.transform, "Title");
+        Add<Image>(card.transform, "Content/Image");
+        Add<Text>(card.transform, "Content/Sale");
+        Add<Text>(Add<ButtonLurchController>(card.transform, "Buy").transform, "Text");
+        return card;
+    }
+
+    [Fact]
+    public void CoinPacksPayDoubleOnTheFirstBuyPackagesGiveTheirContentsAndTheSaleIsPaidAtTheStore()
+    {
+        var coins = StartMenu();
+        var prefab = ShopPrefab();
+        CoinPacks(prefab);
+        PackageCard(Page(prefab, 2), 0);
+        PackageCard(Page(prefab, 2), 5);
+        var combo = (CoinAndItemsPackage)ShopItemPackagesPref.packages[5].script;
+        combo.coins = 4000;
+        combo.healthItems = 10;
+        combo.superdamageItems = 15;
+        coins.showShopCoin();
+        Host.Step();
+        var shop = Object.FindObjectOfType<ShopCoinController>();
+        var packs = Page(shop, 1);
+        var callBacks = Make<CallBackManager>();
+        callBacks.coinsTransform = new[] { packs.GetChild(0), packs.GetChild(1), packs.GetChild(2) };
+        callBacks.shopItemPackageController = shop.GetComponentsInChildren<ShopItemPackageController>(true).Where(card => card.packageID == 5).ToArray();
+        var ads = Object.FindObjectOfType<AdsManager>();
+        Assert.Equal("3500 金币", packs.Find("Pack 0/Preview/NumberOfCoin").GetComponent<Text>().text);
+
+        ads.ClickType(AdsManager.Coins_3500);
+        Assert.Equal(Start + 7000, GamePref.getCoin());
+        ads.ClickType(AdsManager.Coins_3500);
+        Assert.Equal(Start + 10500, GamePref.getCoin());
+        Assert.Equal(1, DuplicateCoinNotificationPref.getDuplicatePackage());
+        ads.ClickType(AdsManager.Coins_11000);
+        Host.Step();
+        Assert.Equal("1 / 3", packs.Find("Pack 1/Preview/Buy/Text").GetComponent<Text>().text);
+        Assert.Equal(Start + 10500, GamePref.getCoin());
+
+        ads.ClickType(AdsManager.Item_1);
+        Assert.Equal(Start + 14500, GamePref.getCoin());
+        Assert.Equal(10, ItemPref.getHealthItem());
+        Assert.Equal(15, ItemPref.getSuperDamageItem());
+
+        // The server puts the first weapon package on sale at half price.
+        var sale = Host.NewPrefab("SalePopup").AddComponent<SalePopupController>();
+        sale.gameObject.AddComponent<Animator>();
+        Fill(sale);
+        Add<Text>(sale.transform, "Content/Button/Text");
+        Add<Text>(sale.transform, "Content/Button/Sale/Text");
+        Add<Transform>(Add<ScrollRect>(sale.transform, "Content/ScrollPanel").transform, "Content");
+        Host.RegisterAsset("SalePopup", sale);
+        Assert.False(SalePopupController.isHasSale());
+        var information = "8.99 $:50:4.49 $" + string.Concat(Enumerable.Repeat(";1.99 $:0:1.99 $", 8));
+        GlobalCoinFunction.returnpackagevalue(GlobalCoinFunction.StringToPackageSaleInformation(information));
+        var popup = SalePopupController.showSalePopup();
+        Assert.Equal("50%", popup.saleText.text);
+        Assert.Equal("4.49 $", popup.transform.Find("Content/Button/Text").GetComponent<Text>().text);
+        Assert.Equal(3, popup.transform.Find("Content/ScrollPanel/Content").childCount);
+
+        popup.clickedBuy();
+        Host.Step();
+        Assert.False(WeaponPref.weapons[3].isTakeOwn());
+        Store.SetPaid(ShopItemPackagesPref.packages[0].resourceName);
+        popup.clickedBuy();
+        Host.Step();
+        Assert.True(new[] { 2, 3, 4 }.All(weapon => WeaponPref.weapons[weapon].isTakeOwn()));
+        Assert.Equal(2, WeaponPref.GetNextUseWeapon());
+        Assert.False(popup.GetComponent<Animator>().GetBool("show"));
+        Assert.False(SalePopupController.isHasSale());
+        // The package, all owned, is no longer offered in the shop.
+        shop.switchTab(2);
+        Assert.Equal(new[] { 5 }, Object.FindObjectsOfType<ShopItemPackageController>().Select(card => card.packageID));
+    }
+
+    [Fact]
+    public void AChestIsBoughtWithDiamondsAndOpensToItsCoinsAndSometimesAnOutfit()
+    {
+        var coins = StartMenu();
+        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
+        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
+        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
+        Host.RegisterAsset("Background Music", music);
+        var opening = Prefab<OpenChestPopupController>("Open Chest Popup");
+        opening.rewardedTransforms = new[] { Add<Transform>(opening.transform, "Coins"), Add<Transform>(opening.transform, "Coins And Outfit") };
+        opening.rewardedCoinTexts = new[] { Add<Text>(opening.transform, "Coins/Text") };
+        opening.AudioSource.clip = Resources.Load<AudioClip>("chest open");
+        var prefab = ShopPrefab();
+        var card = Add<ShopChestItemController>(Page(prefab, 2), "Chest 3");
+        card.ChestID = 2;
+        Fill(card);
+        coins.showShopCoin();
+        var shop = Object.FindObjectOfType<ShopCoinController>();
+        shop.switchTab(2);
+        card = Object.FindObjectOfType<ShopChestItemController>();
+        Assert.Equal("300", card.Price.text);
+        Assert.Equal("+4000 coins", card.RewardCoin.text);
+        Assert.Equal("+60% chance of a random character", card.RewardChampion.text);
+
+        card.ButtonClick();
+        Assert.Null(Object.FindObjectOfType<OpenChestPopupController>());
+
+        GamePref.addDiamond(6000);
+        int opened = 0;
+        bool outfit = false;
+        while (!outfit && opened < 20)
+        {
+            card.ButtonClick();
+            opened++;
+            var chest = Object.FindObjectOfType<OpenChestPopupController>();
+            Host.Step();
+            chest.OpenButton();
+            Assert.Equal(0, ShopChestList.chests[2].getNumber());
+            Assert.Equal(Start + 4000 * opened, GamePref.getCoin());
+            Assert.Equal("4000", chest.rewardedCoinTexts[0].text);
+            outfit = chest.rewardedTransforms[1].gameObject.activeSelf;
+            Host.StepSeconds(1.2f);
+            chest.CloseButton();
+            chest.ChestFullyClosed();
+            Host.Step();
+        }
+        Assert.True(outfit);
+        Assert.Equal(6000 - 300 * opened, GamePref.getDiamond());
+        Assert.NotEqual(0, ShopArmorList.getCurrentArmor().index);
+        Assert.True(shop.changedWeapon);
+    }
+
+    [Fact]
+    public void WithNoKeysLeftAVideoGivesThreeAndTwoHundredDiamondsGiveFive()
+    {
+        StartMenu();
+        var notEnough = Host.NewPrefab("Not Enough Key").AddComponent<NotEnoughKeyPopupController>();
+        Fill(notEnough);
+        Host.RegisterAsset("Not Enough Key", notEnough);
+        var keys = KeyView();
+        PlayLifePref.AddFullKey(-5);
+        keys.ButtonClicked();
+        keys.ButtonClicked();
+        var popup = Object.FindObjectsOfType<NotEnoughKeyPopupController>().Single();
+
+        popup.BuyDiamond();
+        Host.StepSeconds(0.5f);
+        Assert.True(popup != null);
+        popup.BuyAds();
+        Host.StepSeconds(0.5f);
+        Assert.True(popup == null);
+        Assert.Equal(3, PlayLifePref.GetFullKey());
+        Assert.Equal("<color=\"#FDDF00\">3</color>/5", keys.Texts[0].text);
+
+        PlayLifePref.AddFullKey(-3);
+        keys.ButtonClicked();
+        GamePref.addDiamond(250);
+        Object.FindObjectOfType<NotEnoughKeyPopupController>().BuyDiamond();
+        Assert.Equal(5, PlayLifePref.GetFullKey());
+        Assert.Equal(50, GamePref.getDiamond());
     }
 }
