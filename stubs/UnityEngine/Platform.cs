@@ -9,10 +9,12 @@ namespace UnityEngine
     /// <summary>Simulated time: the host's frames, never the wall clock.</summary>
     public static class Time
     {
+        // The clocks are kept in double, as Unity's are, so long runs do not drift from the frames.
+        static double clock, unscaledClock;
         public static float timeScale = 1f;
-        public static float time { get; private set; }
+        public static float time { get { return (float)clock; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
+        public static float unscaledTime { get { return (float)unscaledClock; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
@@ -21,15 +23,16 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = Host.FrameTime;
-            unscaledTime += unscaledDeltaTime;
+            unscaledClock += unscaledDeltaTime;
             deltaTime = Host.FrameTime * timeScale;
-            time += deltaTime;
+            clock += deltaTime;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            clock = unscaledClock = 0;
+            deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
         }
     }

@@ -44,6 +44,8 @@ public abstract class MenuTest : GameTest
         for (int i = 0; i < ShopItemPackagesPref.packages.Length; i++)
         {
             var package = ShopItemPackagesPref.packages[i];
+            // The package keeps the asset it loaded, which a fresh start has not loaded yet.
+            Set(package, "_script", null);
             ShopPackageInterface script;
             if (i < 5)
             {
