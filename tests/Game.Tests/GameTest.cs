@@ -91,5 +91,17 @@ public abstract class GameTest : IDisposable
             if (field.FieldType == typeof(Popup)) field.SetValue(component, component.GetComponent<Popup>());
     }
 
+    /// <summary>A component on a new object whose UI is filled before it wakes, as a scene holds it.</summary>
+    protected static T Filled<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.SetParent(parent, false);
+        var component = go.AddComponent<T>();
+        Fill(component);
+        go.SetActive(true);
+        return component;
+    }
+
     protected static bool Shown(Popup popup) { return popup.anim.GetBool("show"); }
 }

@@ -230,11 +230,7 @@ public class RewardTests : MenuTest
             top.bonusCoin = 1000 * (5 - rank);
             Host.RegisterAsset("OnlineTopAchievement" + (rank + 1), top);
         }
-        var go = new GameObject("Top Rank Guide");
-        go.SetActive(false);
-        var guide = go.AddComponent<OnlineAchievementGuideController>();
-        Fill(guide);
-        go.SetActive(true);
+        var guide = Filled<OnlineAchievementGuideController>("Top Rank Guide");
         Host.Step();
         Assert.Equal("Top 2: 4000          + 1", guide.Top2.text);
         Assert.Equal("Top 5: 1000", guide.Top5.text);

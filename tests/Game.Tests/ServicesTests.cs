@@ -89,12 +89,7 @@ public class ServicesTests : GameTest
     {
         Boot();
         var shop = Shop(null);
-        var go = new GameObject("Diamonds 200");
-        go.SetActive(false);
-        go.transform.SetParent(shop.transform, false);
-        var item = go.AddComponent<ShopDiamondItemController>();
-        Fill(item);
-        go.SetActive(true);
+        var item = Filled<ShopDiamondItemController>("Diamonds 200", shop.transform);
         shop.gameObject.SetActive(true);
         Make<CallBackManager>().shopDiamondItemController = new[] { item };
         var button = AdButton(ClickType.Dio_200);
@@ -292,11 +287,7 @@ public class ServicesTests : GameTest
                     Host.Step();
                     Thread.Sleep(2);
                 }
-                var go = new GameObject("Top Rank Guide");
-                go.SetActive(false);
-                var guide = go.AddComponent<OnlineAchievementGuideController>();
-                Fill(guide);
-                go.SetActive(true);
+                var guide = Filled<OnlineAchievementGuideController>("Top Rank Guide");
                 Host.Step();
                 Assert.Equal("Top 1: 9000          + 1", guide.Top1.text);
             }

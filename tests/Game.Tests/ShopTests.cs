@@ -294,11 +294,7 @@ public class ShopTests : MenuTest
     public void TheCharacterViewOffersAnOutfitNotOwnedAndEquipsAnOwnedOneForTheChoosingPlayer()
     {
         OutfitPictures();
-        var go = new GameObject("View");
-        go.SetActive(false);
-        var view = go.AddComponent<CharacterViewController>();
-        Fill(view);
-        go.SetActive(true);
+        var view = Filled<CharacterViewController>("View");
 
         view.SetView(2);
         Assert.Equal("X-CAP", view.title.text);
