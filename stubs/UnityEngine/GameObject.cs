@@ -63,6 +63,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (typeof(Transform).IsAssignableFrom(type)) return transform;
             var c = (Component)Activator.CreateInstance(type, true);
             Cloner.FillSerialized(c);
             c.Attach(this);
@@ -78,16 +79,21 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-        /// <summary>Finds an active object by name, or by a path of names from a root.</summary>
+        /// <summary>
+        /// Finds an active object by name, or by a path of names ending at it; a leading '/' ties
+        /// the path to a root.
+        /// </summary>
         public static GameObject Find(string name)
         {
+            bool fromRoot = name.StartsWith("/");
             var parts = name.Trim('/').Split('/');
             foreach (var go in Runtime.LiveObjects())
             {
-                if (!go.activeInHierarchy || go.name != parts[0]) continue;
-                if (parts.Length == 1) return go;
-                var t = go.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (!go.activeInHierarchy) continue;
+                var t = go.transform;
+                int i = parts.Length - 1;
+                while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+                if (i < 0 && (!fromRoot || t == null)) return go;
             }
             return null;
         }

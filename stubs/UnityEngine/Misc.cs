@@ -43,6 +43,14 @@ namespace UnityEngine
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
         /// <summary>An empty string gives null, as in Unity.</summary>
+        /// <summary>A ScriptableObject from an asset file: its class is named by "m_Script".</summary>
+        internal static ScriptableObject FromAsset(string json)
+        {
+            string script = JsonDocument.Parse(json).RootElement.GetProperty("m_Script").GetString();
+            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).First(t => t != null);
+            return (ScriptableObject)FromJson(json, type);
+        }
+
         public static object FromJson(string json, Type type) { return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options); }
     }
 

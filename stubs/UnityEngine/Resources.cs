@@ -1,9 +1,15 @@
 // Stand-in for the Unity engine: Resources (host-registered assets, else blank placeholders) and scenes.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// What the host registered under a path; else a data asset shipped as Resources/&lt;path&gt;.json
+    /// beside the game (a ScriptableObject's fields, its class named by "m_Script"); else a blank
+    /// placeholder.
+    /// </summary>
     public static class Resources
     {
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -35,6 +41,14 @@ namespace UnityEngine
                 var go = asset as GameObject ?? (asset as Component)?.gameObject;
                 if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
                 return null;
+            }
+            var data = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            if (File.Exists(data))
+            {
+                asset = JsonUtility.FromAsset(File.ReadAllText(data));
+                asset.name = Name(path);
+                assets[path] = asset;
+                return type.IsInstanceOfType(asset) ? asset : null;
             }
             Object placeholder;
             if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) placeholder = ScriptableObject.CreateInstance(type);
