@@ -106,7 +106,6 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool playOnAwake = true;
-        public float pitch = 1f;
         public float time;
         public bool isPlaying { get; private set; }
         /// <summary>Host: the clips played once through PlayOneShot.</summary>
@@ -131,14 +130,11 @@ namespace UnityEngine
         public float speed = 1f;
 
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void Play(string stateName) { parameters["state:" + stateName] = true; }
-        public void Rebind() { parameters.Clear(); }
     }
 
     public class Renderer : Component
@@ -164,16 +160,13 @@ namespace UnityEngine
     {
         public Material sharedMaterial = new Material();
         Vector3[] points = new Vector3[2];
-        public float startWidth = 1f, endWidth = 1f;
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public class TrailRenderer : Renderer
     {
         public float time = 5f;
-        public bool emitting = true;
         public void Clear() { }
     }
 
@@ -231,10 +224,6 @@ namespace UnityEngine
             public float duration = 5f;
             public bool loop = true;
             public MinMaxCurve startLifetime = 5f;
-            public MinMaxCurve startSpeed = 5f;
-            public MinMaxCurve startSize = 1f;
-            public Color startColor = Color.white;
-            public float simulationSpeed = 1f;
         }
 
         public class CollisionModule
@@ -246,7 +235,6 @@ namespace UnityEngine
         {
             public bool enabled = true;
             public MinMaxCurve rateOverTime = 10f;
-            public float rateOverTimeMultiplier = 10f;
         }
 
         [NonSerialized] MainModule mainModule = new MainModule();
@@ -257,8 +245,6 @@ namespace UnityEngine
         public EmissionModule emission { get { return emissionModule; } }
         public CollisionModule collision { get { return collisionModule; } }
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
-        public int particleCount { get { return 0; } }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }

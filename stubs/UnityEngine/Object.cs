@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
     public class Object
     {
         string objectName;
@@ -17,9 +15,7 @@ namespace UnityEngine
         readonly int id = nextId++;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return id; }
         public override int GetHashCode() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -109,7 +105,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
-
     [AttributeUsage(AttributeTargets.Class)]
     public class CreateAssetMenuAttribute : Attribute
     {
@@ -117,8 +112,6 @@ namespace UnityEngine
         public string menuName { get; set; }
         public int order { get; set; }
     }
-
-
 
     /// <summary>An asset that holds data; CreateInstance gives a blank one.</summary>
     public class ScriptableObject : Object

@@ -14,11 +14,9 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float angularVelocity;
         public float mass = 1f;
         public float gravityScale = 1f;
         public bool simulated = true;
-        public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         public RigidbodyType2D bodyType;
         public RigidbodyConstraints2D constraints;
 
@@ -101,7 +99,6 @@ namespace UnityEngine
 
     public class Joint2D : Behaviour
     {
-        public Rigidbody2D connectedBody;
         public float breakForce = float.PositiveInfinity;
         public float breakTorque = float.PositiveInfinity;
     }
@@ -109,8 +106,6 @@ namespace UnityEngine
     public class AnchoredJoint2D : Joint2D
     {
         public Vector2 anchor;
-        public Vector2 connectedAnchor;
-        public bool autoConfigureConnectedAnchor = true;
     }
 
     public class HingeJoint2D : AnchoredJoint2D

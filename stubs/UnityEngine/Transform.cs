@@ -83,7 +83,6 @@ namespace UnityEngine
         public virtual Vector3 localPosition { get { return localPos; } set { localPos = value; changed = true; } }
         public Quaternion localRotation { get { return localRot; } set { localRot = value; changed = true; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; changed = true; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -127,8 +126,6 @@ namespace UnityEngine
             return parentTransform == null ? local : parentTransform.TransformVector(local);
         }
 
-        public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
-
         /// <summary>Turns forward toward the target; in 2D this spins about z.</summary>
         public void LookAt(Transform target) { LookAt(target.position); }
 
@@ -138,8 +135,6 @@ namespace UnityEngine
             if (dir == Vector3.zero) return;
             rotation = Quaternion.LookRotation(dir);
         }
-
-        public void Translate(Vector3 v) { localPosition += localRot * v; }
 
         public void Rotate(Vector3 eulers) { localRotation = localRot * Quaternion.Euler(eulers); }
     }
@@ -174,12 +169,6 @@ namespace UnityEngine
         {
             get { var r = AnchorReference; return new Vector2(localPos.x - r.x, localPos.y - r.y); }
             set { var r = AnchorReference; localPosition = new Vector3(value.x + r.x, value.y + r.y, localPos.z); }
-        }
-
-        public Vector3 anchoredPosition3D
-        {
-            get { var a = anchoredPosition; return new Vector3(a.x, a.y, localPos.z); }
-            set { anchoredPosition = value; localPosition = new Vector3(localPos.x, localPos.y, value.z); }
         }
 
         public Vector2 sizeDelta { get { return delta; } set { SetShape(minAnchor, maxAnchor, pivotPoint, value); } }

@@ -4,21 +4,15 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public RenderMode renderMode;
-        public Camera worldCamera;
-        public bool isRootCanvas { get { return transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null; } }
     }
 
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
@@ -49,7 +43,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;
         public Vector2 delta;
-        public int pointerId;
     }
 
     public interface IEventSystemHandler { }
@@ -67,10 +60,6 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1 }
-        public ScaleMode uiScaleMode;
-        public Vector2 referenceResolution = new Vector2(800f, 600f);
-        public float matchWidthOrHeight;
         public float referencePixelsPerUnit = 100f;
     }
 
@@ -84,7 +73,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -93,12 +81,6 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
-
-        public void SetNativeSize()
-        {
-            if (sprite != null) rectTransform.sizeDelta = sprite.rect.size;
-        }
     }
 
     public class Selectable : UIBehaviour
@@ -126,8 +108,6 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
 
         public string text = "";
-        public int characterLimit;
-        public SubmitEvent onEndEdit = new SubmitEvent();
         /// <summary>Host: true while the field has the keyboard.</summary>
         public bool isFocused { get; private set; }
 
@@ -141,6 +121,5 @@ namespace UnityEngine.UI
         public RectTransform viewport;
         public Vector2 normalizedPosition;
         public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
-        public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
     }
 }
