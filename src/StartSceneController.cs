@@ -54,8 +54,6 @@ public class StartSceneController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartScreenNotificationController.ShowNotification();
-
         Application.targetFrameRate = 60;
 
         // The first load sets banner visibility either way; later loads only re-show it, as it was
