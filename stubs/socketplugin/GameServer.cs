@@ -81,6 +81,7 @@ namespace socketplugin
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         void Serve(Session session)

@@ -73,7 +73,9 @@ public class StartMenuTests : GameTest
         var music = BackgroundAudioController.i;
         music.AudioSource.volume = 0f;
         var banner = new System.Collections.Generic.List<bool>();
-        GlobalFunction.RequestBannerAdsVisibility(banner.Add);
+        BannerAdsVisibility.Init();
+        var listener = GlobalFunction.returnBannerVisibility;
+        GlobalFunction.returnBannerVisibility = visible => { banner.Add(visible); listener(visible); };
 
         StartMenu();
         Assert.Equal("Best score: 42", GameObject.Find("SinglePlayer/GameObject/Score").GetComponent<Text>().text);
@@ -81,6 +83,7 @@ public class StartMenuTests : GameTest
         Assert.Equal(new[] { "Daily Reward(Clone)" }, Popups());
         // The banner shows, and the daily reward hides it while it is open.
         Assert.Equal(new[] { true, false }, banner);
+        GlobalFunction.returnBannerVisibility = listener;
         Host.StepSeconds(0.5f);
         Assert.Equal(1f, music.AudioSource.volume);
         Assert.Equal(0f, music.GameplayAudioSource.volume);
