@@ -84,7 +84,7 @@ public abstract class GameTest : IDisposable
             {
                 var child = new GameObject(field.Name);
                 child.transform.SetParent(component.transform, false);
-                field.SetValue(component, typeof(Transform).IsAssignableFrom(type) ? child.transform : child.AddComponent(type));
+                field.SetValue(component, type == typeof(Transform) ? child.transform : child.AddComponent(type));
             }
         }
         foreach (var field in component.GetType().GetFields())

@@ -70,12 +70,12 @@ public class RewardTests : MenuTest
         var scene = new GameObject("Spin");
         scene.SetActive(false);
         var wheel = Add<SpinEngine>(scene.transform, "Wheel");
-        var turns = new SpinEngine.Curve { duration = 2, distance = 720, curve = AnimationCurve.Linear(0, 0, 1, 1) };
+        var turns = new SpinEngine.Curve { duration = 2, distance = 720, curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) };
         wheel.curve = new SpinEngine.SequenceCurve { curves = new[] { turns } };
         wheel.mark = Add<Transform>(scene.transform, "Mark");
         var spin = wheel.gameObject.AddComponent<SpinController>();
         spin.audioSource = wheel.gameObject.AddComponent<AudioSource>();
-        spin.SpinSoundCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        spin.SpinSoundCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         var reward = scene.AddComponent<SpinRewardController>();
         reward.spin = spin;
         reward.countdownPrefab = Countdown(scene.transform);
@@ -223,17 +223,12 @@ public class RewardTests : MenuTest
     [Fact]
     public void ATopRankRewardPaysTheCoinsItsGuideShowsAndAnEventWithoutAnAchievementIsOnlyCounted()
     {
-        for (int rank = 0; rank < 5; rank++)
-        {
-            var top = ScriptableObject.CreateInstance<OnlineTopAchievement>();
-            top.rank = rank;
-            top.bonusCoin = 1000 * (5 - rank);
-            Host.RegisterAsset("OnlineTopAchievement" + (rank + 1), top);
-        }
+        // The coins the game server set for the second rank, as OnlineTopAchievementPref saves them.
+        PlayerPrefs.SetInt("OTA1", 4000);
         var guide = Filled<OnlineAchievementGuideController>("Top Rank Guide");
         Host.Step();
         Assert.Equal("Top 2: 4000          + 1", guide.Top2.text);
-        Assert.Equal("Top 5: 1000", guide.Top5.text);
+        Assert.Equal("Top 5: 0", guide.Top5.text);
 
         Assert.True(ArchievementList.instance.setOnlineTopAchievement(1));
         Assert.Equal(Start + 4000, GamePref.getCoin());

@@ -30,9 +30,9 @@ public abstract class MenuTest : GameTest
     protected static bool Active(Component owner, string path) { return owner.transform.Find(path).gameObject.activeSelf; }
 
     /// <summary>
-    /// The start menu as its scene holds it: the boot objects, the link to the game server, the
-    /// package assets and the coin display. The shop's close shows the start screen's notices, which
-    /// read them.
+    /// The start menu as its scene holds it: the boot objects, the link to the game server (the
+    /// shop's close shows the start screen's notices, which ask it for their order) and the coin
+    /// display.
     /// </summary>
     protected static CoinController StartMenu()
     {
@@ -41,28 +41,9 @@ public abstract class MenuTest : GameTest
         var canvas = Boot();
         FOnStatus.Init();
         FOnStatus.IPPortInitialize();
-        for (int i = 0; i < ShopItemPackagesPref.packages.Length; i++)
-        {
-            var package = ShopItemPackagesPref.packages[i];
-            // The package keeps the asset it loaded, which a fresh start has not loaded yet.
+        // Each package keeps the asset it loaded, which a fresh start has not loaded yet.
+        foreach (var package in ShopItemPackagesPref.packages)
             Set(package, "_script", null);
-            ShopPackageInterface script;
-            if (i < 5)
-            {
-                // The weapon packages hold the weapons their sale items show ("PackWeaponTenis").
-                var weapons = ScriptableObject.CreateInstance<WeaponsPackage>();
-                weapons.itemID = i;
-                weapons.weapons = package.salePopupItems.Select(item => "Stickman" + item.Substring(10)).ToArray();
-                script = weapons;
-            }
-            else
-            {
-                var items = ScriptableObject.CreateInstance<CoinAndItemsPackage>();
-                items.itemID = i;
-                script = items;
-            }
-            Host.RegisterAsset("script_" + package.resourceName, script);
-        }
         var coins = new GameObject("Coins");
         coins.transform.SetParent(canvas.transform, false);
         Make<Text>("Number", coins.transform);
@@ -407,10 +388,6 @@ public class ShopTests : MenuTest
         CoinPacks(prefab);
         PackageCard(Page(prefab, 2), 0);
         PackageCard(Page(prefab, 2), 5);
-        var combo = (CoinAndItemsPackage)ShopItemPackagesPref.packages[5].script;
-        combo.coins = 4000;
-        combo.healthItems = 10;
-        combo.superdamageItems = 15;
         coins.showShopCoin();
         Host.Step();
         var shop = Object.FindObjectOfType<ShopCoinController>();
