@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -64,8 +63,7 @@ public abstract class GameTest : IDisposable
     protected static T Popup<T>(GameObject go) where T : Component
     {
         go.AddComponent<Animator>();
-        var popup = go.AddComponent<Popup>();
-        popup.popupEvent = new Popup.Event { onPotentialShow = new UnityEvent(), onShow = new UnityEvent(), onPotentialHide = new UnityEvent(), onHide = new UnityEvent() };
+        go.AddComponent<Popup>();
         var component = go.AddComponent<T>();
         Fill(component);
         return component;

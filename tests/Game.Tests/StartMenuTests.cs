@@ -14,33 +14,13 @@ public class StartMenuTests : GameTest
         music.AudioSource = music.gameObject.AddComponent<AudioSource>();
         music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
         Host.RegisterAsset("Background Music", music);
-        Popup<DailyRewardController>("Daily Reward");
-        Popup<OpenChestPopupController>("Open Chest Popup");
-        Popup<RemoveAdsPopupController>("Remove Ads Popup");
+        Prefab<DailyRewardController>("Daily Reward");
+        Prefab<OpenChestPopupController>("Open Chest Popup");
+        Prefab<RemoveAdsPopupController>("Remove Ads Popup");
         // What the boot scene keeps for the whole run.
         Make<ShowAds>();
         Make<SDKManager>();
         Make<PurchaseInappHandler>();
-    }
-
-    /// <summary>A popup prefab: its Popup, and a blank child for each UI field.</summary>
-    static void Popup<T>(string path) where T : Component
-    {
-        var prefab = Host.NewPrefab(path);
-        prefab.AddComponent<Animator>();
-        var popup = prefab.AddComponent<Popup>();
-        var component = prefab.AddComponent<T>();
-        foreach (var field in typeof(T).GetFields())
-        {
-            if (field.FieldType == typeof(Popup)) field.SetValue(component, popup);
-            else if (field.FieldType.IsSubclassOf(typeof(Component)) && field.GetValue(component) == null)
-            {
-                var child = new GameObject(field.Name);
-                child.transform.SetParent(prefab.transform, false);
-                field.SetValue(component, field.FieldType == typeof(Transform) ? child.transform : child.AddComponent(field.FieldType));
-            }
-        }
-        Host.RegisterAsset(path, component);
     }
 
     /// <summary>The start menu's objects, as its scene holds them, one frame after it loads.</summary>
