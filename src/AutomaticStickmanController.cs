@@ -301,7 +301,7 @@ public class AutomaticStickmanController : MonoBehaviour
         archer.archer.shot(force, angle, destPos);
     }
 
-    private Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 accleration)
+    public static Vector2 getForceByVector(Vector2 forceVector, Vector2 dest, Vector2 accleration)
     {
         float S = dest.x;
         float H = dest.y;

@@ -37,13 +37,18 @@ public static class FOnStatus
 
     /// <summary>
     /// Asks the game server for one of the lists it keeps for the game by name (such as the top-rank
-    /// rewards) and hands over its JSON when it comes; with no server there, nothing comes.
+    /// rewards) and hands over its JSON when it comes; an empty answer, or no server there, hands
+    /// over nothing.
     /// </summary>
     public static void requestList(string name, Action<string> onList)
     {
         if (!OnlineCommunicateLoginController.IsConnecting() && !OnlineCommunicateLoginController.i.Connect())
             return;
-        OnlineCommunicateLoginController.i.listenOnce(name, onList);
+        OnlineCommunicateLoginController.i.listenOnce(name, json =>
+        {
+            if (!string.IsNullOrEmpty(json))
+                onList(json);
+        });
         OnlineCommunicateLoginController.i.send("list", new ListRequest() { name = name });
     }
 

@@ -9,8 +9,8 @@ using UnityEngine;
 /// </summary>
 public static class GlobalFunction
 {
-    public static string VIPMemberProductID = "vipmember";
-    public static string RemoveAdsProductID = "removeads";
+    public const string VIPMemberProductID = "vipmember";
+    public const string RemoveAdsProductID = "removeads";
 
     /// <summary>
     /// Kept by RequestBannerAdsVisibility and told of every banner show or hide.

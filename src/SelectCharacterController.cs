@@ -32,12 +32,6 @@ public class SelectCharacterController : MonoBehaviour
         view.SetView(armorID);
     }
 
-    public void Previous()
-    {
-        armorID = (armorID + ShopArmorList.armors.Length - 1) % ShopArmorList.armors.Length;
-        view.SetView(armorID);
-    }
-
     public void Play()
     {
         if (!SinglePlayer && TwoPlayerSelectState == 0)

@@ -103,27 +103,12 @@ public class StickmanArcherController : MonoBehaviour
 				controller.damage *= superArrowDamage;
 			}
 			Rigidbody2D body = arrow.GetComponent<Rigidbody2D>();
-			body.velocity = new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad)) * speed(force, a, arrow.position, target, body.gravityScale);
+			Vector2 direction = new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad));
+			Vector2 aimed = AutomaticStickmanController.getForceByVector(direction, target - (Vector2)arrow.position, Physics2D.gravity * body.gravityScale);
+			body.velocity = float.IsNaN(aimed.x) || float.IsInfinity(aimed.x) ? direction * force : aimed;
 		}
 		anim.SetTrigger("Shot");
 		bowling(0, -1);
-	}
-
-	/// <summary>
-	/// The launch speed along angle that makes a falling projectile pass through target; the force
-	/// when there is no target or no such speed.
-	/// </summary>
-	static float speed(float force, float angle, Vector2 from, Vector2 target, float gravityScale)
-	{
-		float g = -Physics2D.gravity.y * gravityScale;
-		Vector2 d = target - from;
-		float cos = Mathf.Cos(angle * Mathf.Deg2Rad);
-		float fall = 2 * cos * (d.x * Mathf.Sin(angle * Mathf.Deg2Rad) - d.y * cos);
-		if (float.IsNaN(target.x) || g <= 0 || fall <= 0)
-		{
-			return force;
-		}
-		return Mathf.Sqrt(g * d.x * d.x / fall);
 	}
 
 	void loadArrow()
@@ -147,8 +132,8 @@ public class StickmanArcherController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stops the animation and lets the body fall: every part becomes a free body, the bow string
-	/// goes slack and the part hit (else the body) takes the force.
+	/// Stops the animation so the body falls (its parts break out on their own), slackens the bow
+	/// string and gives the part hit (else the body) the force.
 	/// </summary>
 	public void die(Rigidbody2D hitBody, Vector2 force)
 	{
@@ -157,11 +142,6 @@ public class StickmanArcherController : MonoBehaviour
 		foreach (LineDrawer bowString in GetComponentsInChildren<LineDrawer>())
 		{
 			bowString.reset();
-		}
-		foreach (Rigidbody2D part in GetComponentsInChildren<Rigidbody2D>())
-		{
-			part.bodyType = RigidbodyType2D.Dynamic;
-			part.simulated = true;
 		}
 		if (hitBody == null)
 		{

@@ -18,7 +18,7 @@ namespace socketplugin
     public sealed class GameServer : IDisposable
     {
         /// <summary>How long a death waits before the match ends, so deaths that cross end in a draw.</summary>
-        public float settleSeconds = 0.5f;
+        const float settleSeconds = 0.5f;
         public readonly int port;
 
         class Player
@@ -116,7 +116,8 @@ namespace socketplugin
             if (command == "list")
             {
                 string name = (string)data["name"];
-                if (lists.TryGetValue(name, out var list)) Send(session, name, list);
+                // A list it does not hold is answered empty.
+                Send(session, name, lists.TryGetValue(name, out var list) ? list : "");
                 return;
             }
             if (session.player == null) return;
@@ -283,6 +284,20 @@ namespace socketplugin
         public void OpponentLeave(string player)
         {
             lock (gate) End(MatchOf(player), 0, true);
+        }
+
+        /// <summary>
+        /// The ranking's period ends: each player online among the first five is granted the reward
+        /// of their rank (0 is the first).
+        /// </summary>
+        public void RewardTopPlayers()
+        {
+            lock (gate)
+            {
+                var top = players.OrderByDescending(p => p.score).Take(5).ToList();
+                foreach (var session in sessions.Where(s => top.Contains(s.player)))
+                    Send(session, "reward", new { rank = top.IndexOf(session.player) });
+            }
         }
 
         /// <summary>What the player said in the chat of the current match.</summary>

@@ -443,6 +443,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void GivingUpShowsScoreBestAndCoinsAndTheVideoDoublesTheCoins()
     {
+        Leaderboard.Reset();
         GamePref.updateScore(1);
         Playing();
         Host.Step(2);
@@ -458,6 +459,7 @@ public class GameplayTests : GameTest
         Assert.Equal("2", menu.Find("Param/Score/Value").GetComponent<Text>().text);
         Assert.Equal("2", menu.Find("Param/Best/Value").GetComponent<Text>().text);
         Assert.Equal(2, GamePref.getScore());
+        Assert.Equal(2, Leaderboard.Score(GPGSIds.leaderboard_highscore));
         int collected = psc.collectedCoin;
         Assert.True(collected >= 15);
         Assert.Equal((collected + 100).ToString(), menu.Find("Param/Coin/Value").GetComponent<Text>().text);

@@ -504,6 +504,14 @@ public class OnlineTests : GameTest, IDisposable
         Assert.Equal("1000", rows[0].score.text);
         Assert.Equal("unknown", rows[1].flag.sprite.name);
         Assert.Same(FOnTopPlayer.getPlayerList(), list);
+
+        // The period ends: the second of the list is paid the server's reward for rank 2.
+        PlayerPrefs.SetInt("OTA1", 4000);
+        Make<OnlineAchievementListener>();
+        long coins = GamePref.getCoin();
+        server.RewardTopPlayers();
+        StepUntil(() => GamePref.getCoin() != coins);
+        Assert.Equal(coins + 4000, GamePref.getCoin());
     }
 
     [Fact]
