@@ -119,7 +119,7 @@ public class StartMenuTests : GameTest
     }
 
     [Fact]
-    public void SoundAndVibrationTogglesAreSavedAndObeyed()
+    public void SoundAndVibrationTogglesAreSavedAndObeyedAndSoundsPlayOnce()
     {
         var sound = new GameObject("Sound");
         sound.SetActive(false);
@@ -134,6 +134,8 @@ public class StartMenuTests : GameTest
         button.OnPointerClick(null);
         Assert.Same(toggle.soundOff, sound.GetComponent<Image>().sprite);
         Assert.Equal(0f, AudioListener.volume);
+        Make<SoundPlay>().PlaySound("Respawn");
+        Assert.Equal("Respawn", SoundController.i.AudioSource.shots.Single().name);
         Host.Reset(keepSavedPrefs: true);
         Assert.False(SoundButtonController.isSoundEnable());
 
