@@ -158,20 +158,15 @@ public class CoreTests : GameTest
     [Fact]
     public void AchievementProgressRisesAcrossRestartsAndPaysWhenComplete()
     {
-        var buyCoins = ScriptableObject.CreateInstance<BuyCoinsArchievement>();
-        buyCoins.maximumValue = 3;
-        buyCoins.bonusCoin = 100;
-        Host.RegisterAsset("BuyCoinsAchievement", buyCoins);
-
-        Assert.False(ArchievementList.instance.addBuyCoinsAchievement(1));
-        Assert.False(ArchievementList.instance.addBuyCoinsAchievement(1));
+        // The shipped asset: 10 online matches pay 500 coins.
+        for (int i = 0; i < 9; i++)
+            Assert.False(ArchievementList.instance.addPlayMultiplayerModeAchievement(1));
         Host.Reset(keepSavedPrefs: true);
-        Host.RegisterAsset("BuyCoinsAchievement", buyCoins);
         Assert.Equal(500, GamePref.getCoin());
-        Assert.True(ArchievementList.instance.addBuyCoinsAchievement(1));
-        Assert.Equal(600, GamePref.getCoin());
+        Assert.True(ArchievementList.instance.addPlayMultiplayerModeAchievement(1));
+        Assert.Equal(1000, GamePref.getCoin());
         // Completed, it counts again from 0.
-        Assert.False(ArchievementList.instance.addBuyCoinsAchievement(1));
-        Assert.Equal(600, GamePref.getCoin());
+        Assert.False(ArchievementList.instance.addPlayMultiplayerModeAchievement(1));
+        Assert.Equal(1000, GamePref.getCoin());
     }
 }

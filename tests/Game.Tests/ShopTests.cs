@@ -398,18 +398,19 @@ public class ShopTests : MenuTest
         var ads = Object.FindObjectOfType<AdsManager>();
         Assert.Equal("3500 金币", packs.Find("Pack 0/Preview/NumberOfCoin").GetComponent<Text>().text);
 
+        // Each pack bought also completes the coin achievement: 100 coins more.
         ads.ClickType(AdsManager.Coins_3500);
-        Assert.Equal(Start + 7000, GamePref.getCoin());
+        Assert.Equal(Start + 7100, GamePref.getCoin());
         ads.ClickType(AdsManager.Coins_3500);
-        Assert.Equal(Start + 10500, GamePref.getCoin());
+        Assert.Equal(Start + 10700, GamePref.getCoin());
         Assert.Equal(1, DuplicateCoinNotificationPref.getDuplicatePackage());
         ads.ClickType(AdsManager.Coins_11000);
         Host.Step();
         Assert.Equal("1 / 3", packs.Find("Pack 1/Preview/Buy/Text").GetComponent<Text>().text);
-        Assert.Equal(Start + 10500, GamePref.getCoin());
+        Assert.Equal(Start + 10700, GamePref.getCoin());
 
         ads.ClickType(AdsManager.Item_1);
-        Assert.Equal(Start + 14500, GamePref.getCoin());
+        Assert.Equal(Start + 14700, GamePref.getCoin());
         Assert.Equal(10, ItemPref.getHealthItem());
         Assert.Equal(15, ItemPref.getSuperDamageItem());
 
