@@ -135,7 +135,13 @@ namespace UnityEngine
             if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
             var vt = value.GetType();
             if (vt.IsValueType || value is string) return value;
-            if (value is UnityEventBase) return Activator.CreateInstance(vt);
+            if (value is UnityEventBase e)
+            {
+                var copy = (UnityEventBase)Activator.CreateInstance(vt);
+                foreach (var call in e.persistent)
+                    copy.persistent.Add(call.Target is Object t && map.TryGetValue(t, out var target) ? Delegate.CreateDelegate(call.GetType(), target, call.Method) : call);
+                return copy;
+            }
             if (value is Array array)
             {
                 var copy = Array.CreateInstance(vt.GetElementType(), array.Length);

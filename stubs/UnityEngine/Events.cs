@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: UnityEvent and UnityAction with up to three arguments.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -9,10 +10,14 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    /// <summary>Listeners in the order added; a clone of its owner starts with none.</summary>
+    /// <summary>
+    /// Persistent listeners (a scene or prefab file's, which a clone of its owner keeps), then runtime
+    /// listeners in the order added (which a clone starts without).
+    /// </summary>
     [Serializable]
     public abstract class UnityEventBase
     {
+        internal readonly List<Delegate> persistent = new List<Delegate>();
         internal readonly List<Delegate> listeners = new List<Delegate>();
 
         public void RemoveAllListeners() { listeners.Clear(); }
@@ -21,7 +26,7 @@ namespace UnityEngine.Events
 
         protected void Remove(Delegate call) { listeners.Remove(call); }
 
-        protected Delegate[] Calls() { return listeners.ToArray(); }
+        protected Delegate[] Calls() { return persistent.Concat(listeners).ToArray(); }
     }
 
     [Serializable]

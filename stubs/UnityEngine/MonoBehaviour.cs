@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started, enableSent, startQueued;
+        [NonSerialized] internal bool awoken, started, enableSent, startQueued;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {

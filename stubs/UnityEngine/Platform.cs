@@ -103,7 +103,7 @@ namespace UnityEngine
             return path;
         }
 
-        public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
+        public static void Quit() { quitRequested = true; PlayerPrefs.Save(); Debug.Log("Application.Quit"); }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 

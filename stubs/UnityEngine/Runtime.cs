@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -318,6 +319,12 @@ namespace UnityEngine
 
         /// <summary>Makes an object a Resources asset under the path given.</summary>
         public static void RegisterAsset(string path, Object asset) { Resources.Register(path, asset); }
+
+        /// <summary>
+        /// Wires a listener as a scene or prefab file holds it, as Unity's editor call
+        /// UnityEventTools.AddPersistentListener does: a method of a target object, kept by Instantiate.
+        /// </summary>
+        public static void AddPersistentListener<T0>(UnityEvent<T0> unityEvent, UnityAction<T0> call) { unityEvent.persistent.Add(call); }
 
         /// <summary>A new prefab: a GameObject outside every scene, where no lifecycle runs.</summary>
         public static GameObject NewPrefab(string name) { return new GameObject(name, true); }

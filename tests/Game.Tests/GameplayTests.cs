@@ -111,7 +111,8 @@ public class GameplayTests : GameTest
 
     /// <summary>
     /// The playing scene (or the level scene) as its scene file holds it: score, coins, the player
-    /// prefab with its drag pad, an enemy spawner, barrier, menus, item panel and the ad objects.
+    /// prefab with its drag pad, an enemy spawner scoring its kills, the places of the two spawners
+    /// that replace it at 20 kills, barrier, menus, item panel and the ad objects.
     /// </summary>
     PlayingSceneController Playing(string scene = "PlayingScene")
     {
@@ -154,8 +155,11 @@ public class GameplayTests : GameTest
         Part("Console", player.transform).AddComponent<DragConsoleController>().stickmanUpdater = updater;
         psc.playerPrefab = player.transform;
         var spawner = Spawner(canvas, false);
-        spawner.dieEvent.AddListener(psc.addScore);
+        Host.AddPersistentListener(spawner.dieEvent, psc.addScore);
         spawner.gameObject.SetActive(true);
+        var two = Part("TwoAutomaticStickman", canvas);
+        Part("Left", two.transform);
+        Part("Right", two.transform);
         psc.barrierPanel = Part("Barrier", canvas).transform;
         psc.barrierPanel.gameObject.AddComponent<Animator>();
         psc.barrierPanel.gameObject.SetActive(false);
@@ -281,7 +285,7 @@ public class GameplayTests : GameTest
     {
         Playing();
         Host.Step(2);
-        for (int kill = 1; kill <= 10; kill++)
+        for (int kill = 1; kill <= 20; kill++)
         {
             Kill(Enemy());
             Host.StepSeconds(2.1f);
@@ -294,9 +298,18 @@ public class GameplayTests : GameTest
             Assert.Equal(kill >= 7, psc.barrierPanel.gameObject.activeSelf);
         }
         Assert.Equal(1, AutomaticStickmanController.perfectShotCountMin);
-        Assert.Equal(3, AutomaticStickmanController.perfectShotCountMax);
+        Assert.Equal(1, AutomaticStickmanController.perfectShotCountMax);
         Assert.Equal(3.5f, AutomaticStickmanController.shootDelay);
-        Assert.Equal("20", Score());
+        Assert.Equal("40", Score());
+
+        var spawners = Object.FindObjectsOfType<AutomaticSpawnController>();
+        Assert.Equal(2, spawners.Length);
+        foreach (var spawner in spawners)
+        {
+            Kill(spawner.GetComponentsInChildren<StickmanArcherCharacter>().Single(f => f.archer.alive));
+            Host.StepSeconds(2.1f);
+        }
+        Assert.Equal("44", Score());
     }
 
     [Fact]

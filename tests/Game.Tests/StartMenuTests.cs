@@ -152,5 +152,9 @@ public class StartMenuTests : GameTest
         Assert.Equal(before + 1, Handheld.vibrations);
         Assert.False(vibrate.transform.Find("ON").gameObject.activeSelf);
         Assert.True(vibrate.transform.Find("OFF").gameObject.activeSelf);
+        Application.Quit();
+        Host.Reset(keepSavedPrefs: true);
+        VibrateButtonController.Vibrate();
+        Assert.Equal(before + 1, Handheld.vibrations);
     }
 }
