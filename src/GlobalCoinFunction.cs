@@ -54,11 +54,19 @@ public static class GlobalCoinFunction
 
 	public static Action<ShopPackageFunction.Information[]> returnpackagevalue;
 	/// <summary>
-	/// Only saves the callback; this method never calls it.
+	/// Saves the callback and asks the game server for its list "PackageSale" ("old:percent:sale"
+	/// per package); an answer that does not read is not handed on.
 	/// </summary>
 	public static void requestShopPackageValue(Action<ShopPackageFunction.Information[]> returnSale)
 	{
 		returnpackagevalue = returnSale;
+		FOnStatus.requestList("PackageSale", value => {
+			ShopPackageFunction.Information[] sale = StringToPackageSaleInformation(value);
+			if(sale != null)
+			{
+				returnpackagevalue(sale);
+			}
+		});
 	}
 	/// <summary>
 	/// Expects "old:percent:sale" groups separated by ';'. Any parse error, or fewer groups than
@@ -109,9 +117,14 @@ public static class GlobalCoinFunction
 		public string price;
 	}
 
+	/// <summary>
+	/// Saves the callback and asks the game server for its list "ArmorPrice"; without an answer the
+	/// local prices stay.
+	/// </summary>
 	public static void requestShopArmorValue(Action<ArmorInformation[]> returnValue)
 	{
 		returncharacterValue = returnValue;
+		FOnStatus.requestList("ArmorPrice", json => returncharacterValue(JsonUtility.FromJson<ArmorInformation[]>(json)));
 	}
 	public static Action<ArmorInformation[]> returncharacterValue;
 	[Serializable]

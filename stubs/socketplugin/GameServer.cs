@@ -238,10 +238,10 @@ namespace socketplugin
 
         // ---- the host's part: the lists the server keeps, and what a match's stand-in opponent does ----
 
-        /// <summary>Holds a list the game may ask for by name (request "list"); none is held unless set.</summary>
+        /// <summary>Holds a list the game may ask for by name (request "list"); none is held unless set. A string is held as its text.</summary>
         public void SetList(string name, object list)
         {
-            lock (gate) lists[name] = Json(list);
+            lock (gate) lists[name] = list as string ?? Json(list);
         }
 
         public void OpponentScore(string player, int score, byte scoreID)

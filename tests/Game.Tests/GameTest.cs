@@ -101,5 +101,17 @@ public abstract class GameTest : IDisposable
         return component;
     }
 
+    /// <summary>Steps frames until the server's answer has shown, as a player waits for the network.</summary>
+    protected static void StepUntil(Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(watch.Elapsed.TotalSeconds < 10, "timed out waiting for the server");
+            System.Threading.Thread.Sleep(1);
+            Host.Step();
+        }
+    }
+
     protected static bool Shown(Popup popup) { return popup.anim.GetBool("show"); }
 }

@@ -213,18 +213,6 @@ public class OnlineTests : GameTest, IDisposable
         return m;
     }
 
-    /// <summary>Steps frames until the server's answer has shown, as a player waits for the network.</summary>
-    static void StepUntil(Func<bool> done)
-    {
-        var watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            Assert.True(watch.Elapsed.TotalSeconds < 10, "timed out waiting for the server");
-            Thread.Sleep(1);
-            Host.Step();
-        }
-    }
-
     static string Scene { get { return SceneLoader.GetActiveScene().name; } }
 
     /// <summary>Enters the lobby, where a new player is asked for a name.</summary>

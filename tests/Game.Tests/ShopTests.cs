@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using socketplugin;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -44,6 +46,9 @@ public abstract class MenuTest : GameTest
         // Each package keeps the asset it loaded, which a fresh start has not loaded yet.
         foreach (var package in ShopItemPackagesPref.packages)
             Set(package, "_script", null);
+        // Nor has it read the shop's tables, whose first read asks the game server for its prices.
+        typeof(ShopArmorList).GetField("_armors", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ShopPackageFunction).GetField("_packagesInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         var coins = new GameObject("Coins");
         coins.transform.SetParent(canvas.transform, false);
         Make<Text>("Number", coins.transform);
@@ -65,15 +70,29 @@ public abstract class MenuTest : GameTest
     }
 }
 
-/// <summary>The shop: its pages, weapons, outfits, character views, packs, packages, chests and keys.</summary>
-public class ShopTests : MenuTest
+/// <summary>
+/// The shop: its pages, weapons, outfits, character views, packs, packages, chests and keys, with the
+/// game server up on this machine (GAME_SERVER), holding no list unless a test sets one.
+/// </summary>
+public class ShopTests : MenuTest, IDisposable
 {
+    readonly GameServer server = new GameServer();
+
     public ShopTests()
     {
+        Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
         Store.Reset();
         ShopArmorList.setWeaponTrial(-1);
         SelectCharacterController.SinglePlayer = true;
         CharacterFreeTrialController.TrialCount = 0;
+    }
+
+    public new void Dispose()
+    {
+        ShareNetWork.Close();
+        server.Dispose();
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        base.Dispose();
     }
 
     /// <summary>
@@ -201,10 +220,17 @@ public class ShopTests : MenuTest
     }
 
     [Fact]
-    public void AnOutfitIsBoughtWithCoinsDiamondsOrVideosOwnedForAYearEquippedAndTried()
+    public void AnOutfitIsBoughtWithCoinsDiamondsVideosOrAtTheStoreOwnedForAYearEquippedAndTried()
     {
+        // The server prices outfit 3 in diamonds only (no coins) and outfit 4 at the store (no videos).
+        var prices = ShopArmorList.getArmorsInformation().Skip(1).Select(armor => new GlobalCoinFunction.ArmorInformation { Coin = armor.price, DiamondPrice = armor.DiamondPrice, VideoView = armor.video, IAP = armor.IAP }).ToArray();
+        prices[2].Coin = 0;
+        prices[3].VideoView = 0;
+        prices[3].IAP = "4.99 $";
+        server.SetList("ArmorPrice", prices);
         var cards = ArmorShop();
         var armors = ShopArmorList.armors;
+        StepUntil(() => armors[4].video == 0);
         Assert.True(cards[0].usingButton.gameObject.activeSelf);
         cards[1].buy();
         Assert.False(armors[1].isHasBought());
@@ -215,6 +241,11 @@ public class ShopTests : MenuTest
         Assert.Equal(Start, GamePref.getCoin());
         Assert.True(cards[1].usingButton.gameObject.activeSelf);
         Assert.True(cards[0].equipButton.gameObject.activeSelf);
+        // The cards, refreshed, show the server's prices.
+        Assert.True(cards[3].buyDiamondButton.gameObject.activeSelf);
+        Assert.False(cards[3].buyButton.gameObject.activeSelf);
+        Assert.True(cards[4].buyPurchaseButton.gameObject.activeSelf);
+        Assert.False(cards[4].buyAdsButton.gameObject.activeSelf);
 
         cards[3].BuyDiamond();
         Assert.False(armors[3].isHasBought());
@@ -229,11 +260,14 @@ public class ShopTests : MenuTest
         cards[2].BuyVideoAds();
         Assert.True(cards[2].usingButton.gameObject.activeSelf);
 
-        // The store answers unpaid.
+        // The store answers unpaid until paid.
         cards[4].BuyPurchase();
         Host.Step();
         Assert.False(armors[4].isHasBought());
-        Assert.True(cards[4].buyButton.gameObject.activeSelf);
+        Store.SetPaid(armors[4].ID);
+        cards[4].BuyPurchase();
+        Host.Step();
+        Assert.True(cards[4].usingButton.gameObject.activeSelf);
 
         // An outfit is owned for 365 days from its purchase.
         BoughtDaysAgo(armors[1], 364);
@@ -383,6 +417,8 @@ public class ShopTests : MenuTest
     [Fact]
     public void CoinPacksPayDoubleOnTheFirstBuyPackagesGiveTheirContentsAndTheSaleIsPaidAtTheStore()
     {
+        // The server puts the first weapon package on sale at half price.
+        server.SetList("PackageSale", "8.99 $:50:4.49 $" + string.Concat(Enumerable.Repeat(";1.99 $:0:1.99 $", 8)));
         var coins = StartMenu();
         var prefab = ShopPrefab();
         CoinPacks(prefab);
@@ -413,7 +449,6 @@ public class ShopTests : MenuTest
         Assert.Equal(10, ItemPref.getHealthItem());
         Assert.Equal(15, ItemPref.getSuperDamageItem());
 
-        // The server puts the first weapon package on sale at half price.
         var sale = Host.NewPrefab("SalePopup").AddComponent<SalePopupController>();
         sale.gameObject.AddComponent<Animator>();
         Fill(sale);
@@ -421,9 +456,7 @@ public class ShopTests : MenuTest
         Add<Text>(sale.transform, "Content/Button/Sale/Text");
         Add<Transform>(Add<ScrollRect>(sale.transform, "Content/ScrollPanel").transform, "Content");
         Host.RegisterAsset("SalePopup", sale);
-        Assert.False(SalePopupController.isHasSale());
-        var information = "8.99 $:50:4.49 $" + string.Concat(Enumerable.Repeat(";1.99 $:0:1.99 $", 8));
-        GlobalCoinFunction.returnpackagevalue(GlobalCoinFunction.StringToPackageSaleInformation(information));
+        StepUntil(SalePopupController.isHasSale);
         var popup = SalePopupController.showSalePopup();
         Assert.Equal("50%", popup.saleText.text);
         Assert.Equal("4.49 $", popup.transform.Find("Content/Button/Text").GetComponent<Text>().text);
