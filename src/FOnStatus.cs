@@ -37,13 +37,11 @@ public static class FOnStatus
 
     /// <summary>
     /// Asks the game server for one of the lists it keeps for the game by name (such as the top-rank
-    /// rewards) and hands over its JSON when it comes; an empty answer, no server there, or no link
-    /// object yet (Init not run), hands over nothing.
+    /// rewards) and hands over its JSON when it comes; an empty answer, or no server there, hands
+    /// over nothing.
     /// </summary>
     public static void requestList(string name, Action<string> onList)
     {
-        if (OnlineCommunicateLoginController.i == null)
-            return;
         if (!OnlineCommunicateLoginController.IsConnecting() && !OnlineCommunicateLoginController.i.Connect())
             return;
         OnlineCommunicateLoginController.i.listenOnce(name, json =>

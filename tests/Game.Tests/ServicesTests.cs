@@ -209,6 +209,9 @@ public class ServicesTests : GameTest
     public void CharacterPurchaseStaysUnboughtUntilTheStoreIsPaid()
     {
         Boot();
+        // The start menu's link, which the outfit table's first read asks for the server's prices.
+        FOnStatus.Init();
+        FOnStatus.IPPortInitialize();
         var armor = ShopArmorList.armors[3];
         var offer = new GameObject("Buy Armor Notification");
         offer.SetActive(false);
