@@ -12,6 +12,8 @@ public static class FOnSurvival
     {
         /// <summary>Seconds the match has already run on the server.</summary>
         public float latency;
+        /// <summary>Seconds a countdown match lasts.</summary>
+        public float duration;
     }
 
     [Serializable]

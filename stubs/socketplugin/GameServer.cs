@@ -19,6 +19,8 @@ namespace socketplugin
     {
         /// <summary>How long a death waits before the match ends, so deaths that cross end in a draw.</summary>
         const float settleSeconds = 0.5f;
+        /// <summary>How long a countdown match (mode 1) lasts; the start answer tells the game.</summary>
+        public float countdownSeconds = 60;
         public readonly int port;
 
         class Player
@@ -26,6 +28,7 @@ namespace socketplugin
             public string name;
             public int win, draw, lose, mwin, streak, kills, headshot;
             public float best_survival_time;
+            public int best_countdown_score;
             public long score;
         }
 
@@ -132,10 +135,11 @@ namespace socketplugin
                     Leave(session);
                     session.match = new Match { session = session, mode = (int)data["mode"], bet = (long)data["bet"], opponent = "Archer " + ++opponents };
                     Send(session, "paired", new { name = session.match.opponent });
+                    if (session.match.mode == 1) TimeUp(session.match);
                     break;
                 case "ready":
                     if (match == null) Send(session, "gameover", new { gameOverType = new { Type = 3, PlayerScore = 0, CompetitorScore = 0 } });
-                    else Send(session, "start", new { latency = (float)match.clock.Elapsed.TotalSeconds });
+                    else Send(session, "start", new { latency = (float)match.clock.Elapsed.TotalSeconds, duration = countdownSeconds });
                     break;
                 case "score":
                     if (match == null) break;
@@ -160,7 +164,7 @@ namespace socketplugin
                     break;
                 case "record":
                     var p = session.player;
-                    Send(session, "record", new { p.win, p.draw, p.lose, p.mwin, p.kills, p.headshot, p.best_survival_time, best_countdown_score = 0 });
+                    Send(session, "record", new { p.win, p.draw, p.lose, p.mwin, p.kills, p.headshot, p.best_survival_time, p.best_countdown_score });
                     break;
             }
         }
@@ -190,6 +194,15 @@ namespace socketplugin
             });
         }
 
+        /// <summary>A countdown match ends when its time is up: the higher score wins, equal scores draw.</summary>
+        void TimeUp(Match match)
+        {
+            Task.Delay(TimeSpan.FromSeconds(countdownSeconds)).ContinueWith(_ =>
+            {
+                lock (gate) End(match, 1 - Math.Sign(match.player.score - match.competitor.score), true);
+            });
+        }
+
         /// <summary>A player who leaves or drops loses, and is told nothing.</summary>
         void Leave(Session session)
         {
@@ -211,7 +224,8 @@ namespace socketplugin
             p.mwin = Math.Max(p.mwin, p.streak);
             p.kills += match.player.kills;
             p.headshot += match.player.headshots;
-            p.best_survival_time = Math.Max(p.best_survival_time, (float)match.clock.Elapsed.TotalSeconds);
+            if (match.mode == 0) p.best_survival_time = Math.Max(p.best_survival_time, (float)match.clock.Elapsed.TotalSeconds);
+            else p.best_countdown_score = Math.Max(p.best_countdown_score, match.player.score);
             if (tell) Send(session, "gameover", new { gameOverType = new { Type = result, PlayerScore = match.player.score, CompetitorScore = match.competitor.score } });
         }
 

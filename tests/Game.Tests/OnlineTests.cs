@@ -13,8 +13,9 @@ using SceneLoader = UnityEngine.SceneManagement.SceneManager;
 
 /// <summary>
 /// The online area against the game server stand-in, which each test starts on this machine and
-/// points the game at (GAME_SERVER): lobby, pairing, survival match, lost link, chat, ranking,
-/// records. The scenes "Select Play Mode", "Loading" and "Survival" are built as their files hold them.
+/// points the game at (GAME_SERVER): lobby, pairing, survival and countdown matches, lost link, chat,
+/// ranking, records. The scenes "Select Play Mode", "Loading", "Survival" and "Countdown" are built as
+/// their files hold them.
 /// </summary>
 public class OnlineTests : GameTest, IDisposable
 {
@@ -55,6 +56,7 @@ public class OnlineTests : GameTest, IDisposable
         {
             if (scene.name == "Select Play Mode") lobby = BuildLobby();
             else if (scene.name == "Survival") match = BuildMatch();
+            else if (scene.name == "Countdown") BuildCountdown();
             else if (scene.name == "Loading") Make<OnlineLoadingSceneController>();
         };
         var stickman = Host.NewPrefab("Stickman");
@@ -213,6 +215,15 @@ public class OnlineTests : GameTest, IDisposable
         return m;
     }
 
+    /// <summary>The survival match's objects, beside the countdown's controller and its clock.</summary>
+    void BuildCountdown()
+    {
+        match = BuildMatch();
+        var countdown = Part<OnlineCountdownSceneController>(match.scene.transform.parent);
+        countdown.serverCommunicate = match.scene.serverCommunicate;
+        countdown.clock = Part<Text>(countdown.transform, "Clock", false).gameObject.AddComponent<CountdownController>();
+    }
+
     /// <summary>Steps frames until the server's answer has shown, as a player waits for the network.</summary>
     static void StepUntil(Func<bool> done)
     {
@@ -239,12 +250,13 @@ public class OnlineTests : GameTest, IDisposable
         StepUntil(() => lobby.mode.gameObject.activeSelf);
     }
 
-    /// <summary>From the lobby into a survival match on the single stake, past the intro.</summary>
-    void PlaySurvival()
+    /// <summary>From the lobby into a survival (or countdown) match on the single stake, past the intro.</summary>
+    void Play(bool countdown = false)
     {
-        lobby.mode.Survival();
+        if (countdown) lobby.mode.Countdown();
+        else lobby.mode.Survival();
         lobby.bet.singleButton();
-        StepUntil(() => Scene == "Survival" && match.scene.player != null);
+        StepUntil(() => Scene == (countdown ? "Countdown" : "Survival") && match.scene.player != null);
         Host.StepSeconds(5f);
     }
 
@@ -349,7 +361,7 @@ public class OnlineTests : GameTest, IDisposable
         match.scene.backButton();
         Host.Step(2);
         GamePref.isVipMember.setValue(true);
-        PlaySurvival();
+        Play();
         Assert.Equal(3000, GamePref.getCoin());
         Assert.Equal(4, PlayLifePref.GetFullKey());
     }
@@ -358,7 +370,7 @@ public class OnlineTests : GameTest, IDisposable
     public void SurvivalMatchTradesScoresHealthAndItemsAndAWinPaysBothStakesLessTax()
     {
         OpenLobby();
-        PlaySurvival();
+        Play();
         var view = match.view;
         Assert.Equal("0", view.competitorScore.text);
         Assert.NotEqual("", match.scene.countupView.text.text);
@@ -400,10 +412,35 @@ public class OnlineTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void CountdownMatchRunsOnTheServersLengthAndAtTimeUpTheHigherScoreWinsEvenAfterADeath()
+    {
+        server.countdownSeconds = 2.5f;
+        OpenLobby();
+        Play(countdown: true);
+        Assert.Equal("00:01", OnlineCountdownSceneController.instance.clock.text.text);
+        match.scene.addScore(Kill(true));
+        match.scene.addScore(Kill(false));
+        server.OpponentScore("Robin", 2, 0);
+        match.scene.player.health.addHealth(-1000);
+        AwaitResult();
+        var result = match.result;
+        Assert.Equal(Text("OnlineSurvivalFinishNotificationWin"), result.title.text);
+        Assert.Equal("3", result.playerScore.text);
+        Assert.Equal("2", result.competitorScore.text);
+        Assert.Equal("1800", result.betCoin.text);
+        Assert.Equal(5800, GamePref.getCoin());
+
+        result.homeButton();
+        Host.Step(2);
+        lobby.records.gameObject.SetActive(true);
+        StepUntil(() => lobby.records.countdown_score.text == "3");
+    }
+
+    [Fact]
     public void ADeathLosesTheStakeAReplayPairsAgainAndDeathsThatCrossRefundIt()
     {
         OpenLobby();
-        PlaySurvival();
+        Play();
         FOnUserPref.setMultiWin(2);
         FOnUserPref.setBestMultiWin(2);
         match.scene.player.health.addHealth(-1000);
@@ -435,7 +472,7 @@ public class OnlineTests : GameTest, IDisposable
         popup.gameObject.AddComponent<OnlineReconnectButtonController>();
         Host.RegisterAsset("Online Reconnect", popup);
         OpenLobby();
-        PlaySurvival();
+        Play();
 
         server.Drop("Robin");
         StepUntil(() => UnityEngine.Object.FindObjectOfType<OnlineGameplayReconnectController>() != null);
@@ -464,7 +501,7 @@ public class OnlineTests : GameTest, IDisposable
     public void ChatShowsBothSidesAndEmoticonsAsPictures()
     {
         OpenLobby();
-        PlaySurvival();
+        Play();
         var panel = match.chat.viewPanel;
         match.chat.selectMessage.sendMessage("::emo3::");
         var row = panel.content.GetChild(0).GetComponent<Image>();
@@ -482,7 +519,7 @@ public class OnlineTests : GameTest, IDisposable
     public void RankingListsThePlayersSeenWithThePlayersOwnRowAndRenameAsksForANewName()
     {
         OpenLobby("Ann");
-        PlaySurvival();
+        Play();
         server.OpponentLeave("Ann");
         AwaitResult();
         match.result.homeButton();
@@ -518,11 +555,11 @@ public class OnlineTests : GameTest, IDisposable
     public void RecordsShowTheServersRecordOfEveryMatchAndKeepIt()
     {
         OpenLobby();
-        PlaySurvival();
+        Play();
         match.scene.addScore(Kill(true));
         match.scene.backButton();
         Host.Step(2);
-        PlaySurvival();
+        Play();
         server.OpponentLeave("Robin");
         AwaitResult();
         match.result.homeButton();
