@@ -29,11 +29,30 @@ public class CountdownScoreViewController : MonoBehaviour
 	{
 		public Animator animator;
 
-		public void triggerDie() { animator.SetTrigger("Die"); }
-		public void triggerHealth() { animator.SetTrigger("Health"); }
-		public void triggerSuperdamage() { animator.SetTrigger("Superdamage"); }
-		public void triggerShield() { animator.SetTrigger("Shield"); }
-		public void triggerFreeze() { animator.SetTrigger("Freeze"); }
+		public void triggerDie()
+		{
+			animator.SetTrigger("Die");
+		}
+
+		public void triggerHealth()
+		{
+			animator.SetTrigger("Health");
+		}
+
+		public void triggerSuperdamage()
+		{
+			animator.SetTrigger("Superdamage");
+		}
+
+		public void triggerShield()
+		{
+			animator.SetTrigger("Shield");
+		}
+
+		public void triggerFreeze()
+		{
+			animator.SetTrigger("Freeze");
+		}
 	}
 
 	public Text playerScore;

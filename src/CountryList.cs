@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>Flags by country code, from Resources "Flags/&lt;code&gt;"; no code shows the "unknown" flag.</summary>
+/// <summary>
+/// Flags by country code, from Resources "Flags/&lt;code&gt;"; no code shows the "unknown" flag.
+/// </summary>
 public static class CountryList
 {
     public class Country

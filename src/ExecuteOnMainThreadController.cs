@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using UnityEngine;
 
 /// <summary>
@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class ExecuteOnMainThreadController : MonoBehaviour
 {
-    public static readonly Queue<Action> ExecuteOnMainThread = new Queue<Action>();
+    public static readonly ConcurrentQueue<Action> ExecuteOnMainThread = new ConcurrentQueue<Action>();
 
     static ExecuteOnMainThreadController instance;
 
@@ -26,9 +26,10 @@ public class ExecuteOnMainThreadController : MonoBehaviour
 
     void Update()
     {
-        while (ExecuteOnMainThread.Count > 0)
+        Action action;
+        while (ExecuteOnMainThread.TryDequeue(out action))
         {
-            ExecuteOnMainThread.Dequeue()();
+            action();
         }
     }
 }

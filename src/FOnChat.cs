@@ -1,7 +1,9 @@
 using System;
 using UnityEngine;
 
-/// <summary>The match's chat room on the game server.</summary>
+/// <summary>
+/// The match's chat room on the game server.
+/// </summary>
 public static class FOnChat
 {
     public class ChatStartInformation
@@ -11,11 +13,15 @@ public static class FOnChat
     [Serializable]
     public class ChatMessage
     {
-        /// <summary>Plain text, or an emoticon key such as "::emo1::".</summary>
+        /// <summary>
+        /// Plain text, or an emoticon key such as "::emo1::".
+        /// </summary>
         public string message;
     }
 
-    /// <summary>pushMessage sends to the room; onChat gets each message of the opponent until release.</summary>
+    /// <summary>
+    /// pushMessage sends to the room; onChat gets each message of the opponent until release.
+    /// </summary>
     public static void StartRoom(OnlineChatController controller, ChatStartInformation info, Action<ChatMessage> onChat,
         ref Action<ChatMessage> pushMessage, ref Action release)
     {

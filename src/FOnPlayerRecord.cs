@@ -1,7 +1,9 @@
 using System;
 using UnityEngine;
 
-/// <summary>The player's online record: kept here in FOnUserPref, brought up to date by the server.</summary>
+/// <summary>
+/// The player's online record: kept here in FOnUserPref, brought up to date by the server.
+/// </summary>
 public static class FOnPlayerRecord
 {
     [Serializable]
@@ -10,7 +12,9 @@ public static class FOnPlayerRecord
         public int win;
         public int draw;
         public int lose;
-        /// <summary>Best win streak.</summary>
+        /// <summary>
+        /// Best win streak.
+        /// </summary>
         public int mwin;
         public int kills;
         public int headshot;
@@ -18,7 +22,9 @@ public static class FOnPlayerRecord
         public int best_countdown_score;
     }
 
-    /// <summary>Returns the record kept here; onFresh gets the server's once it arrives.</summary>
+    /// <summary>
+    /// Returns the record kept here; onFresh gets the server's once it arrives.
+    /// </summary>
     public static Records requestPlayerRecord(Action<Records> onFresh)
     {
         OnlineCommunicateLoginController.i.listenOnce("record", (string json) => onFresh(JsonUtility.FromJson<Records>(json)));

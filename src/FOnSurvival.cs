@@ -10,9 +10,13 @@ public static class FOnSurvival
     [Serializable]
     public class SurvivalStartInformation
     {
-        /// <summary>Seconds the match has already run on the server.</summary>
+        /// <summary>
+        /// Seconds the match has already run on the server.
+        /// </summary>
         public float latency;
-        /// <summary>Seconds a countdown match lasts.</summary>
+        /// <summary>
+        /// Seconds a countdown match lasts.
+        /// </summary>
         public float duration;
     }
 
@@ -20,23 +24,31 @@ public static class FOnSurvival
     public class PlayerAddScoreInformation
     {
         public int score;
-        /// <summary>1 headshot, 0 other.</summary>
+        /// <summary>
+        /// 1 headshot, 0 other.
+        /// </summary>
         public byte scoreID;
     }
 
     [Serializable]
     public class PlayerHealthInformation
     {
-        /// <summary>0..1 of full health.</summary>
+        /// <summary>
+        /// 0..1 of full health.
+        /// </summary>
         public float currentHealth;
-        /// <summary>0 damage, 1 headshot, 2 boom, 3 health buff.</summary>
+        /// <summary>
+        /// 0 damage, 1 headshot, 2 boom, 3 health buff.
+        /// </summary>
         public byte healthChangeType;
     }
 
     [Serializable]
     public class PlayerItemInformation
     {
-        /// <summary>0 health, 1 super arrow, 2 shield, 3 freeze.</summary>
+        /// <summary>
+        /// 0 health, 1 super arrow, 2 shield, 3 freeze.
+        /// </summary>
         public byte itemID;
         public float health;
     }

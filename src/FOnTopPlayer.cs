@@ -2,12 +2,16 @@ using System;
 using socketplugin;
 using UnityEngine;
 
-/// <summary>The top players' list from the game server, with the player's own row.</summary>
+/// <summary>
+/// The top players' list from the game server, with the player's own row.
+/// </summary>
 public static class FOnTopPlayer
 {
     public class PlayerInformation
     {
-        /// <summary>From 0; shown as rank + 1.</summary>
+        /// <summary>
+        /// From 0; shown as rank + 1.
+        /// </summary>
         public int rank;
         public string name;
         public string countryCode;
@@ -17,7 +21,9 @@ public static class FOnTopPlayer
     public class PlayerList
     {
         public PlayerInformation[] playersInformation;
-        /// <summary>The player's own row.</summary>
+        /// <summary>
+        /// The player's own row.
+        /// </summary>
         public int playerIndex;
     }
 
@@ -47,7 +53,9 @@ public static class FOnTopPlayer
         playerList = list;
     }
 
-    /// <summary>The ranking the server pushed last; the own row is the one with the player's name.</summary>
+    /// <summary>
+    /// The ranking the server pushed last; the own row is the one with the player's name.
+    /// </summary>
     public static PlayerList getRanking()
     {
         PlayerInformation[] players = ShareNetWork.liranking.ConvertAll(r => new PlayerInformation()

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>The name the player goes by online; empty until one is chosen.</summary>
+/// <summary>
+/// The name the player goes by online; empty until one is chosen.
+/// </summary>
 public static class FOnUsername
 {
     public static string getUsername()

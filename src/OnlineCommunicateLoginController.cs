@@ -5,13 +5,16 @@ using UnityEngine;
 
 /// <summary>
 /// The link to the game server: connects, sends, and hands each message the server sent to its
-/// listeners on the main thread. One object lives across scenes (made by FOnStatus.Init).
+/// listeners on the main thread, through ExecuteOnMainThreadController's queue. One object lives
+/// across scenes (made by FOnStatus.Init).
 /// </summary>
 public class OnlineCommunicateLoginController : MonoBehaviour
 {
     public static OnlineCommunicateLoginController i;
 
-    /// <summary>Called with the rank when the server grants a top-rank reward.</summary>
+    /// <summary>
+    /// Called with the rank when the server grants a top-rank reward.
+    /// </summary>
     public List<OCAction<byte>> onDoneRewarded = new List<OCAction<byte>>();
 
     private List<KeyValuePair<string, Action<string>>> listeners = new List<KeyValuePair<string, Action<string>>>();
@@ -22,6 +25,12 @@ public class OnlineCommunicateLoginController : MonoBehaviour
             return;
         i = new GameObject("OnlineCommunicateLoginController").AddComponent<OnlineCommunicateLoginController>();
         DontDestroyOnLoad(i.gameObject);
+        ExecuteOnMainThreadController.Init();
+        OnlineCommunicateLoginController link = i;
+        ShareNetWork.onReceive = (command, json) =>
+        {
+            ExecuteOnMainThreadController.ExecuteOnMainThread.Enqueue(() => link.receive(command, json));
+        };
     }
 
     public static bool IsConnecting()
@@ -57,7 +66,9 @@ public class OnlineCommunicateLoginController : MonoBehaviour
         listeners.Remove(new KeyValuePair<string, Action<string>>(command, listener));
     }
 
-    /// <summary>Listens for the next message of this command only.</summary>
+    /// <summary>
+    /// Listens for the next message of this command only.
+    /// </summary>
     public void listenOnce(string command, Action<string> listener)
     {
         Action<string> once = null;
@@ -69,22 +80,18 @@ public class OnlineCommunicateLoginController : MonoBehaviour
         listen(command, once);
     }
 
-    void Update()
+    void receive(string command, string json)
     {
-        string command, json;
-        while (ShareNetWork.Receive(out command, out json))
+        if (command == "reward")
         {
-            if (command == "reward")
-            {
-                byte rank = JsonUtility.FromJson<RewardInformation>(json).rank;
-                foreach (var reward in onDoneRewarded.ToArray())
-                    reward.Invoke(rank);
-            }
-            foreach (var listener in listeners.ToArray())
-            {
-                if (listener.Key == command)
-                    listener.Value(json);
-            }
+            byte rank = JsonUtility.FromJson<RewardInformation>(json).rank;
+            foreach (var reward in onDoneRewarded.ToArray())
+                reward.Invoke(rank);
+        }
+        foreach (var listener in listeners.ToArray())
+        {
+            if (listener.Key == command)
+                listener.Value(json);
         }
     }
 

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>The popup over a match whose link was lost; its button reconnects (OnlineReconnectButtonController).</summary>
+/// <summary>
+/// The popup over a match whose link was lost; its button reconnects (OnlineReconnectButtonController).
+/// </summary>
 public class OnlineGameplayReconnectController : MonoBehaviour
 {
     public static void ShowPopup()

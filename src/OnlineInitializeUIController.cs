@@ -7,7 +7,9 @@ using UnityEngine;
 /// </summary>
 public class OnlineInitializeUIController : MonoBehaviour
 {
-    /// <summary>Forces a fresh connection and login, even while still logged in.</summary>
+    /// <summary>
+    /// Forces a fresh connection and login, even while still logged in.
+    /// </summary>
     public static bool ForceInitialize = false;
 
     public OnlineSelectNameController selectName;

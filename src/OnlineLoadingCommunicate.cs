@@ -21,7 +21,9 @@ public static class OnlineLoadingCommunicate
     }
 
     public static long betCoin;
-    /// <summary>0 survival, 1 countdown.</summary>
+    /// <summary>
+    /// 0 survival, 1 countdown.
+    /// </summary>
     public static int mode;
     public static PairedInformation pairedInformation;
 
@@ -43,19 +45,25 @@ public static class OnlineLoadingCommunicate
         OnlineCommunicateLoginController.i.send("pair", new PairRequest() { mode = mode, bet = betCoin });
     }
 
-    /// <summary>The house keeps a tenth of every payout.</summary>
+    /// <summary>
+    /// The house keeps a tenth of every payout.
+    /// </summary>
     public static long taxedCoin(long coin)
     {
         return coin - coin / 10;
     }
 
-    /// <summary>The winner takes both stakes.</summary>
+    /// <summary>
+    /// The winner takes both stakes.
+    /// </summary>
     public static void rewardCoin()
     {
         GamePref.addCoin(taxedCoin(betCoin * 2));
     }
 
-    /// <summary>A draw gives the stake back.</summary>
+    /// <summary>
+    /// A draw gives the stake back.
+    /// </summary>
     public static void refundCoin()
     {
         GamePref.addCoin(taxedCoin(betCoin));

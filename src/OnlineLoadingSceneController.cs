@@ -7,7 +7,9 @@ using UnityEngine;
 public class OnlineLoadingSceneController : MonoBehaviour
 {
     public static OnlineLoadingSceneController instance;
-    /// <summary>While false the scene's computer archers hold their fire.</summary>
+    /// <summary>
+    /// While false the scene's computer archers hold their fire.
+    /// </summary>
     public static bool playing;
 
     void Start()

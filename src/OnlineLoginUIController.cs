@@ -13,7 +13,9 @@ public class OnlineLoginUIController : MonoBehaviour
         public string name;
     }
 
-    /// <summary>The server's answer to the last login; null while logged out.</summary>
+    /// <summary>
+    /// The server's answer to the last login; null while logged out.
+    /// </summary>
     public static LoginInformation successInfo;
 
     public OnlineInitializeUIController initializeView;

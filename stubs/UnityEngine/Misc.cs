@@ -42,7 +42,6 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
-        /// <summary>An empty string gives null, as in Unity.</summary>
         /// <summary>A ScriptableObject from an asset file: its class is named by "m_Script".</summary>
         internal static ScriptableObject FromAsset(string json)
         {
@@ -51,6 +50,7 @@ namespace UnityEngine
             return (ScriptableObject)FromJson(json, type);
         }
 
+        /// <summary>An empty string gives null, as in Unity.</summary>
         public static object FromJson(string json, Type type) { return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options); }
     }
 
@@ -95,8 +95,8 @@ namespace UnityEngine.Assertions
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     /// <summary>Named by an import only.</summary>
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class FormerlySerializedAsAttribute : Attribute { }
 }
 

@@ -1,6 +1,5 @@
 // Stand-in for the socket plugin's client (namespace socketplugin: ShareNetWork, Ranking): one TCP
 // link to the game server, messages as lines "command json", and the shared state the server pushes.
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
@@ -26,7 +25,8 @@ namespace socketplugin
         public static int timesmodenumberonline;
         public static int survalmodenumberonline;
 
-        static readonly ConcurrentQueue<string[]> inbox = new ConcurrentQueue<string[]>();
+        /// <summary>Called with each message's command and JSON, on the link's thread.</summary>
+        public static System.Action<string, string> onReceive;
         static TcpClient client;
         static StreamWriter writer;
         static volatile bool open;
@@ -55,7 +55,7 @@ namespace socketplugin
                 for (string line; (line = reader.ReadLine()) != null;)
                 {
                     int space = line.IndexOf(' ');
-                    if (client == tcp) inbox.Enqueue(space < 0 ? new[] { line, "" } : new[] { line.Substring(0, space), line.Substring(space + 1) });
+                    if (client == tcp) Receive(space < 0 ? line : line.Substring(0, space), space < 0 ? "" : line.Substring(space + 1));
                 }
             }
             catch (IOException) { }
@@ -73,15 +73,11 @@ namespace socketplugin
         }
 
         /// <summary>
-        /// Takes the next message that arrived, if any. Rankings and player counts also update the
-        /// shared state above.
+        /// Hands each message that arrives to onReceive, on the link's own thread. Rankings and player
+        /// counts first update the shared state above.
         /// </summary>
-        public static bool Receive(out string command, out string json)
+        static void Receive(string command, string json)
         {
-            command = json = null;
-            if (!inbox.TryDequeue(out var message)) return false;
-            command = message[0];
-            json = message[1];
             var options = new JsonSerializerOptions { IncludeFields = true };
             if (command == "ranking")
                 liranking = JsonSerializer.Deserialize<List<Ranking>>(json, options);
@@ -91,7 +87,7 @@ namespace socketplugin
                 timesmodenumberonline = count["countdown"];
                 survalmodenumberonline = count["survival"];
             }
-            return true;
+            onReceive?.Invoke(command, json);
         }
 
         public static void Close()
@@ -100,7 +96,6 @@ namespace socketplugin
             var tcp = client;
             client = null;
             tcp?.Close();
-            inbox.Clear();
         }
     }
 }
