@@ -13,23 +13,15 @@ public class BootTests : GameTest
         string loaded = null;
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
 
+        // The wait is on scaled time: a zero time scale holds it back.
+        Time.timeScale = 0f;
+        Host.StepSeconds(5f);
+        Time.timeScale = 1f;
         Host.StepSeconds(1.9f);
         Assert.Null(loaded);
         Host.StepSeconds(0.2f);
         Assert.Equal("Menu", loaded);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.True(loader == null);
-    }
-
-    [Fact]
-    public void BootWaitIsHeldBackByAZeroTimeScale()
-    {
-        var loader = Make<LoadScence>();
-        Set(loader, "WaitTime", 1f);
-        Set(loader, "ScenceName", "Menu");
-        Time.timeScale = 0f;
-
-        Host.StepSeconds(5f);
-        Assert.Equal("", SceneManager.GetActiveScene().name);
     }
 }

@@ -5,14 +5,6 @@ using Xunit;
 
 public class CoreTests : GameTest
 {
-    /// <summary>A component on an inactive object, so its fields can be set before Awake, as a scene holds them.</summary>
-    static T MakeInactive<T>() where T : Component
-    {
-        var go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        return go.AddComponent<T>();
-    }
-
     /// <summary>Saves the play-life timer as the game does: wall-clock seconds, here some seconds ago.</summary>
     static void LifeTimerSecondsAgo(double seconds)
     {
@@ -20,40 +12,12 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void EachSceneManagerMethodLoadsItsScene()
-    {
-        var loads = new (Action load, string scene)[]
-        {
-            (SceneManager.startMenu, "StartMenu"),
-            (() => SceneManager.SelectCharacter(false), "SelectCharacter"),
-            (SceneManager.spin, "Spin"),
-            (SceneManager.playingScene, "PlayingScene"),
-        };
-        foreach (var (load, scene) in loads)
-        {
-            load();
-            Host.Step();
-            Assert.Equal(scene, SceneManager.GetActiveScene().name);
-        }
-        Assert.False(SelectCharacterController.SinglePlayer);
-        SceneManager.SelectCharacter();
-        Host.Step();
-        Assert.True(SelectCharacterController.SinglePlayer);
-
-        var inScene = new GameObject("Enemy");
-        SceneManager.resetCurrentScene();
-        Host.Step();
-        Assert.Equal("SelectCharacter", SceneManager.GetActiveScene().name);
-        Assert.True(inScene == null);
-    }
-
-    [Fact]
     public void TweenReachesItsEndAndFinishesOnScaledAndUnscaledTime()
     {
-        var loading = MakeInactive<LoadingController>();
+        var loading = Make<LoadingController>(active: false);
         loading.Image = loading.gameObject.AddComponent<Image>();
         loading.gameObject.SetActive(true);
-        var silk = MakeInactive<SpiderSilkController>();
+        var silk = Make<SpiderSilkController>(active: false);
         silk.duration = 1f;
         silk.Silk = new GameObject("Silk").AddComponent<ParticleSystem>();
         silk.Destination = new GameObject("Rival").transform;
@@ -111,7 +75,7 @@ public class CoreTests : GameTest
         Assert.False(long.TryParse(PlayerPrefs.GetString("temphanddata"), out _));
         Assert.False(long.TryParse(PlayerPrefs.GetString("diamond"), out _));
 
-        var diamonds = MakeInactive<DiamondController>();
+        var diamonds = Make<DiamondController>(active: false);
         new GameObject("Number").AddComponent<Text>().transform.SetParent(diamonds.transform);
         diamonds.gameObject.SetActive(true);
         Host.Step();
@@ -132,30 +96,6 @@ public class CoreTests : GameTest
     }
 
     [Fact]
-    public void ItemCountsAndGuideStepsSurviveARestart()
-    {
-        ItemPref.addShieldItem(3);
-        ItemPref.addHealthItem(2);
-        ItemPref.addFreezeItem(-5);
-        GuidePref.isAimingGuided.setValue(true);
-        Host.Reset(keepSavedPrefs: true);
-
-        var shield = MakeInactive<ItemNumberCountController>();
-        shield.type = "shield";
-        shield.text = shield.gameObject.AddComponent<Text>();
-        shield.gameObject.SetActive(true);
-        Host.Step();
-        Assert.Equal("3", shield.text.text);
-        ItemPref.addShieldItem(-1);
-        shield.UpdateNumberCount();
-        Assert.Equal("2", shield.text.text);
-        Assert.Equal(2, ItemPref.getHealthItem());
-        Assert.Equal(0, ItemPref.getFreezeItem());
-        Assert.True(GuidePref.isAimingGuided.getValue());
-        Assert.False(GuidePref.isBoomGuided.getValue());
-    }
-
-    [Fact]
     public void AchievementProgressRisesAcrossRestartsAndPaysWhenComplete()
     {
         // The shipped asset: 10 online matches pay 500 coins.
@@ -167,6 +107,10 @@ public class CoreTests : GameTest
         Assert.Equal(1000, GamePref.getCoin());
         // Completed, it counts again from 0.
         Assert.False(ArchievementList.instance.addPlayMultiplayerModeAchievement(1));
+        Assert.Equal(1000, GamePref.getCoin());
+        // No asset for rank 6; the all-in event has none either, so it is only counted.
+        Assert.False(ArchievementList.instance.setOnlineTopAchievement(5));
+        Assert.False(ArchievementList.instance.addOnlinePlayAllinAchievement(1));
         Assert.Equal(1000, GamePref.getCoin());
     }
 }

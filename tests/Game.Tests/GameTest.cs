@@ -30,11 +30,29 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>A live GameObject with one component, as a scene would hold it.</summary>
-    protected static T Make<T>(string name = null, Transform parent = null) where T : Component
+    protected static T Make<T>(string name = null, Transform parent = null, bool active = true) where T : Component
     {
         var go = new GameObject(name ?? typeof(T).Name);
         if (parent != null) go.transform.SetParent(parent, false);
+        go.SetActive(active);
         return go.AddComponent<T>();
+    }
+
+    /// <summary>An object at a path of names below root, made as needed, with a component.</summary>
+    protected static T At<T>(Transform root, string path) where T : Component
+    {
+        foreach (var name in path.Split('/'))
+            root = root.Find(name) ?? Make<Transform>(name, root);
+        return root.GetComponent<T>() ?? root.gameObject.AddComponent<T>();
+    }
+
+    /// <summary>The "Background Music" prefab: the menu's and the match's audio sources.</summary>
+    protected static void Music()
+    {
+        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
+        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
+        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
+        Host.RegisterAsset("Background Music", music);
     }
 
     /// <summary>What the boot scene keeps for the whole run (ads, billing, the Android bridge, the ad
@@ -51,12 +69,19 @@ public abstract class GameTest : IDisposable
         return canvas;
     }
 
+    /// <summary>A prefab under its Resources path, with these components.</summary>
+    protected static GameObject Prefab(string path, params Type[] components)
+    {
+        var go = Host.NewPrefab(path);
+        foreach (var type in components) go.AddComponent(type);
+        Host.RegisterAsset(path, go);
+        return go;
+    }
+
     /// <summary>A popup prefab under its Resources path.</summary>
     protected static T Prefab<T>(string path) where T : Component
     {
-        var component = Popup<T>(Host.NewPrefab(path));
-        Host.RegisterAsset(path, component);
-        return component;
+        return Popup<T>(Prefab(path));
     }
 
     /// <summary>A popup on an object: the component, its Popup and Animator, and blank UI.</summary>
@@ -78,11 +103,10 @@ public abstract class GameTest : IDisposable
             if (field.GetValue(component) != null || type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) continue;
             if (type.IsArray)
                 field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
-            else if (typeof(Component).IsAssignableFrom(type))
+            else if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
             {
-                var child = new GameObject(field.Name);
-                child.transform.SetParent(component.transform, false);
-                field.SetValue(component, type == typeof(Transform) ? child.transform : child.AddComponent(type));
+                var child = Make<Transform>(field.Name, component.transform).gameObject;
+                field.SetValue(component, type == typeof(GameObject) ? child : (object)child.AddComponent(type));
             }
         }
         foreach (var field in component.GetType().GetFields())
@@ -92,12 +116,9 @@ public abstract class GameTest : IDisposable
     /// <summary>A component on a new object whose UI is filled before it wakes, as a scene holds it.</summary>
     protected static T Filled<T>(string name, Transform parent = null) where T : Component
     {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        go.transform.SetParent(parent, false);
-        var component = go.AddComponent<T>();
+        var component = Make<T>(name, parent, false);
         Fill(component);
-        go.SetActive(true);
+        component.gameObject.SetActive(true);
         return component;
     }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,41 +10,6 @@ public class GameplayTests : GameTest
 {
     // ---- the objects the prefabs and scene files hold, built with the game's classes ----
 
-    static GameObject Part(string name, Transform parent, float width = 100, float height = 100)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        ((RectTransform)go.transform).sizeDelta = new Vector2(width, height);
-        return go;
-    }
-
-    /// <summary>A GameObject at a path of names below root, made as needed.</summary>
-    static GameObject At(Transform root, string path)
-    {
-        foreach (var name in path.Split('/'))
-            root = root.Find(name) ?? Part(name, root).transform;
-        return root.gameObject;
-    }
-
-    static GameObject Prefab(string name, params Type[] components)
-    {
-        var go = Host.NewPrefab(name);
-        foreach (var type in components) go.AddComponent(type);
-        Host.RegisterAsset(name, go);
-        return go;
-    }
-
-    /// <summary>Gives every empty UI field of a component a child of its own, as a scene file would.</summary>
-    static new void Fill(Component owner)
-    {
-        foreach (var field in owner.GetType().GetFields().Where(f => f.GetValue(owner) == null))
-        {
-            if (field.FieldType == typeof(Text)) field.SetValue(owner, Part(field.Name, owner.transform).AddComponent<Text>());
-            else if (typeof(Transform).IsAssignableFrom(field.FieldType)) field.SetValue(owner, Part(field.Name, owner.transform).transform);
-            else if (field.FieldType == typeof(GameObject)) field.SetValue(owner, Part(field.Name, owner.transform));
-        }
-    }
-
     /// <summary>
     /// The fighter prefab: a health bar, and the archer body with its head, torso, hand and bow,
     /// whose arrows do 40 damage.
@@ -57,15 +21,16 @@ public class GameplayTests : GameTest
         fighter.x2DamageName = new[] { "Head" };
         fighter.dieforCoin = true;
         fighter.destroyDelay = 3;
-        var health = Part("Health", fighter.transform).AddComponent<HealthController>();
-        health.bar = Part("Bar", health.transform).AddComponent<Image>();
-        var body = Part("Body", fighter.transform, 100, 200);
-        body.AddComponent<Animator>();
-        body.AddComponent<StickmanStartGenerator>();
-        var archer = body.AddComponent<StickmanArcherController>();
-        Part("Head", body.transform).AddComponent<BoxCollider2D>();
-        Part("Torso", body.transform).AddComponent<BoxCollider2D>();
-        archer.weapon = Part("Bow", Part("Hand_HHHAND", body.transform).transform).AddComponent<WeaponGenerator>();
+        var health = Make<HealthController>("Health", fighter.transform);
+        health.bar = Make<Image>("Bar", health.transform);
+        var body = Make<RectTransform>("Body", fighter.transform);
+        body.sizeDelta = new Vector2(100, 200);
+        body.gameObject.AddComponent<Animator>();
+        body.gameObject.AddComponent<StickmanStartGenerator>();
+        var archer = body.gameObject.AddComponent<StickmanArcherController>();
+        Make<BoxCollider2D>("Head", body);
+        Make<BoxCollider2D>("Torso", body);
+        archer.weapon = At<WeaponGenerator>(body, "Hand_HHHAND/Bow");
         archer.weapon.arrowPrefab = (RectTransform)Prefab("Arrow", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ArrowController)).transform;
         return fighter;
     }
@@ -73,26 +38,25 @@ public class GameplayTests : GameTest
     /// <summary>An archer's place: the StickmanUpdater on a side's layer, and its patrol points.</summary>
     static StickmanUpdater Place(string name, Transform parent, string layer)
     {
-        var place = Part(name, parent, 100, 200);
-        place.SetActive(false);
-        var updater = place.AddComponent<StickmanUpdater>();
+        var place = Make<RectTransform>(name, parent, false);
+        place.sizeDelta = new Vector2(100, 200);
+        var updater = place.gameObject.AddComponent<StickmanUpdater>();
         updater.gameObject.layer = LayerMask.NameToLayer(layer);
-        var points = At(parent, "StickmanMovePoint").transform;
-        At(points, "A");
-        At(points, "B").transform.localPosition = new Vector3(0, 200);
+        At<Transform>(parent, "StickmanMovePoint/A");
+        At<Transform>(parent, "StickmanMovePoint/B").localPosition = new Vector3(0, 200);
         return updater;
     }
 
     /// <summary>A spawner of archers, its first child the template; forGuide ones stand still.</summary>
     static AutomaticSpawnController Spawner(Transform parent, bool forGuide)
     {
-        var go = Part(forGuide ? "Target" : "Spawner", parent, 300, 400);
-        go.SetActive(false);
-        go.transform.localPosition = new Vector3(400, 0);
-        var template = Place("Enemy", go.transform, "StickmanB");
+        var go = Make<RectTransform>(forGuide ? "Target" : "Spawner", parent, false);
+        go.sizeDelta = new Vector2(300, 400);
+        go.localPosition = new Vector3(400, 0);
+        var template = Place("Enemy", go, "StickmanB");
         template.transform.localScale = new Vector3(-1, 1, 1);
         if (!forGuide) template.gameObject.AddComponent<AutomaticStickmanController>().stickmanUpdater = template;
-        var spawner = go.AddComponent<AutomaticSpawnController>();
+        var spawner = go.gameObject.AddComponent<AutomaticSpawnController>();
         spawner.forGuide = forGuide;
         return spawner;
     }
@@ -119,81 +83,69 @@ public class GameplayTests : GameTest
         Host.SetBuildScenes("StartMenu", "SelectCharacter", "PlayingScene", "LvLScence", SelectCharacterController.TwoPlayerScene);
         Host.StartScene(scene);
         foreach (var weapon in WeaponPref.weapons) Fighter(weapon.resourceName);
-        Part("number", Prefab("CoinTake", typeof(CoinTakeController)).transform).AddComponent<Text>();
+        Make<Text>("number", Prefab("CoinTake", typeof(CoinTakeController)).transform);
         Prefab("freeze", typeof(FreezeElement));
         Prefab("shield", typeof(ShieldController), typeof(AudioSource), typeof(CircleCollider2D));
-        Part("BloodParticleSystem", Prefab("Blood", typeof(BloodController)).transform).AddComponent<ParticleSystem>();
+        Make<ParticleSystem>("BloodParticleSystem", Prefab("Blood", typeof(BloodController)).transform);
         foreach (var package in ShopItemPackagesPref.packages)
         {
             var script = ScriptableObject.CreateInstance<WeaponsPackage>();
             script.weapons = new string[0];
             Host.RegisterAsset("script_" + package.resourceName, script);
         }
-        var music = Prefab("Background Music", typeof(AudioSource), typeof(BackgroundAudioController)).GetComponent<BackgroundAudioController>();
-        music.AudioSource = music.GameplayAudioSource = music.GetComponent<AudioSource>();
+        Music();
 
-        var root = Part("Canvas", null, 1280, 720);
-        root.SetActive(false);
-        root.AddComponent<Canvas>();
-        canvas = root.transform;
-        var coins = Part("Coins", canvas);
-        Part("Icon", coins.transform).AddComponent<Image>();
-        Part("Number", coins.transform).AddComponent<Text>();
-        coins.AddComponent<CoinController>();
-        Part("Score", canvas).AddComponent<ScoreBarController>().text = Part("Text", canvas).AddComponent<Text>();
-        Part("Ads", canvas).AddComponent<AdsManager>();
+        canvas = Make<Canvas>("Canvas", null, false).transform;
+        ((RectTransform)canvas).sizeDelta = new Vector2(1280, 720);
+        At<Image>(canvas, "Coins/Icon");
+        At<Text>(canvas, "Coins/Number");
+        At<CoinController>(canvas, "Coins");
+        Make<ScoreBarController>("Score", canvas).text = Make<Text>("Text", canvas);
+        Make<AdsManager>("Ads", canvas);
         var sdk = new GameObject("SDK");
         sdk.AddComponent<SDKManager>();
         sdk.AddComponent<ShowAds>();
 
-        psc = Part("Playing", canvas).AddComponent<PlayingSceneController>();
-        var player = Part("Player", canvas);
-        player.SetActive(false);
-        player.transform.localPosition = new Vector3(-400, 0);
-        var updater = Place("Stickman", player.transform, "StickmanA");
+        psc = Make<PlayingSceneController>("Playing", canvas);
+        var player = Make<Transform>("Player", canvas, false);
+        player.localPosition = new Vector3(-400, 0);
+        var updater = Place("Stickman", player, "StickmanA");
         updater.gameObject.SetActive(true);
-        Part("Console", player.transform).AddComponent<DragConsoleController>().stickmanUpdater = updater;
-        psc.playerPrefab = player.transform;
+        Make<DragConsoleController>("Console", player).stickmanUpdater = updater;
+        psc.playerPrefab = player;
         var spawner = Spawner(canvas, false);
         Host.AddPersistentListener(spawner.dieEvent, psc.addScore);
         spawner.gameObject.SetActive(true);
-        var two = Part("TwoAutomaticStickman", canvas);
-        Part("Left", two.transform);
-        Part("Right", two.transform);
-        psc.barrierPanel = Part("Barrier", canvas).transform;
-        psc.barrierPanel.gameObject.AddComponent<Animator>();
-        psc.barrierPanel.gameObject.SetActive(false);
-        psc.videoRewardSpawner = Part("VideoSpawner", canvas, 200, 200).AddComponent<ItemSpawnController>();
+        At<Transform>(canvas, "TwoAutomaticStickman/Left");
+        At<Transform>(canvas, "TwoAutomaticStickman/Right");
+        psc.barrierPanel = Make<Animator>("Barrier", canvas, false).transform;
+        psc.videoRewardSpawner = Make<ItemSpawnController>("VideoSpawner", canvas);
+        ((RectTransform)psc.videoRewardSpawner.transform).sizeDelta = new Vector2(200, 200);
         psc.videoRewardSpawner.itemPrefab = Prefab("VideoItem", typeof(BoxCollider2D)).transform;
         psc.saveMeMenu = Menu<SaveMeMenuController>("SaveMe");
         psc.saveMeMenu2 = Menu<SaveMeMenuController2>("SaveMe2");
-        var revive = Part("Revive", psc.saveMeMenu.transform);
-        revive.AddComponent<Button>();
-        revive.AddComponent<btnClick>().m_type = ClickType.FreeAlive;
+        Make<Button>("Revive", psc.saveMeMenu.transform).gameObject.AddComponent<btnClick>().m_type = ClickType.FreeAlive;
         psc.gameOverMenu = Menu<GameOverMenuController>("GameOver");
         foreach (var path in new[] { "Param/Score/Text", "Param/Score/Value", "Param/Best/Text", "Param/Best/Value", "Param/Coin/Value" })
-            At(psc.gameOverMenu.transform, path).AddComponent<Text>();
-        At(psc.gameOverMenu.transform, "Firework").SetActive(false);
-        At(psc.gameOverMenu.transform, "Buttons/Next");
-        psc.gameOverMenu.TitleTransform = (RectTransform)At(psc.gameOverMenu.transform, "Title").AddComponent<Text>().transform;
-        psc.gameOverMenu.X2Tranform = (RectTransform)At(psc.gameOverMenu.transform, "X2").transform;
-        var items = Part("Items", canvas).AddComponent<ItemPanelController>();
-        Fill(items);
+            At<Text>(psc.gameOverMenu.transform, path);
+        At<Transform>(psc.gameOverMenu.transform, "Firework").gameObject.SetActive(false);
+        At<Transform>(psc.gameOverMenu.transform, "Buttons/Next");
+        psc.gameOverMenu.TitleTransform = (RectTransform)At<Text>(psc.gameOverMenu.transform, "Title").transform;
+        psc.gameOverMenu.X2Tranform = At<RectTransform>(psc.gameOverMenu.transform, "X2");
+        Filled<ItemPanelController>("Items", canvas);
         if (scene == "LvLScence")
         {
-            var level = Part("Level", canvas).AddComponent<LvLManager>();
-            level.ScoreTxt = Part("Score", level.transform);
+            var level = Make<LvLManager>("Level", canvas);
+            level.ScoreTxt = Make<Transform>("Score", level.transform).gameObject;
             Fill(level);
         }
-        root.SetActive(true);
+        canvas.gameObject.SetActive(true);
         return psc;
     }
 
     T Menu<T>(string name) where T : Component
     {
-        var menu = Part(name, canvas);
-        menu.SetActive(false);
-        var controller = menu.AddComponent<T>();
+        var controller = Make<T>(name, canvas, false);
         Fill(controller);
         return controller;
     }
@@ -331,18 +283,15 @@ public class GameplayTests : GameTest
 
     static LvLSelectManager LevelSelect()
     {
-        var page = Part("Levels", null);
-        page.SetActive(false);
-        var select = page.AddComponent<LvLSelectManager>();
+        var select = Make<LvLSelectManager>("Levels", null, false);
         Fill(select);
         for (int i = 0; i < 10; i++)
         {
-            var button = Part("Level", select.Content);
-            Part("Number", button.transform).AddComponent<Text>();
-            Part("Lock", button.transform);
-            button.AddComponent<Button>();
+            var button = Make<Button>("Level", select.Content);
+            At<Text>(button.transform, "Number");
+            At<Transform>(button.transform, "Lock");
         }
-        page.SetActive(true);
+        select.gameObject.SetActive(true);
         return select;
     }
 
@@ -491,9 +440,7 @@ public class GameplayTests : GameTest
     public void PauseStopsTheArchersUntilResumed()
     {
         Playing();
-        var pause = Part("Pause", canvas);
-        pause.SetActive(false);
-        pause.AddComponent<PauseMenuController>();
+        var pause = Make<PauseMenuController>("Pause", canvas, false).gameObject;
         Host.Step(2);
         pause.SetActive(true);
         Assert.Equal(0f, Time.timeScale);
@@ -514,11 +461,13 @@ public class GameplayTests : GameTest
         Resources.Load<StickmanArcherCharacter>("StickmanArcher1").forceUseItem = false;
         Host.Step(2);
         var items = Object.FindObjectOfType<ItemPanelController>();
+        var shields = Filled<ItemNumberCountController>("Shields", items.transform);
+        shields.type = "shield";
         Shoot();
         var arrow = Arrow(psc.player.archer);
         foreach (var name in new[] { "Shield", "Health", "Freeze", "SuperArrow" })
         {
-            var item = Part(name, canvas).AddComponent<BoxCollider2D>();
+            var item = Make<BoxCollider2D>(name, canvas);
             item.isTrigger = true;
             Send(arrow, "OnTriggerEnter2D", item);
             Assert.False(item.enabled);
@@ -526,6 +475,7 @@ public class GameplayTests : GameTest
         Host.StepSeconds(0.6f);
         Assert.Null(canvas.Find("Shield"));
         Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { ItemPref.getShieldItem(), ItemPref.getHealthItem(), ItemPref.getFreezeItem(), ItemPref.getSuperDamageItem() });
+        Assert.Equal("1", shields.text.text);
 
         items.useHealth();
         Assert.Equal(1, ItemPref.getHealthItem());
@@ -542,6 +492,7 @@ public class GameplayTests : GameTest
         items.useSuperArrow();
         Assert.Equal(1, psc.player.archer.superArrow);
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { ItemPref.getShieldItem(), ItemPref.getHealthItem(), ItemPref.getFreezeItem(), ItemPref.getSuperDamageItem() });
+        Assert.Equal("0", shields.text.text);
 
         int arrows = Object.FindObjectsOfType<ArrowController>().Length;
         Shoot();
@@ -654,33 +605,26 @@ public class GameplayTests : GameTest
 
     // ---- 33: tutorial ----
 
-    static GameObject Step(Transform parent, string name)
-    {
-        var step = Part(name, parent);
-        step.SetActive(false);
-        return step;
-    }
-
     /// <summary>The playing scene's guide: aim (a guide spawner), bomb, item steps and the item panel.</summary>
     GamePlayGuideController Tutorial()
     {
         Playing();
         Host.Step(2);
-        var steps = Part("Guides", canvas).transform;
-        var guide = Step(canvas, "Guide").AddComponent<GamePlayGuideController>();
-        guide.aimGuide = Step(steps, "Aim").AddComponent<AimingGuideController>();
+        var steps = Make<Transform>("Guides", canvas);
+        var guide = Make<GamePlayGuideController>("Guide", canvas, false);
+        guide.aimGuide = Make<AimingGuideController>("Aim", steps, false);
         guide.aimGuide.target = Spawner(guide.aimGuide.transform, true);
         guide.aimGuide.target.gameObject.SetActive(true);
-        guide.boomGuide = Step(steps, "Boom").AddComponent<BoomGuideController>();
-        var bomb = Part("Bomb", guide.boomGuide.transform);
-        bomb.transform.position = Enemy().archer.transform.position;
-        bomb.AddComponent<CollisionCallback2D>();
-        guide.boomGuide.boom = bomb.AddComponent<BoomController>();
-        guide.superDamageGuide = Step(steps, "Item").AddComponent<SuperDamageGuideController>();
-        guide.superDamageGuide.superArrowButton = Part("SuperArrow", guide.superDamageGuide.transform).AddComponent<Button>();
-        guide.itemPanelButton = Part("ItemButton", canvas).AddComponent<ItemPanelButton>();
-        guide.itemPanelButton.panel = Step(canvas, "Panel").transform;
-        guide.congratulationView = Step(canvas, "Congratulation").transform;
+        guide.boomGuide = Make<BoomGuideController>("Boom", steps, false);
+        var bomb = Make<Transform>("Bomb", guide.boomGuide.transform);
+        bomb.position = Enemy().archer.transform.position;
+        bomb.gameObject.AddComponent<CollisionCallback2D>();
+        guide.boomGuide.boom = bomb.gameObject.AddComponent<BoomController>();
+        guide.superDamageGuide = Make<SuperDamageGuideController>("Item", steps, false);
+        guide.superDamageGuide.superArrowButton = Make<Button>("SuperArrow", guide.superDamageGuide.transform);
+        guide.itemPanelButton = Make<ItemPanelButton>("ItemButton", canvas);
+        guide.itemPanelButton.panel = Make<Transform>("Panel", canvas, false);
+        guide.congratulationView = Make<Transform>("Congratulation", canvas, false);
         guide.gameObject.SetActive(true);
         return guide;
     }
@@ -737,14 +681,15 @@ public class GameplayTests : GameTest
     {
         var camera = new GameObject("Camera").AddComponent<Camera>();
         camera.tag = "MainCamera";
-        var steps = Part("Guides", null).transform;
-        var other = Part("Other", steps);
-        var play = Step(steps, "Play").AddComponent<PlayButtonGuideController>();
+        var steps = Make<Transform>("Guides");
+        var other = Make<Transform>("Other", steps).gameObject;
+        var play = Make<PlayButtonGuideController>("Play", steps, false);
         play.onGuideCompleted = new UnityEngine.Events.UnityEvent();
-        play.playTouchGuideButton = Part("PlayButton", play.transform, 2, 2).AddComponent<RectTransformTouch>();
+        play.playTouchGuideButton = Make<RectTransformTouch>("PlayButton", play.transform);
+        ((RectTransform)play.playTouchGuideButton.transform).sizeDelta = new Vector2(2, 2);
         play.playTouchGuideButton.onTouchDown = new UnityEngine.Events.UnityEvent();
-        play.playTouchGuideView = Step(play.transform, "Hand").transform;
-        var menu = Step(null, "Menu").AddComponent<StartMenuGuideController>();
+        play.playTouchGuideView = Make<Transform>("Hand", play.transform, false);
+        var menu = Make<StartMenuGuideController>("Menu", null, false);
         menu.playButtonGuide = play;
         menu.gameObject.SetActive(true);
         Host.Step(2);
@@ -766,13 +711,12 @@ public class GameplayTests : GameTest
             var image = Prefab(armor.animationImage, typeof(ShopCharacterAnimationImageController)).GetComponent<ShopCharacterAnimationImageController>();
             image.MainGrapic = image.transform;
         }
-        var scene = Step(null, "SelectCharacter");
-        var view = Part("View", scene.transform).AddComponent<CharacterViewController>();
-        Fill(view);
-        var select = scene.AddComponent<SelectCharacterController>();
+        var scene = Make<Transform>("SelectCharacter", null, false);
+        var view = Filled<CharacterViewController>("View", scene);
+        var select = scene.gameObject.AddComponent<SelectCharacterController>();
         select.view = view;
-        select.levelSelect = Step(scene.transform, "Levels");
-        scene.SetActive(true);
+        select.levelSelect = Make<Transform>("Levels", scene, false).gameObject;
+        scene.gameObject.SetActive(true);
         Host.Step();
         return select;
     }

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Threading;
 using socketplugin;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using SceneLoader = UnityEngine.SceneManagement.SceneManager;
@@ -61,14 +60,11 @@ public class OnlineTests : GameTest, IDisposable
         };
         var stickman = Host.NewPrefab("Stickman");
         stickman.AddComponent<StickmanArcherCharacter>();
-        Part<HealthController>(stickman.transform, "Health").bar = Part<Image>(stickman.transform);
-        Part<Animator>(stickman.transform, "Archer").gameObject.AddComponent<StickmanArcherController>();
+        Make<HealthController>("Health", stickman.transform).bar = Make<Image>(null, stickman.transform);
+        Make<Animator>("Archer", stickman.transform).gameObject.AddComponent<StickmanArcherController>();
         Host.RegisterAsset(WeaponPref.getCurrentActiveWeapon().resourceName, stickman);
         Host.RegisterAsset("shield", Host.NewPrefab("shield").AddComponent<ShieldController>());
-        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
-        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
-        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
-        Host.RegisterAsset("Background Music", music);
+        Music();
         GamePref.addCoin(4500);
         // The ad helper the boot scene keeps alive.
         new GameObject("Ads").AddComponent<ShowAds>();
@@ -84,34 +80,6 @@ public class OnlineTests : GameTest, IDisposable
 
     // ---- the host's part ----
 
-    static T Part<T>(Transform parent, string name = null, bool active = true) where T : Component
-    {
-        var go = new GameObject(name ?? typeof(T).Name);
-        go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        return go.AddComponent<T>();
-    }
-
-    static Transform Node(Transform parent, string name, bool active = true)
-    {
-        return Part<CanvasGroup>(parent, name, active).transform;
-    }
-
-    static Popup MakePopup(Transform parent)
-    {
-        var popup = Part<Popup>(parent, "Popup", false);
-        popup.gameObject.AddComponent<Animator>();
-        popup.popupEvent = new Popup.Event { onPotentialShow = new UnityEvent(), onShow = new UnityEvent(), onPotentialHide = new UnityEvent(), onHide = new UnityEvent() };
-        return popup;
-    }
-
-    /// <summary>Fills every Text field of a view with its own label.</summary>
-    static void Texts(Component view)
-    {
-        foreach (var f in view.GetType().GetFields().Where(f => f.FieldType == typeof(Text)))
-            f.SetValue(view, Part<Text>(view.transform, f.Name));
-    }
-
     static Transform Canvas()
     {
         var root = new GameObject("Canvas");
@@ -124,45 +92,41 @@ public class OnlineTests : GameTest, IDisposable
     {
         var t = Canvas();
         var l = new Lobby();
-        l.scene = Part<OnlineSelectPlayModeSceneController>(t);
-        var initialize = l.scene.initializeView = Part<OnlineInitializeUIController>(t, null, false);
-        var login = initialize.loginView = Part<OnlineLoginUIController>(initialize.transform);
-        l.name = initialize.selectName = Part<OnlineSelectNameController>(t, null, false);
+        l.scene = Make<OnlineSelectPlayModeSceneController>(null, t);
+        var initialize = l.scene.initializeView = Make<OnlineInitializeUIController>(null, t, false);
+        var login = initialize.loginView = Make<OnlineLoginUIController>(null, initialize.transform);
+        l.name = initialize.selectName = Make<OnlineSelectNameController>(null, t, false);
         l.name.inputField = l.name.gameObject.AddComponent<InputField>();
-        l.reconnect = initialize.reconnectView = Part<Button>(t, "Reconnect", false).transform;
-        l.mode = login.selectMode = Part<OnlineSelectModeController>(t, null, false);
+        l.reconnect = initialize.reconnectView = Make<Button>("Reconnect", t, false).transform;
+        l.mode = login.selectMode = Make<OnlineSelectModeController>(null, t, false);
         login.initializeView = initialize;
-        Texts(l.mode);
-        l.bet = l.scene.betController = l.mode.selectBetView = Part<OnlineSelectBetController>(t, null, false);
+        Fill(l.mode);
+        l.bet = l.scene.betController = l.mode.selectBetView = Make<OnlineSelectBetController>(null, t, false);
         l.bet.selectMode = l.mode;
-        l.notEnoughCoin = l.bet.notEnoughCoinPopup = Part<OnlineSelectBetNotEnoughCoinController>(t);
-        l.notEnoughCoin.Description = Part<Text>(t);
-        l.notEnoughCoin.popup = MakePopup(t);
+        l.notEnoughCoin = l.bet.notEnoughCoinPopup = Make<OnlineSelectBetNotEnoughCoinController>(null, t);
+        l.notEnoughCoin.Description = Make<Text>(null, t);
+        l.notEnoughCoin.popup = Make<Animator>("Popup", t, false).gameObject.AddComponent<Popup>();
 
-        l.top = Part<OnlineTopPlayerController>(t);
+        l.top = Make<OnlineTopPlayerController>(null, t);
         l.top.gameObject.AddComponent<Animator>();
-        l.top.panel = Part<Image>(t).transform;
-        var scroll = Part<ScrollRect>(t);
-        l.arranger = l.top.arranger = Part<OnlineTopPlayerArranger>(scroll.transform);
+        l.top.panel = Make<Image>(null, t).transform;
+        var scroll = Make<ScrollRect>(null, t);
+        l.arranger = l.top.arranger = Make<OnlineTopPlayerArranger>(null, scroll.transform);
         scroll.content = l.arranger.rectTransform;
         l.arranger.space = 60;
         l.arranger.player = Row(l.arranger.transform);
         l.arranger.anotherPlayer = Row(l.arranger.transform);
 
-        l.records = Part<OnlinePlayerRecordController>(t, null, false);
-        Texts(l.records);
-        l.records.NormalCurrency = Part<Image>(l.records.transform).transform;
-        l.records.VIPCurrency = Part<Image>(l.records.transform).transform;
+        l.records = Make<OnlinePlayerRecordController>(null, t, false);
+        Fill(l.records);
         t.gameObject.SetActive(true);
         return l;
     }
 
     static OnlineTopPlayerItemController Row(Transform parent)
     {
-        var row = Part<OnlineTopPlayerItemController>(parent);
-        Texts(row);
-        row.flag = Part<Image>(row.transform);
-        row.background = Part<Image>(row.transform);
+        var row = Make<OnlineTopPlayerItemController>(null, parent);
+        Fill(row);
         row.backgroundSprite = new[] { Sprite.Create(null, new Rect(), Vector2.zero) };
         row.rankIndexs = new[] { row.transform };
         row.maxNameSize = 10;
@@ -173,43 +137,44 @@ public class OnlineTests : GameTest, IDisposable
     {
         var t = Canvas();
         var m = new Match();
-        Part<LoadInitializedValue>(t);
-        var s = m.scene = Part<OnlineSurvivalSceneController>(t);
-        Part<ScoreBarController>(t).text = Part<Text>(t);
-        s.barrierPanel = Part<Animator>(t, "Barrier", false).transform;
-        var player = Node(Node(t, "Players"), "Player", false);
-        var updater = Part<StickmanUpdater>(player);
+        Make<LoadInitializedValue>(null, t);
+        var s = m.scene = Make<OnlineSurvivalSceneController>(null, t);
+        Make<ScoreBarController>(null, t).text = Make<Text>(null, t);
+        s.barrierPanel = Make<Animator>("Barrier", t, false).transform;
+        var player = At<Transform>(t, "Players/Player");
+        player.gameObject.SetActive(false);
+        var updater = Make<StickmanUpdater>(null, player);
         updater.gameObject.layer = LayerMask.NameToLayer("StickmanA");
-        Part<DragConsoleController>(player).stickmanUpdater = updater;
+        Make<DragConsoleController>(null, player).stickmanUpdater = updater;
         s.playerPrefab = player;
-        var v = m.view = s.scoreView = Part<CountdownScoreViewController>(t);
-        Texts(v);
-        v.playerHealth.bar = Part<Image>(t);
-        v.competitorHealth.bar = Part<Image>(t);
-        v.playerEffects.animator = Part<Animator>(t);
-        v.competitorEffects.animator = Part<Animator>(t);
-        s.playerLoading = Part<LoadingController>(t);
-        s.playerLoading.Image = Part<Image>(t);
-        s.countupView = Part<CountupController>(t);
-        s.countupView.text = Part<Text>(t);
-        s.serverCommunicate = Part<OnlineSurvivalCommunicate>(t);
+        var v = m.view = s.scoreView = Make<CountdownScoreViewController>(null, t);
+        Fill(v);
+        v.playerHealth.bar = Make<Image>(null, t);
+        v.competitorHealth.bar = Make<Image>(null, t);
+        v.playerEffects.animator = Make<Animator>(null, t);
+        v.competitorEffects.animator = Make<Animator>(null, t);
+        s.playerLoading = Make<LoadingController>(null, t);
+        s.playerLoading.Image = Make<Image>(null, t);
+        s.countupView = Make<CountupController>(null, t);
+        s.countupView.text = Make<Text>(null, t);
+        s.serverCommunicate = Make<OnlineSurvivalCommunicate>(null, t);
         // A serializable field of a scene component is never null in Unity.
         s.serverCommunicate.startInformation = new FOnSurvival.SurvivalStartInformation();
-        m.intro = s.startMatch = Part<StartMatchController>(t, null, false);
-        m.intro.text = Part<Text>(m.intro.transform);
-        m.result = s.gameOverMenu = Part<OnlineSurvivalGameOverController>(t, null, false);
-        Texts(m.result);
+        m.intro = s.startMatch = Make<StartMatchController>(null, t, false);
+        m.intro.text = Make<Text>(null, m.intro.transform);
+        m.result = s.gameOverMenu = Make<OnlineSurvivalGameOverController>(null, t, false);
+        Fill(m.result);
 
-        var chat = m.chat = Part<OnlineChatController>(t);
-        var panel = chat.viewPanel = Part<OnlineChatViewPanelController>(t);
-        panel.content = Node(panel.transform, "Content");
-        panel.playerMessage = Part<Text>(t, null, false);
-        panel.competitorMessage = Part<Text>(t, null, false);
-        panel.playerEmoticon = Part<Image>(t, null, false);
-        panel.competitorEmoticon = Part<Image>(t, null, false);
-        chat.selectMessage = Part<OnlineChatSelectMessageController>(t);
+        var chat = m.chat = Make<OnlineChatController>(null, t);
+        var panel = chat.viewPanel = Make<OnlineChatViewPanelController>(null, t);
+        panel.content = At<Transform>(panel.transform, "Content");
+        panel.playerMessage = Make<Text>(null, t, false);
+        panel.competitorMessage = Make<Text>(null, t, false);
+        panel.playerEmoticon = Make<Image>(null, t, false);
+        panel.competitorEmoticon = Make<Image>(null, t, false);
+        chat.selectMessage = Make<OnlineChatSelectMessageController>(null, t);
         chat.selectMessage.controller = chat;
-        chat.serverCommunicate = Part<OnlineChatCommunicate>(t);
+        chat.serverCommunicate = Make<OnlineChatCommunicate>(null, t);
         chat.serverCommunicate.controller = chat;
         t.gameObject.SetActive(true);
         return m;
@@ -219,9 +184,9 @@ public class OnlineTests : GameTest, IDisposable
     void BuildCountdown()
     {
         match = BuildMatch();
-        var countdown = Part<OnlineCountdownSceneController>(match.scene.transform.parent);
+        var countdown = Make<OnlineCountdownSceneController>(null, match.scene.transform.parent);
         countdown.serverCommunicate = match.scene.serverCommunicate;
-        countdown.clock = Part<Text>(countdown.transform, "Clock", false).gameObject.AddComponent<CountdownController>();
+        countdown.clock = Make<Text>("Clock", countdown.transform, false).gameObject.AddComponent<CountdownController>();
     }
 
     static string Scene { get { return SceneLoader.GetActiveScene().name; } }
@@ -257,7 +222,7 @@ public class OnlineTests : GameTest, IDisposable
 
     static StickmanArcherCharacter Kill(bool headshot)
     {
-        var enemy = Part<StickmanArcherCharacter>(Canvas());
+        var enemy = Make<StickmanArcherCharacter>(null, Canvas());
         enemy.lastHitHeadshot = headshot;
         return enemy;
     }
@@ -569,9 +534,9 @@ public class OnlineTests : GameTest, IDisposable
     public void OnlineModeSwitchShowsTheOnlineButtonArt()
     {
         var menu = Canvas();
-        var button = Part<OnlineButtonEnableController>(menu);
-        button.OnlineEnable = Part<Image>(button.transform).transform;
-        button.OnlineDisabled = Part<Image>(button.transform).transform;
+        var button = Make<OnlineButtonEnableController>(null, menu);
+        button.OnlineEnable = Make<Image>(null, button.transform).transform;
+        button.OnlineDisabled = Make<Image>(null, button.transform).transform;
         menu.gameObject.SetActive(true);
         Assert.False(button.OnlineEnable.gameObject.activeSelf);
         Assert.True(button.OnlineDisabled.gameObject.activeSelf);

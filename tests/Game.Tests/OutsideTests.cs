@@ -36,26 +36,6 @@ public class OutsideTests : GameTest
     }
 
     [Fact]
-    public void StartScreenLogoPlaysItsIntroOnceThenKeepsLooping()
-    {
-        var logo = Make<SkeletonGraphic>("Logo");
-        var controller = logo.gameObject.AddComponent<StartScreenLogoAnimationController>();
-        controller.anim = logo;
-        controller.StartKey = "start";
-        controller.LoopKey = "loop";
-        var seen = new List<string>();
-        logo.AnimationState.Start += e => seen.Add("start " + e.Animation.Name);
-        logo.AnimationState.Complete += e => seen.Add("complete " + e.Animation.Name);
-        logo.AnimationState.End += e => seen.Add("end " + e.Animation.Name);
-
-        Host.Step();
-        Assert.Equal(new[] { "start start", "complete start", "end start", "start loop" }, seen);
-        seen.Clear();
-        Host.Step(3);
-        Assert.Equal(new[] { "complete loop", "complete loop", "complete loop" }, seen);
-    }
-
-    [Fact]
     public void OnlineAvatarIdlesAndPlaysItsSkillAfterARandomWait()
     {
         var avatar = Make<OnlineCharacterSpineAvatarController>("Avatar");

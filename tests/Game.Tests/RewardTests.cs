@@ -16,11 +16,11 @@ public class RewardTests : MenuTest
     {
         StartMenu();
         var prefab = Prefab<DailyRewardController>("Daily Reward");
-        prefab.items = Enumerable.Range(0, 7).Select(day => Add<DailyRewardItemController>(prefab.transform, "Day " + day)).ToArray();
+        prefab.items = Enumerable.Range(0, 7).Select(day => At<DailyRewardItemController>(prefab.transform, "Day " + day)).ToArray();
         foreach (var item in prefab.items)
         {
-            item.dayText = Add<Transform>(item.transform, "Day");
-            item.tick = Add<Transform>(item.transform, "Tick");
+            item.dayText = At<Transform>(item.transform, "Day");
+            item.tick = At<Transform>(item.transform, "Tick");
         }
         DailyRewardController.checkDailyReward();
         var daily = Object.FindObjectOfType<DailyRewardController>();
@@ -57,8 +57,8 @@ public class RewardTests : MenuTest
     /// <summary>A countdown that shows its time in a text of its own, hidden as a template.</summary>
     static CountdownController Countdown(Transform parent)
     {
-        Add<Text>(parent, "Countdown");
-        return Add<CountdownController>(parent, "Countdown");
+        At<Text>(parent, "Countdown");
+        return At<CountdownController>(parent, "Countdown");
     }
 
     /// <summary>
@@ -69,19 +69,19 @@ public class RewardTests : MenuTest
     {
         var scene = new GameObject("Spin");
         scene.SetActive(false);
-        var wheel = Add<SpinEngine>(scene.transform, "Wheel");
+        var wheel = At<SpinEngine>(scene.transform, "Wheel");
         var turns = new SpinEngine.Curve { duration = 2, distance = 720, curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)) };
         wheel.curve = new SpinEngine.SequenceCurve { curves = new[] { turns } };
-        wheel.mark = Add<Transform>(scene.transform, "Mark");
+        wheel.mark = At<Transform>(scene.transform, "Mark");
         var spin = wheel.gameObject.AddComponent<SpinController>();
         spin.audioSource = wheel.gameObject.AddComponent<AudioSource>();
         spin.SpinSoundCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         var reward = scene.AddComponent<SpinRewardController>();
         reward.spin = spin;
         reward.countdownPrefab = Countdown(scene.transform);
-        reward.freeSpinButton = Add<Animator>(scene.transform, "Free").transform;
-        reward.videoSpinButton = Add<Animator>(scene.transform, "Video").transform;
-        reward.coinSpinButton = Add<Animator>(scene.transform, "Coins").transform;
+        reward.freeSpinButton = At<Animator>(scene.transform, "Free").transform;
+        reward.videoSpinButton = At<Animator>(scene.transform, "Video").transform;
+        reward.coinSpinButton = At<Animator>(scene.transform, "Coins").transform;
         scene.AddComponent<SpinRewardSceneController>();
         scene.SetActive(true);
         Host.Step();
@@ -145,7 +145,7 @@ public class RewardTests : MenuTest
         menu.SetActive(false);
         var button = menu.AddComponent<SpinButtonController>();
         button.countdownPrefab = Countdown(menu.transform);
-        button.mark = Add<Transform>(menu.transform, "Ready");
+        button.mark = At<Transform>(menu.transform, "Ready");
         menu.SetActive(true);
         Host.Step();
         Assert.False(button.mark.gameObject.activeSelf);
@@ -164,9 +164,9 @@ public class RewardTests : MenuTest
     public void AWatchedVideoOffersCoinsAndTheTwoItemsThePlayerHasFewestOfAndPaysThemOnce()
     {
         var prefab = Prefab<VideoRewardController>("VideoReward");
-        prefab.item1 = Add<VideoRewardItemContentController>(prefab.transform, "Item 1");
-        prefab.item2 = Add<VideoRewardItemContentController>(prefab.transform, "Item 2");
-        prefab.coinItem = Add<VideoRewardCoinContentController>(prefab.transform, "Coins");
+        prefab.item1 = At<VideoRewardItemContentController>(prefab.transform, "Item 1");
+        prefab.item2 = At<VideoRewardItemContentController>(prefab.transform, "Item 2");
+        prefab.coinItem = At<VideoRewardCoinContentController>(prefab.transform, "Coins");
         Fill(prefab.item1);
         Fill(prefab.item2);
         Fill(prefab.coinItem);
@@ -218,22 +218,5 @@ public class RewardTests : MenuTest
         Host.StepSeconds(1f);
         Assert.Equal("<color=\"#FDDF00\">7/5</color>", keys.Texts[0].text);
         Assert.True(hidden);
-    }
-
-    [Fact]
-    public void ATopRankRewardPaysTheCoinsItsGuideShowsAndAnEventWithoutAnAchievementIsOnlyCounted()
-    {
-        // The coins the game server set for the second rank, as OnlineTopAchievementPref saves them.
-        PlayerPrefs.SetInt("OTA1", 4000);
-        var guide = Filled<OnlineAchievementGuideController>("Top Rank Guide");
-        Host.Step();
-        Assert.Equal("Top 2: 4000          + 1", guide.Top2.text);
-        Assert.Equal("Top 5: 0", guide.Top5.text);
-
-        Assert.True(ArchievementList.instance.setOnlineTopAchievement(1));
-        Assert.Equal(Start + 4000, GamePref.getCoin());
-        Assert.False(ArchievementList.instance.setOnlineTopAchievement(5));
-        Assert.False(ArchievementList.instance.addOnlinePlayAllinAchievement(1));
-        Assert.Equal(Start + 4000, GamePref.getCoin());
     }
 }

@@ -24,10 +24,7 @@ public class ServicesTests : GameTest
     /// <summary>The coin shop, closed, as the start menu holds it.</summary>
     static ShopCoinController Shop(Transform parent)
     {
-        var go = new GameObject("ShopCoins");
-        go.SetActive(false);
-        go.transform.SetParent(parent, false);
-        var shop = go.AddComponent<ShopCoinController>();
+        var shop = Make<ShopCoinController>("ShopCoins", parent, false);
         shop.collectedCoinSimulate = new GameObject("Coin").AddComponent<CollectedCoinController>();
         return shop;
     }
@@ -171,10 +168,7 @@ public class ServicesTests : GameTest
     public void VipMembershipTakesEffectOnlyWhenPaid()
     {
         Boot();
-        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
-        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
-        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
-        Host.RegisterAsset("Background Music", music);
+        Music();
         // Each start menu asks the store: a saved membership the store does not hold lapses.
         GamePref.UpdateVipMemberStatus(true);
         StartMenuAwake();

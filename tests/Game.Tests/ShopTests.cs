@@ -13,22 +13,6 @@ public abstract class MenuTest : GameTest
     /// <summary>The coins a new player starts with.</summary>
     protected const int Start = 500;
 
-    /// <summary>An object at a path of names below root, made as needed, with a component.</summary>
-    protected static T Add<T>(Transform root, string path) where T : Component
-    {
-        foreach (var name in path.Split('/'))
-        {
-            var child = root.Find(name);
-            if (child == null)
-            {
-                child = new GameObject(name).transform;
-                child.SetParent(root, false);
-            }
-            root = child;
-        }
-        return root.GetComponent<T>() ?? root.gameObject.AddComponent<T>();
-    }
-
     protected static bool Active(Component owner, string path) { return owner.transform.Find(path).gameObject.activeSelf; }
 
     /// <summary>
@@ -49,10 +33,8 @@ public abstract class MenuTest : GameTest
         // Nor has it read the shop's tables, whose first read asks the game server for its prices.
         typeof(ShopArmorList).GetField("_armors", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(ShopPackageFunction).GetField("_packagesInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        var coins = new GameObject("Coins");
-        coins.transform.SetParent(canvas.transform, false);
-        Make<Text>("Number", coins.transform);
-        return coins.AddComponent<CoinController>();
+        At<Text>(canvas.transform, "Coins/Number");
+        return At<CoinController>(canvas.transform, "Coins");
     }
 
     /// <summary>The keys (play lives) display: its number and its countdown to the next key.</summary>
@@ -61,9 +43,9 @@ public abstract class MenuTest : GameTest
         var go = new GameObject("Keys");
         go.SetActive(false);
         var view = go.AddComponent<PlayLifeViewController>();
-        view.Texts = new[] { Add<Text>(go.transform, "Number") };
-        view.countdown = Add<PlayLifeViewCountdownController>(go.transform, "Countdown");
-        view.countdown.timeCount = Add<Text>(go.transform, "Countdown/Time");
+        view.Texts = new[] { At<Text>(go.transform, "Number") };
+        view.countdown = At<PlayLifeViewCountdownController>(go.transform, "Countdown");
+        view.countdown.timeCount = At<Text>(go.transform, "Countdown/Time");
         view.countdown.Controller = view;
         go.SetActive(true);
         return view;
@@ -103,12 +85,12 @@ public class ShopTests : MenuTest, IDisposable
     {
         var shop = Host.NewPrefab("ShopCoins").AddComponent<ShopCoinController>();
         Fill(shop);
-        shop.collectedCoinSimulate = Add<CollectedCoinController>(shop.transform, "Coin");
+        shop.collectedCoinSimulate = At<CollectedCoinController>(shop.transform, "Coin");
         var pages = new[] { "Weapons", "ShopCoinPanel", "Chests", "Armors" };
-        shop.Panels = pages.Select(page => Add<Transform>(shop.transform, "Panels/" + page)).ToArray();
-        shop.Tabs = pages.Select(page => Add<Button>(shop.transform, "Tabs/" + page)).ToArray();
+        shop.Panels = pages.Select(page => At<Transform>(shop.transform, "Panels/" + page)).ToArray();
+        shop.Tabs = pages.Select(page => At<Button>(shop.transform, "Tabs/" + page)).ToArray();
         foreach (var page in shop.Panels)
-            Add<ScrollRect>(page, "ScrollPanel").content = Add<RectTransform>(page, "ScrollPanel/Content");
+            At<ScrollRect>(page, "ScrollPanel").content = At<RectTransform>(page, "ScrollPanel/Content");
         Host.RegisterAsset("ShopCoins", shop);
         return shop;
     }
@@ -149,12 +131,12 @@ public class ShopTests : MenuTest, IDisposable
     /// <summary>A weapon's card in the shop's weapon page, as the prefab holds it.</summary>
     static void WeaponCard(Transform page, int weapon)
     {
-        var card = Add<RectTransform>(page, "Weapon " + weapon);
+        var card = At<RectTransform>(page, "Weapon " + weapon);
         foreach (var path in new[] { "Name", "Locked/Buy/Cost", "Info/Delay/Value", "Info/Power/Value", "Info/Damage/Name", "Info/Power/Name" })
-            Add<Text>(card, path);
-        Add<Image>(card, "Info/Damage/Value/Image");
+            At<Text>(card, path);
+        At<Image>(card, "Info/Damage/Value/Image");
         foreach (var path in new[] { "Enabled/ActiveMark", "Enabled/ActiveButton", "Enabled/Using Button" })
-            Add<Transform>(card, path);
+            At<Transform>(card, path);
         card.gameObject.AddComponent<WeaponItemController>().WeaponID = weapon;
     }
 
@@ -205,9 +187,9 @@ public class ShopTests : MenuTest, IDisposable
         var prefab = ShopPrefab();
         foreach (var armor in ShopArmorList.armors)
         {
-            var card = Add<RectTransform>(Page(prefab, 3), armor.ID).gameObject.AddComponent<ShopArmorItemController>();
+            var card = At<RectTransform>(Page(prefab, 3), armor.ID).gameObject.AddComponent<ShopArmorItemController>();
             Fill(card);
-            card.countdownPrefab = Add<CountdownController>(card.transform, "Countdown");
+            card.countdownPrefab = At<CountdownController>(card.transform, "Countdown");
         }
         coins.showArmor();
         Host.Step();
@@ -393,11 +375,11 @@ public class ShopTests : MenuTest, IDisposable
         var page = Page(prefab, 1);
         for (int pack = 0; pack < ShopCoinPref.coinsInformation.items.Length; pack++)
         {
-            var preview = Add<Transform>(page, "Pack " + pack + "/Preview");
+            var preview = At<Transform>(page, "Pack " + pack + "/Preview");
             foreach (var path in new[] { "NumberOfCoin", "Bonus Coin", "Buy/Text" })
-                Add<Text>(preview, path);
+                At<Text>(preview, path);
             foreach (var path in new[] { "Buyfirsttime", "Best Price", "Most Popular" })
-                Add<Transform>(preview, path);
+                At<Transform>(preview, path);
         }
         page.gameObject.AddComponent<ShopCoinPriceUpdate>().items = page;
         prefab.gameObject.AddComponent<ShopCoinFirstBuyController>();
@@ -405,12 +387,12 @@ public class ShopTests : MenuTest, IDisposable
 
     static ShopItemPackageController PackageCard(Transform page, int package)
     {
-        var card = Add<ShopItemPackageController>(page, "Package " + package);
+        var card = At<ShopItemPackageController>(page, "Package " + package);
         card.packageID = package;
-        Add<Text>(card.transform, "Title");
-        Add<Image>(card.transform, "Content/Image");
-        Add<Text>(card.transform, "Content/Sale");
-        Add<Text>(Add<ButtonLurchController>(card.transform, "Buy").transform, "Text");
+        At<Text>(card.transform, "Title");
+        At<Image>(card.transform, "Content/Image");
+        At<Text>(card.transform, "Content/Sale");
+        At<Text>(At<ButtonLurchController>(card.transform, "Buy").transform, "Text");
         return card;
     }
 
@@ -453,9 +435,9 @@ public class ShopTests : MenuTest, IDisposable
         var sale = Host.NewPrefab("SalePopup").AddComponent<SalePopupController>();
         sale.gameObject.AddComponent<Animator>();
         Fill(sale);
-        Add<Text>(sale.transform, "Content/Button/Text");
-        Add<Text>(sale.transform, "Content/Button/Sale/Text");
-        Add<Transform>(Add<ScrollRect>(sale.transform, "Content/ScrollPanel").transform, "Content");
+        At<Text>(sale.transform, "Content/Button/Text");
+        At<Text>(sale.transform, "Content/Button/Sale/Text");
+        At<Transform>(At<ScrollRect>(sale.transform, "Content/ScrollPanel").transform, "Content");
         Host.RegisterAsset("SalePopup", sale);
         StepUntil(SalePopupController.isHasSale);
         var popup = SalePopupController.showSalePopup();
@@ -482,16 +464,13 @@ public class ShopTests : MenuTest, IDisposable
     public void AChestIsBoughtWithDiamondsAndOpensToItsCoinsAndSometimesAnOutfit()
     {
         var coins = StartMenu();
-        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
-        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
-        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
-        Host.RegisterAsset("Background Music", music);
+        Music();
         var opening = Prefab<OpenChestPopupController>("Open Chest Popup");
-        opening.rewardedTransforms = new[] { Add<Transform>(opening.transform, "Coins"), Add<Transform>(opening.transform, "Coins And Outfit") };
-        opening.rewardedCoinTexts = new[] { Add<Text>(opening.transform, "Coins/Text") };
+        opening.rewardedTransforms = new[] { At<Transform>(opening.transform, "Coins"), At<Transform>(opening.transform, "Coins And Outfit") };
+        opening.rewardedCoinTexts = new[] { At<Text>(opening.transform, "Coins/Text") };
         opening.AudioSource.clip = Resources.Load<AudioClip>("chest open");
         var prefab = ShopPrefab();
-        var card = Add<ShopChestItemController>(Page(prefab, 2), "Chest 3");
+        var card = At<ShopChestItemController>(Page(prefab, 2), "Chest 3");
         card.ChestID = 2;
         Fill(card);
         coins.showShopCoin();

@@ -10,10 +10,7 @@ public class StartMenuTests : GameTest
     {
         StartSceneController.lastNotificationTime = -60f;
         Host.SetBuildScenes("Boot", SceneManager.StartMenuScene, SceneManager.SelectCharacterScene, SceneManager.SpinScene);
-        var music = Host.NewPrefab("Background Music").AddComponent<BackgroundAudioController>();
-        music.AudioSource = music.gameObject.AddComponent<AudioSource>();
-        music.GameplayAudioSource = music.gameObject.AddComponent<AudioSource>();
-        Host.RegisterAsset("Background Music", music);
+        Music();
         Prefab<DailyRewardController>("Daily Reward");
         Prefab<OpenChestPopupController>("Open Chest Popup");
         Prefab<RemoveAdsPopupController>("Remove Ads Popup");
@@ -27,15 +24,9 @@ public class StartMenuTests : GameTest
     static StartSceneController StartMenu()
     {
         var canvas = Make<Canvas>("Canvas");
-        var single = new GameObject("SinglePlayer").transform;
-        single.SetParent(canvas.transform, false);
-        var score = new GameObject("GameObject").transform;
-        score.SetParent(single, false);
-        Make<Text>("Score", score);
-        var coins = new GameObject("Coins").transform;
-        coins.SetParent(canvas.transform, false);
-        Make<Text>("Number", coins);
-        coins.gameObject.AddComponent<CoinController>();
+        At<Text>(canvas.transform, "SinglePlayer/GameObject/Score");
+        At<Text>(canvas.transform, "Coins/Number");
+        At<CoinController>(canvas.transform, "Coins");
         var menu = Make<StartSceneController>();
         Host.Step();
         return menu;
