@@ -12,11 +12,23 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Host.Reset();
+        // Nor is anything left queued for the main thread.
+        ExecuteOnMainThreadController.ExecuteOnMainThread.Clear();
     }
 
     public void Dispose()
     {
         Host.Reset();
+    }
+
+    /// <summary>
+    /// The server link that the start menu's Awake makes and every later scene keeps, at the address
+    /// of the GAME_SERVER setting.
+    /// </summary>
+    protected static void ServerLink()
+    {
+        FOnStatus.Init();
+        FOnStatus.IPPortInitialize();
     }
 
     /// <summary>Sets a serialized field, as the scene or prefab file would.</summary>

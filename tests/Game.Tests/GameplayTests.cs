@@ -71,6 +71,7 @@ public class GameplayTests : GameTest
         SelectCharacterController.SinglePlayer = true;
         ShopArmorList.setWeaponTrial(-1);
         GamePlayGuideController.inGuide = false;
+        ServerLink();
     }
 
     /// <summary>

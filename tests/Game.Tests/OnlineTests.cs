@@ -48,8 +48,7 @@ public class OnlineTests : GameTest, IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
         // What every start menu's Awake does.
-        FOnStatus.Init();
-        FOnStatus.IPPortInitialize();
+        ServerLink();
         FOnStatus.ResetTopRank();
         SceneLoader.sceneLoaded += (scene, mode) =>
         {

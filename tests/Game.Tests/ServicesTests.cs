@@ -19,6 +19,7 @@ public class ServicesTests : GameTest
         Store.Reset();
         GiftCodes.Reset();
         Leaderboard.Reset();
+        ServerLink();
     }
 
     /// <summary>The coin shop, closed, as the start menu holds it.</summary>
@@ -62,7 +63,6 @@ public class ServicesTests : GameTest
     public void StartScreenQueueOffersTheFreeVideoAndTheDoubleCoinPack()
     {
         Boot();
-        FOnStatus.Init();
         Prefab<FreeVideoBenefitController>("Free Video Benefit");
         Prefab<DuplicateCoinNotificationController>("Duplicate Coin Notification");
         StartScreenNotificationController.SetNotificationQueue(new[] { 3, 5 });
@@ -203,9 +203,6 @@ public class ServicesTests : GameTest
     public void CharacterPurchaseStaysUnboughtUntilTheStoreIsPaid()
     {
         Boot();
-        // The start menu's link, which the outfit table's first read asks for the server's prices.
-        FOnStatus.Init();
-        FOnStatus.IPPortInitialize();
         var armor = ShopArmorList.armors[3];
         var offer = new GameObject("Buy Armor Notification");
         offer.SetActive(false);
@@ -276,8 +273,7 @@ public class ServicesTests : GameTest
             Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
             try
             {
-                FOnStatus.Init();
-                FOnStatus.IPPortInitialize();
+                ServerLink();
                 OnlineTopAchievementPref.UpdateOnlineTopAchievement();
                 for (int i = 0; i < 500 && !PlayerPrefs.HasKey("OTA1"); i++)
                 {

@@ -25,8 +25,7 @@ public abstract class MenuTest : GameTest
         Host.SetBuildScenes("StartMenu", "SelectCharacter", "Spin", "PlayingScene");
         Host.StartScene("StartMenu");
         var canvas = Boot();
-        FOnStatus.Init();
-        FOnStatus.IPPortInitialize();
+        ServerLink();
         // Each package keeps the asset it loaded, which a fresh start has not loaded yet.
         foreach (var package in ShopItemPackagesPref.packages)
             Set(package, "_script", null);
@@ -63,6 +62,7 @@ public class ShopTests : MenuTest, IDisposable
     public ShopTests()
     {
         Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
+        ServerLink();
         Store.Reset();
         ShopArmorList.setWeaponTrial(-1);
         SelectCharacterController.SinglePlayer = true;
