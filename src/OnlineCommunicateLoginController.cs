@@ -19,6 +19,11 @@ public class OnlineCommunicateLoginController : MonoBehaviour
 
     private List<KeyValuePair<string, Action<string>>> listeners = new List<KeyValuePair<string, Action<string>>>();
 
+    /// <summary>
+    /// Counts the links opened and closed; a message still queued from an earlier link is dropped.
+    /// </summary>
+    private int link;
+
     public static void Init()
     {
         if (i != null)
@@ -26,10 +31,15 @@ public class OnlineCommunicateLoginController : MonoBehaviour
         i = new GameObject("OnlineCommunicateLoginController").AddComponent<OnlineCommunicateLoginController>();
         DontDestroyOnLoad(i.gameObject);
         ExecuteOnMainThreadController.Init();
-        OnlineCommunicateLoginController link = i;
+        OnlineCommunicateLoginController controller = i;
         ShareNetWork.onReceive = (command, json) =>
         {
-            ExecuteOnMainThreadController.ExecuteOnMainThread.Enqueue(() => link.receive(command, json));
+            int link = controller.link;
+            ExecuteOnMainThreadController.ExecuteOnMainThread.Enqueue(() =>
+            {
+                if (link == controller.link)
+                    controller.receive(command, json);
+            });
         };
     }
 
@@ -40,12 +50,14 @@ public class OnlineCommunicateLoginController : MonoBehaviour
 
     public bool Connect()
     {
+        link++;
         return ShareNetWork.Connect(FOnStatus.host, FOnStatus.port);
     }
 
     public void LogOut()
     {
         send("logout", null);
+        link++;
         ShareNetWork.Close();
         OnlineLoginUIController.successInfo = null;
         FOnStatus.ResetTopRank();
