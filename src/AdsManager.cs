@@ -145,8 +145,9 @@ public class AdsManager : MonoBehaviour
     //设置
     public void SetADsTime(string value, int times = 0)
     {
-        // Writes the count without calling PlayerPrefs.Save.
+        // Writes the count and saves at once, as AddAdsTime does.
         PlayerPrefs.SetInt(value, times);
+        PlayerPrefs.Save();
     }
     public void ClickType(string value)
     {

@@ -67,6 +67,7 @@ public static class GetCountryID
 		Action stopAllCoroutine = () => {};
 		IEnumerator[] coroutines = new IEnumerator[tracers.Length];
 		bool completed = false;
+		int failed = 0;
 		for (int i = 0; i < tracers.Length; i++) {
 			IEnumerator other = readWebsiteData (tracers[i].url, tracers[i].condition, (string ID) => {
 				if(ID != null)
@@ -78,6 +79,11 @@ public static class GetCountryID
 						completed = true;
 					}
 					stopAllCoroutine();
+				}
+				else if (++failed == tracers.Length)
+				{
+					// Every service failed: the helper object goes all the same.
+					MonoBehaviour.Destroy(api.gameObject);
 				}
 			});
 			api.StartCoroutine (other);

@@ -30,10 +30,9 @@ public class RectTransformResizeByAds : MonoBehaviour
         else
             ShowAds(true);
 
-        BannerAdsVisibility.OnBannerAdsVisibilityChange += (visible) =>
+        BannerAdsVisibility.OnBannerAdsVisibilityChange += onVisibilityChange = (visible) =>
         {
-            // The static event outlives this component. The check skips the callback after the
-            // object is destroyed, because the handler is never removed.
+            // The static event outlives this component; OnDestroy removes the handler.
             if (this != null)
             {
                 if (!isShowAds())
@@ -42,6 +41,13 @@ public class RectTransformResizeByAds : MonoBehaviour
                     ShowAds();
             }
         };
+    }
+
+    private Action<bool> onVisibilityChange;
+
+    void OnDestroy()
+    {
+        BannerAdsVisibility.OnBannerAdsVisibilityChange -= onVisibilityChange;
     }
 
     private bool isShowAds()

@@ -47,6 +47,7 @@ public class SDKManager : MonoBehaviour {
     private static Dictionary<string, int> io;
 
     void Awake() {
+        instance = this;
         // The Java side's messages reach the on* callbacks below by this object name, so renaming
         // the object stops those callbacks from arriving.
         gameObject.name = "SDKManager";
@@ -108,7 +109,7 @@ public class SDKManager : MonoBehaviour {
                 // The multiple-native setup takes an array of slot ids. The param values 1 and 2
                 // are the slot numbers that SwitchAdID later passes back as ID.
                 UInitMultipleNativeInterstitialAd(Multiple_ADdata2.m_Data[0].ADID, Multiple_ADdata2.m_Data[0].OPENID, 1, 2);
-                UInitMultipleNativeInterstitialAd(Multiple_ADdata2.m_Data[1].ADID, Multiple_ADdata.m_Data[1].OPENID, 2, 2);
+                UInitMultipleNativeInterstitialAd(Multiple_ADdata2.m_Data[1].ADID, Multiple_ADdata2.m_Data[1].OPENID, 2, 2);
 
                 // The banner is shown 1.5 seconds after setup rather than straight away, giving
                 // the Java side time after the init calls.
@@ -238,6 +239,10 @@ public class SDKManager : MonoBehaviour {
     /// <returns></returns>
     public bool isRewardHide(int param)
     {
+        if (Hide)
+        {
+            return false;
+        }
         using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             AndroidJavaObject mainActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
@@ -637,6 +642,11 @@ public class SDKManager : MonoBehaviour {
     public void Quit_Unity()
     {
         print("SDKQuit");
+        // Off Android there is no activity to hand the quit to.
+        if (Application.platform != RuntimePlatform.Android)
+        {
+            return;
+        }
         using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             AndroidJavaObject mainActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");

@@ -30,7 +30,7 @@ public class ShowAds : MonoBehaviour {
     }
 
     void Awake() {
-        if(!!mInstance) {
+        if(!!mInstance && mInstance != this) {
             Destroy(gameObject);
         }
         else {
@@ -144,7 +144,6 @@ public class ShowAds : MonoBehaviour {
     float timecallshowinter;
 
     public void RequestRewardVideoAdsAdmob() {
-        HandleRewardBasedVideoRewarded();
     }
 
     public void hideBanner() {

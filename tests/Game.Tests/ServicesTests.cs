@@ -103,6 +103,7 @@ public class ServicesTests : GameTest
 
         // An ad build pays when the network reports the watched video to the "SDKManager" object.
         var sdk = Object.FindObjectOfType<SDKManager>();
+        Assert.Same(sdk, SDKManager.GetInstance());
         sdk.m_SDKType = SDKType.AD;
         button.OnPointerClick(null);
         button.OnPointerClick(null);
@@ -269,7 +270,7 @@ public class ServicesTests : GameTest
     {
         using (var server = new GameServer())
         {
-            server.SetList("OTA", new[] { new { coin = 9000 }, new { coin = 7000 } });
+            server.SetList("OTA", new { items = new[] { new { coin = 9000 }, new { coin = 7000 } } });
             Environment.SetEnvironmentVariable("GAME_SERVER", "localhost:" + server.port);
             try
             {
