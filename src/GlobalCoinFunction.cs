@@ -77,9 +77,8 @@ public static class GlobalCoinFunction
 		//Old Price01:Sale Percent01:Sale Price01;Old Price02:Sale Percent02:Sale Price02;Old Price03:Sale Percent03:Sale Price03;
 		try
 		{
-			// A trailing ';' leaves an empty last group; indexing into it throws and the catch
-			// returns null.
-			ShopPackageFunction.Information[] items = value.Split(';').Select(packageSaleValue => {
+			// Empty groups, such as the one after the trailing ';', are skipped.
+			ShopPackageFunction.Information[] items = value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(packageSaleValue => {
 				string[] params1 = packageSaleValue.Split(':');
 				return new ShopPackageFunction.Information {
 					oldPrice = params1[0].Trim(),
@@ -118,13 +117,13 @@ public static class GlobalCoinFunction
 	}
 
 	/// <summary>
-	/// Saves the callback and asks the game server for its list "ArmorPrice"; without an answer the
-	/// local prices stay.
+	/// Saves the callback and asks the game server for its list "ArmorPrice" (a JsonArray); without
+	/// an answer the local prices stay.
 	/// </summary>
 	public static void requestShopArmorValue(Action<ArmorInformation[]> returnValue)
 	{
 		returncharacterValue = returnValue;
-		FOnStatus.requestList("ArmorPrice", json => returncharacterValue(JsonUtility.FromJson<ArmorInformation[]>(json)));
+		FOnStatus.requestList("ArmorPrice", json => returncharacterValue(JsonUtility.FromJson<JsonArray<ArmorInformation>>(json).items));
 	}
 	public static Action<ArmorInformation[]> returncharacterValue;
 	[Serializable]

@@ -170,12 +170,12 @@ public static class GlobalFunction
     }
 
     /// <summary>
-    /// The coins per top-list rank, from the game server's list "OTA"; without an answer the saved
-    /// ones stay.
+    /// The coins per top-list rank, from the game server's list "OTA" (a JsonArray); without an
+    /// answer the saved ones stay.
     /// </summary>
     public static void requestOnlineTopAchievement(Action<OnlineTopAchievementPref.Achieve[]> onTable)
     {
-        FOnStatus.requestList("OTA", json => onTable(JsonUtility.FromJson<OnlineTopAchievementPref.Achieve[]>(json)));
+        FOnStatus.requestList("OTA", json => onTable(JsonUtility.FromJson<JsonArray<OnlineTopAchievementPref.Achieve>>(json).items));
     }
     #endregion
 }

@@ -30,6 +30,7 @@ public class OnlineTopAchievement : ArchievementInterface
 
 public static class OnlineTopAchievementPref
 {
+    [Serializable]
     public class Achieve
     {
         public int coin;

@@ -20,6 +20,7 @@ public class SalePopupWeaponItemController : MonoBehaviour
         transform.Find("Name").GetComponentInChildren<Text>().text = weapon.name;
 
         Sprite weaponSprite = Resources.Load("img_" + weapon.resourceName, typeof(Sprite)) as Sprite;
+        transform.Find("Image").GetComponent<Image>().sprite = weaponSprite;
 
         Transform Infotransform = transform.Find("Info");
         // Damage is used directly as the fill amount, so it is expected to be in the range 0 to 1.

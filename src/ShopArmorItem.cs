@@ -412,7 +412,7 @@ public static class ShopArmorList
 
     public static Armor[] getArmorsInformation()
     {
-        Armor[] list = JsonUtility.FromJson<Armor[]>(PlayerPrefs.GetString(armorsInformationKey));
+        Armor[] list = JsonUtility.FromJson<JsonArray<Armor>>(PlayerPrefs.GetString(armorsInformationKey))?.items;
         // Saved data with fewer than 11 entries is replaced by the built-in table, so outfits can
         // be added but not removed.
         if (list == null || list.Length < 11)
@@ -472,7 +472,7 @@ public static class ShopArmorList
         {
             return;
         }
-        PlayerPrefs.SetString(armorsInformationKey, JsonUtility.ToJson(list));
+        PlayerPrefs.SetString(armorsInformationKey, JsonUtility.ToJson(new JsonArray<Armor> { items = list }));
         PlayerPrefs.Save();
     }
     [Serializable]

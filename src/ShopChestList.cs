@@ -73,7 +73,7 @@ public static class ShopChestList
 	{
         string item_information = PlayerPrefs.GetString(ChestPriceKey, string.Empty);
         // return empty array if not have value
-        var  information =JsonUtility.FromJson<GlobalCoinFunction.ChestItem[]>(item_information);
+        var  information =JsonUtility.FromJson<JsonArray<GlobalCoinFunction.ChestItem>>(item_information)?.items;
 		if ( information == null || information.Length == 0 ){
 			return new GlobalCoinFunction.ChestItem[0];
 		}
@@ -82,7 +82,7 @@ public static class ShopChestList
 
 	public static void setPriceInformation(GlobalCoinFunction.ChestItem[] chests)
 	{
-        PlayerPrefs.SetString(ChestPriceKey, JsonUtility.ToJson(chests));
+        PlayerPrefs.SetString(ChestPriceKey, JsonUtility.ToJson(new JsonArray<GlobalCoinFunction.ChestItem> { items = chests }));
         PlayerPrefs.Save();
 		updatePriceInformation(chests);
 	}

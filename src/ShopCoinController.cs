@@ -98,6 +98,7 @@ public class ShopCoinController : MonoBehaviour
 		onCoinAdd.Invoke();
         CollectedCoinController coin = Instantiate(collectedCoinSimulate.transform, this.transform , false).GetComponent<CollectedCoinController>();
         Transform preview = this.lastTouchButton.Find ("Preview");
+        coin.collectedCoinAnimation(coin.transform, preview, coinIcon, 1f, 0.5f, 1f, true);
     }
 
 	public void close()

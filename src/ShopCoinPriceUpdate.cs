@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -46,8 +47,21 @@ public class ShopCoinPriceUpdate : MonoBehaviour
 		}
 	}
 
+	private List<System.Action> coinValueHandlers = new List<System.Action>();
+
+	/// <summary>
+	/// The price event is static: this object's handlers go with it, and with each new update.
+	/// </summary>
+	void OnDestroy()
+	{
+		foreach (System.Action handler in coinValueHandlers)
+			ShopCoinPref.onCoinValueChanged -= handler;
+		coinValueHandlers.Clear();
+	}
+
 	public void UpdatePrice()
 	{
+		OnDestroy();
 		for (int i = 0; i < items.childCount; i++)
 		{
 			if (!items.GetChild(i).gameObject.activeInHierarchy)
@@ -66,13 +80,13 @@ public class ShopCoinPriceUpdate : MonoBehaviour
 			{
 				t.Find("Preview/Best Price").gameObject.SetActive(true);
 			}
-			t.Find("Preview/Best Price").gameObject.SetActive(false);
+			else t.Find("Preview/Best Price").gameObject.SetActive(false);
 
 			if ( ShopCoinPref.coinsInformation.MostPopularIndex == index )
 			{
 				t.Find("Preview/Most Popular").gameObject.SetActive(true);
 			}
-			t.Find("Preview/Most Popular").gameObject.SetActive(false);
+			else t.Find("Preview/Most Popular").gameObject.SetActive(false);
 
             t.Find("Preview/Buyfirsttime").gameObject.SetActive(false);
 
@@ -81,7 +95,7 @@ public class ShopCoinPriceUpdate : MonoBehaviour
 			coin.text = numberOfCoin + " 金币";
             BonusCoin.text = string.Empty;
 
-			ShopCoinPref.onCoinValueChanged += delegate
+			System.Action handler = delegate
 			{
 
 				if (this != null && coin != null && price != null )
@@ -91,6 +105,8 @@ public class ShopCoinPriceUpdate : MonoBehaviour
 					price.text = ShopCoinItem.price;
 				}
 			};
+			coinValueHandlers.Add(handler);
+			ShopCoinPref.onCoinValueChanged += handler;
 		}
 	}
 }

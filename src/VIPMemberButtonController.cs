@@ -12,17 +12,25 @@ public class VIPMemberButtonController : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Subscribes once per component; the handlers are never removed, so they check this !=
-		// null after destruction.
+		// Subscribes once per component; OnDestroy removes the handler.
 		if (!Initialized)
 		{
 			Initialized = true;
 
-			GamePref.OnVipMemberStatusChanged += () => { if (this != null) { UpdateUI(); } };
-			OnlineModePref.OnModeChange += () => { if (this != null) { UpdateUI(); } };
+			onStatusChange = () => { if (this != null) { UpdateUI(); } };
+			GamePref.OnVipMemberStatusChanged += onStatusChange;
+			OnlineModePref.OnModeChange += onStatusChange;
 		}
 		UpdateUI();
 		i = this;
+	}
+
+	System.Action onStatusChange;
+
+	void OnDestroy()
+	{
+		GamePref.OnVipMemberStatusChanged -= onStatusChange;
+		OnlineModePref.OnModeChange -= onStatusChange;
 	}
 
 	/// <summary>

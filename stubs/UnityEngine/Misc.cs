@@ -11,8 +11,9 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
     /// <summary>
-    /// JSON of the public and [SerializeField] fields, handed on to System.Text.Json; arrays and
-    /// lists as well.
+    /// JSON of the public and [SerializeField] fields, handed on to System.Text.Json. Fields may
+    /// hold arrays and lists, but as in Unity the top level must be an object: an array gives "{}"
+    /// and is not read back.
     /// </summary>
     public static class JsonUtility
     {
@@ -38,7 +39,7 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), options); }
+        public static string ToJson(object obj) { return obj == null ? "" : obj is Array ? "{}" : JsonSerializer.Serialize(obj, obj.GetType(), options); }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
 
@@ -50,8 +51,13 @@ namespace UnityEngine
             return (ScriptableObject)FromJson(json, type);
         }
 
-        /// <summary>An empty string gives null, as in Unity.</summary>
-        public static object FromJson(string json, Type type) { return string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options); }
+        /// <summary>An empty string gives null, as in Unity; JSON or a type that is not an object throws.</summary>
+        public static object FromJson(string json, Type type)
+        {
+            if (string.IsNullOrEmpty(json)) return null;
+            if (type.IsArray || !json.TrimStart().StartsWith("{")) throw new ArgumentException("JSON must represent an object type.");
+            return JsonSerializer.Deserialize(json, type, options);
+        }
     }
 
     /// <summary>A plain web request through HttpClient, usable as a yield.</summary>

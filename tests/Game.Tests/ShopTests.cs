@@ -31,6 +31,7 @@ public abstract class MenuTest : GameTest
             Set(package, "_script", null);
         // Nor has it read the shop's tables, whose first read asks the game server for its prices.
         typeof(ShopArmorList).GetField("_armors", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ShopChestList).GetField("_chests", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(ShopPackageFunction).GetField("_packagesInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         At<Text>(canvas.transform, "Coins/Number");
         return At<CoinController>(canvas.transform, "Coins");
@@ -209,10 +210,12 @@ public class ShopTests : MenuTest, IDisposable
         prices[2].Coin = 0;
         prices[3].VideoView = 0;
         prices[3].IAP = "4.99 $";
-        server.SetList("ArmorPrice", prices);
+        server.SetList("ArmorPrice", new JsonArray<GlobalCoinFunction.ArmorInformation> { items = prices });
         var cards = ArmorShop();
         var armors = ShopArmorList.armors;
         StepUntil(() => armors[4].video == 0);
+        // The server's prices are saved for the next start.
+        Assert.Equal(0, ShopArmorList.getArmorsInformation()[4].video);
         Assert.True(cards[0].usingButton.gameObject.activeSelf);
         cards[1].buy();
         Assert.False(armors[1].isHasBought());
@@ -399,8 +402,8 @@ public class ShopTests : MenuTest, IDisposable
     [Fact]
     public void CoinPacksPayDoubleOnTheFirstBuyPackagesGiveTheirContentsAndTheSaleIsPaidAtTheStore()
     {
-        // The server puts the first weapon package on sale at half price.
-        server.SetList("PackageSale", "8.99 $:50:4.49 $" + string.Concat(Enumerable.Repeat(";1.99 $:0:1.99 $", 8)));
+        // The server puts the first weapon package on sale at half price (each group ends in ';').
+        server.SetList("PackageSale", "8.99 $:50:4.49 $;" + string.Concat(Enumerable.Repeat("1.99 $:0:1.99 $;", 8)));
         var coins = StartMenu();
         var prefab = ShopPrefab();
         CoinPacks(prefab);
@@ -415,6 +418,8 @@ public class ShopTests : MenuTest, IDisposable
         callBacks.shopItemPackageController = shop.GetComponentsInChildren<ShopItemPackageController>(true).Where(card => card.packageID == 5).ToArray();
         var ads = Object.FindObjectOfType<AdsManager>();
         Assert.Equal("3500 金币", packs.Find("Pack 0/Preview/NumberOfCoin").GetComponent<Text>().text);
+        Assert.True(Active(packs, "Pack 0/Preview/Best Price") && Active(packs, "Pack 0/Preview/Most Popular"));
+        Assert.False(Active(packs, "Pack 1/Preview/Best Price") || Active(packs, "Pack 1/Preview/Most Popular"));
 
         // Each pack bought also completes the coin achievement: 100 coins more.
         ads.ClickType(AdsManager.Coins_3500);
@@ -439,9 +444,17 @@ public class ShopTests : MenuTest, IDisposable
         At<Text>(sale.transform, "Content/Button/Sale/Text");
         At<Transform>(At<ScrollRect>(sale.transform, "Content/ScrollPanel").transform, "Content");
         Host.RegisterAsset("SalePopup", sale);
+        var tenis = Prefab("PackWeaponTenis", typeof(SalePopupWeaponItemController)).GetComponent<SalePopupWeaponItemController>();
+        tenis.WeaponID = 2;
+        foreach (var path in new[] { "Name", "Info/Delay/Value", "Info/Power/Value" })
+            At<Text>(tenis.transform, path);
+        At<Image>(tenis.transform, "Info/Damage/Value/Image");
+        At<Image>(tenis.transform, "Image");
         StepUntil(SalePopupController.isHasSale);
         var popup = SalePopupController.showSalePopup();
+        Host.Step();
         Assert.Equal("50%", popup.saleText.text);
+        Assert.Equal("img_" + WeaponPref.weapons[2].resourceName, popup.transform.Find("Content/ScrollPanel/Content").GetChild(0).Find("Image").GetComponent<Image>().sprite.name);
         Assert.Equal("4.49 $", popup.transform.Find("Content/Button/Text").GetComponent<Text>().text);
         Assert.Equal(3, popup.transform.Find("Content/ScrollPanel/Content").childCount);
 
@@ -480,6 +493,8 @@ public class ShopTests : MenuTest, IDisposable
         Assert.Equal("300", card.Price.text);
         Assert.Equal("+4000 coins", card.RewardCoin.text);
         Assert.Equal("+60% chance of a random character", card.RewardChampion.text);
+        // The chest prices are saved for the next start.
+        Assert.Equal(300, ShopChestList.getPriceInformation()[2].DiamondPrice);
 
         card.ButtonClick();
         Assert.Null(Object.FindObjectOfType<OpenChestPopupController>());
