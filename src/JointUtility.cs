@@ -37,7 +37,8 @@ public static class JointUtility {
             if (childImage != null) {
                 Transform transform = joint.transform.Find(childImage);
                 if (transform != null) {
-                    float quaternionZ = transform.localRotation.z;
+                    // z taken with w kept non-negative, as q and -q are the same rotation.
+                    float quaternionZ = transform.localRotation.z * Mathf.Sign(transform.localRotation.w);
                     float eulerZ = transform.localRotation.eulerAngles.z;
                     float zAngle = getZAngle(quaternionZ, eulerZ);
                     limitMin += zAngle;

@@ -46,7 +46,7 @@ public class LvLManager : MonoBehaviour
     private void Update()
     {
 
-        GoalTxt.text = (EnermyNumber + 1) + " / " + LvLSelectManager.SelectGoal;
+        GoalTxt.text = EnermyNumber + " / " + LvLSelectManager.SelectGoal;
 
     }
 }

@@ -77,9 +77,9 @@ public class LvLSelectManager : MonoBehaviour
     }
     void GetValue()
     {
-        // Opens on the page holding the saved level: 25 gives page 2. Values 0 to 9 give 0, which
-        // is raised to page 1.
-        CurState = CurrentLvL / 10;
+        // Opens on the page holding the next playable level: 25 cleared gives page 3 (21 to 30).
+        // All 300 cleared stays on the last page, 30.
+        CurState = Mathf.Min(CurrentLvL / 10 + 1, 30);
         if (CurState == 0)
         {
             CurState = 1;

@@ -73,7 +73,7 @@ public static class MatrixGrabFunction
 
 
     /// <summary>
-    /// Only cells that are 0 or more are tried as origins.
+    /// Only empty (negative) cells are tried as origins.
     /// </summary>
     private static List<Vector2Int> GetAvailableIndex(int[][] Matrix)
     {
@@ -82,7 +82,7 @@ public static class MatrixGrabFunction
         {
             for (int x = 0; x < Matrix[y].Length; x++)
             {
-                if(Matrix[y][x] >= 0)
+                if(Matrix[y][x] < 0)
                 {
                     vector2IntList.Add(new Vector2Int(x,y));
                 }

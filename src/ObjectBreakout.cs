@@ -46,6 +46,7 @@ public class ObjectBreakout : MonoBehaviour {
                 Destroy(newrect.gameObject, destroytime);
             }
             Destroy(gameObject);
+            onBreakOut.Invoke();
         }
         else
         {

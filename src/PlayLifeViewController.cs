@@ -69,7 +69,7 @@ public class PlayLifeViewController : MonoBehaviour
     {
         foreach (var view in FindObjectsOfType<PlayLifeViewController>())
         {
-            view.UpdateUI();
+            view.UpdateUI(delay, duration);
         }
     }
 

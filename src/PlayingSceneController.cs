@@ -395,7 +395,9 @@ public class PlayingSceneController : MonoBehaviour
 
     void moveStickarcher(StickmanUpdater player)
     {
-		// Adds movement each call, so the same updater moved twice gets two MovableObjects.
+		// A level run calls this on every kill: an archer already moving keeps its one MovableObject.
+		if (player.GetComponent<MovableObject>() != null)
+			return;
 		MovableObject go = player.gameObject.AddComponent<MovableObject> ();
 		go.speed = 120;
 		go.loopType = iTween.LoopType.pingPong;

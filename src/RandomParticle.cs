@@ -40,14 +40,13 @@ public class RandomParticle : MonoBehaviour
     {
         ParticleSystem particle = Instantiate(particles[Random.Range(0, particles.Length)].transform, transform, false).GetComponent<ParticleSystem>();
 
-        // Both axes use one lerp factor, so points fall on the diagonal from min to max. For
-        // example, 0.5 gives the centre.
-        Vector2 point = Vector2.Lerp(rectTransform.rect.min, rectTransform.rect.max, Random.Range(0f, 1f));
+        // Each axis is drawn on its own, so points fall anywhere inside the rect.
+        Vector2 point = new Vector2(Random.Range(rectTransform.rect.min.x, rectTransform.rect.max.x), Random.Range(rectTransform.rect.min.y, rectTransform.rect.max.y));
 
         particle.transform.position = rectTransform.TransformPoint(point);
 
         particle.gameObject.SetActive(true);
         audioSource.PlayOneShot(fireSound);
-        Destroy(particle, 2);
+        Destroy(particle.gameObject, 2);
     }
 }

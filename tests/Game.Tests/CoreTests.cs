@@ -12,6 +12,26 @@ public class CoreTests : GameTest
     }
 
     [Fact]
+    public void AShapeIsPlacedOnAFreeCellWhenTheFirstCellIsTaken()
+    {
+        int[][] grid = { new[] { 0, -1 }, new[] { -1, -1 } };
+        var at = MatrixGrabFunction.GetRandomPosition(grid, new[] { new[] { 0 } });
+        Assert.True(at.x >= 0 && grid[at.y][at.x] < 0);
+    }
+
+    [Fact]
+    public void AJointSavedAgainstATurnedImageKeepsASignedAngle()
+    {
+        var limb = new GameObject("Arm");
+        var joint = limb.AddComponent<HingeJoint2D>();
+        joint.limits = new JointAngleLimits2D { min = -30, max = 30 };
+        Make<Transform>("Image", limb.transform).localRotation = Quaternion.Euler(0, 0, 350);
+        var saved = JointUtility.getAllJoint(new[] { limb }, "Image")[0];
+        Assert.Equal(-40f, saved.limitMin, 2);
+        Assert.Equal(20f, saved.limitMax, 2);
+    }
+
+    [Fact]
     public void TweenReachesItsEndAndFinishesOnScaledAndUnscaledTime()
     {
         var loading = Make<LoadingController>(active: false);

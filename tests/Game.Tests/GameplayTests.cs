@@ -313,11 +313,14 @@ public class GameplayTests : GameTest
         Assert.Equal(5, LvLSelectManager.SelectGoal);
 
         Playing("LvLScence");
+        var firework = psc.gameOverMenu.transform.Find("Firework");
+        Make<ParticleSystem>("Burst", firework, false);
+        firework.gameObject.AddComponent<RandomParticle>();
         Host.Step(2);
         long coins = GamePref.getCoin();
         for (int kill = 1; kill <= 5; kill++)
         {
-            Assert.Equal(kill + " / 5", Object.FindObjectOfType<LvLManager>().GoalTxt.text);
+            Assert.Equal(kill - 1 + " / 5", Object.FindObjectOfType<LvLManager>().GoalTxt.text);
             Kill(Enemy());
             Host.StepSeconds(2.1f);
         }
@@ -330,6 +333,9 @@ public class GameplayTests : GameTest
         Assert.Equal(coins + 20, GamePref.getCoin());
         Assert.True(menu.Find("Buttons/Next").gameObject.activeSelf);
         Assert.Equal(1, LvLSelectManager.CurrentLvL);
+        // The win's fireworks burst once a second, each gone two seconds later.
+        Host.StepSeconds(6);
+        Assert.InRange(firework.childCount, 3, 4);
 
         psc.nextGame();
         Host.Step();
@@ -345,17 +351,21 @@ public class GameplayTests : GameTest
     public void InLevelModeOnlyHeadshotsOnEnemiesCount()
     {
         LvLSelectManager.isLvL = 1;
-        LvLSelectManager.SelectLvL = 1;
+        LvLSelectManager.SelectLvL = 12;
         LvLSelectManager.SelectGoal = 5;
         Playing("LvLScence");
         Host.Step(2);
         Kill(Enemy());
-        Assert.Equal(1, LvLManager.HeadShoot);
+        Host.StepSeconds(2.1f);
+        Kill(Enemy());
+        Assert.Equal(2, LvLManager.HeadShoot);
+        // From level 12 the player patrols, and keeps one mover however many the kills.
+        Assert.Single(psc.player.GetComponentInParent<StickmanUpdater>().GetComponents<MovableObject>());
         Host.StepSeconds(2.1f);
         Hit(Enemy().archer, psc.player, "Head");
         Host.Step();
         Assert.False(psc.player.archer.alive);
-        Assert.Equal(1, LvLManager.HeadShoot);
+        Assert.Equal(2, LvLManager.HeadShoot);
     }
 
     // ---- 29: death, revive and game over ----
