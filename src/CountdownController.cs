@@ -65,9 +65,9 @@ public class CountdownController : MonoBehaviour
     public static string secondsToString(float time) {
         System.TimeSpan t = System.TimeSpan.FromSeconds(time);
         string answer = string.Empty;
-        // Hours include whole days, so 90000 seconds shows as "25:00:00"; below an hour it shows
-        // "mm:ss".
-        if (t.Hours != 0) {
+        // Hours include whole days, so 90000 seconds shows as "25:00:00" and 86400 as "24:00:00";
+        // below an hour it shows "mm:ss".
+        if (t.Days != 0 || t.Hours != 0) {
             answer = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Days * 24 + t.Hours, t.Minutes, t.Seconds);
         } else {
             answer = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);

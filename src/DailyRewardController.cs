@@ -130,7 +130,7 @@ public class DailyRewardController : MonoBehaviour {
 				applyReward(0, 0, 2*mul, 0, 300*mul);
 			break;
 			case 5:
-				applyReward(mul, 0, 2, 0, 300*mul);
+				applyReward(mul, 0, 2*mul, 0, 300*mul);
 			break;
 			case 6:
 				applyReward(2*mul,0,2*mul,0,500*mul);

@@ -75,9 +75,9 @@ public static class GamePref
 		}
 		string coinEncrypt = PlayerPrefs.GetString (coinKey);
 		long coin = EncryptString.parseLong (EncryptString.SimpleDecrypt (coinEncrypt));
-		// A zero or unreadable balance falls back to the old plain-text key, so spending down to
-		// exactly 0 can bring back an old stored amount.
-		if (coin <= 0)
+		// Without the current key the balance comes from the old plain-text key; a balance spent
+		// down to 0 stays 0.
+		if (PlayerPrefs.HasKey (coinKey) == false)
 		{
 			coin = EncryptString.parseLong(PlayerPrefs.GetString (oldCoinKey, string.Empty));		
 		}

@@ -35,15 +35,22 @@ public class OnlinePlayerRecordController : MonoBehaviour
         NormalCurrency.gameObject.SetActive(!GamePref.isVipMember.getValue());
         // Exactly one currency panel is shown, the opposite of the normal one.
         VIPCurrency.gameObject.SetActive(!NormalCurrency.gameObject.activeInHierarchy);
-        // The handler outlives this object, so it checks for destroyed references before touching
-        // them.
-        GamePref.OnVipMemberStatusChanged += () => {
+        // The event is static: OnDestroy removes the handler, which still checks for destroyed
+        // references before touching them.
+        GamePref.OnVipMemberStatusChanged += onVipMemberStatusChanged = () => {
             if (this != null && NormalCurrency != null && VIPCurrency != null)
             {
                 NormalCurrency.gameObject.SetActive(!GamePref.isVipMember.getValue());
                 VIPCurrency.gameObject.SetActive(!NormalCurrency.gameObject.activeInHierarchy);
             }
         };
+    }
+
+    private System.Action onVipMemberStatusChanged;
+
+    private void OnDestroy()
+    {
+        GamePref.OnVipMemberStatusChanged -= onVipMemberStatusChanged;
     }
 
     /// <summary>

@@ -91,6 +91,11 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
         FOnSurvival.SurvivalFinishInformation gameOverInfo = OnlineSurvivalSceneController.gameOverInfo;
         OnlineSurvivalInfomation info = OnlineSurvivalSceneController.instance.information;
         float time = OnlineSurvivalSceneController.instance.countupView.currentTime;
+        // An unavailable result records nothing, as setValue shows nothing.
+        if (gameOverInfo.gameOverType.Type == OnlineCommunicateGameplayController.GameOverType.unavailabe)
+        {
+            return;
+        }
         // A NaN time is stored as 0 so it cannot affect the best-time comparison.
         if (float.IsNaN(time))
         {

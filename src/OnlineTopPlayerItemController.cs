@@ -45,7 +45,7 @@ public class OnlineTopPlayerItemController : MonoBehaviour
 		rankIndexs[Mathf.Min(index,rankIndexs.Length-1)].gameObject.SetActive(true);
 	}
 	public void animateRank(int rankFrom,float duration,float delay){
-		number.text = ""+rankFrom;
+		number.text = ""+(rankFrom+1);
 		StartCoroutine(UniGOFunc.delayCoroutine(()=>{
 			// Counts on unscaled time, so the rank still animates while the game is paused.
 			TweenAction action = TweenAction.addTweenAction(gameObject,(float value)=>{

@@ -89,8 +89,8 @@ public static class StartScreenNotificationController
         int previousCount = count;
         // Starting at 1 steps past the last shown slot, so the same pop-up is not shown twice in a
         // row. Example: with 6 entries and count 2, it checks 3, 4, 5, 0, 1. With count -1 the
-        // first pass checks 0..4 and never the last slot.
-        for (int i = 1; i < notifications.Length; i++)
+        // first pass checks every slot, 0..5.
+        for (int i = 1; i < notifications.Length + (count < 0 ? 1 : 0); i++)
         {
             int notificationIndex = (count + i) % notifications.Length;
             int notificationCount = notifications[notificationIndex].NotificationCount();
