@@ -69,12 +69,12 @@ public class VideoRewardController : MonoBehaviour
 
         // Prefers items the player holds fewer than 5 of, and falls back to all items when fewer
         // than two qualify; itemsInfo needs at least two entries.
-        IEnumerable<ItemInfo> q = itemsInfo.Where(itemInfo => itemInfo.paramCurrentItemNumber < 5);
-        if (q.Count() < 2)
+        IEnumerable<ItemInfo> candidates = itemsInfo.Where(itemInfo => itemInfo.paramCurrentItemNumber < 5);
+        if (candidates.Count() < 2)
         {
-            q = itemsInfo;
+            candidates = itemsInfo;
         }
-        ItemInfo[] items = q.OrderBy(item => item.subID).ToArray();
+        ItemInfo[] items = candidates.OrderBy(item => item.subID).ToArray();
 
         // Shares from randomValue sum to 1; this rate in [1,2] scales them up.
         float rate = UnityEngine.Random.Range(1f, 2f);
@@ -104,18 +104,18 @@ public class VideoRewardController : MonoBehaviour
     /// </summary>
     private float[] randomValue(int length)
     {
-        float[] j = new float[length];
+        float[] shares = new float[length];
         float total = 0;
         for (int i = 0; i < length; i += 1)
         {
-            j[i] = UnityEngine.Random.Range(0f, 1f);
-            total += j[i];
+            shares[i] = UnityEngine.Random.Range(0f, 1f);
+            total += shares[i];
         }
         for (int i = 0; i < length; i += 1)
         {
-            j[i] = j[i] / total;
+            shares[i] = shares[i] / total;
         }
-        return j;
+        return shares;
     }
 
     /// <summary>
