@@ -128,8 +128,8 @@ public class AdsManager : MonoBehaviour
     {
         // Adds to the saved count; a missing key counts as 0. It saves at once, so partial
         // progress survives restarts.
-        int cuurentTimes = PlayerPrefs.GetInt(value, 0);
-        PlayerPrefs.SetInt(value, cuurentTimes+times);
+        int currentTimes = PlayerPrefs.GetInt(value, 0);
+        PlayerPrefs.SetInt(value, currentTimes+times);
         PlayerPrefs.Save();
         print(PlayerPrefs.GetInt(value,0));
     }

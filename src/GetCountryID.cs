@@ -69,7 +69,7 @@ public static class GetCountryID
 		bool completed = false;
 		int failed = 0;
 		for (int i = 0; i < tracers.Length; i++) {
-			IEnumerator other = readWebsiteData (tracers[i].url, tracers[i].condition, (string ID) => {
+			IEnumerator coroutine = readWebsiteData (tracers[i].url, tracers[i].condition, (string ID) => {
 				if(ID != null)
 				{
 					// completed makes onCompleted run only once even if several services reply.
@@ -86,8 +86,8 @@ public static class GetCountryID
 					MonoBehaviour.Destroy(api.gameObject);
 				}
 			});
-			api.StartCoroutine (other);
-			coroutines [i] = other;
+			api.StartCoroutine (coroutine);
+			coroutines [i] = coroutine;
 		}
 		stopAllCoroutine = () => {
 			foreach(IEnumerator coroutine in coroutines)

@@ -84,16 +84,16 @@ public class RectTransformResizeByAds : MonoBehaviour
         // takes the 50 dp band.
         float deviceDPS = Screen.height / Screen.dpi * 160;
 
-        float bannerWidth;
+        float bannerHeight;
         if (deviceDPS <= 400)
-            bannerWidth = 32f;
+            bannerHeight = 32f;
         else if (deviceDPS <= 720)
-            bannerWidth = 50f;
+            bannerHeight = 50f;
         else
-            bannerWidth = 90f;
+            bannerHeight = 90f;
 
         // Converts dp back to pixels, so 50 dp at 480 dpi is 150 px.
-        return bannerWidth * (Screen.dpi / 160);
+        return bannerHeight * (Screen.dpi / 160);
     }
 
     static public void RequestBannerAdsVisibility(Action<bool> returnVisibility)

@@ -719,16 +719,16 @@ public class SDKManager : MonoBehaviour {
         }
         // The expected format is "<code>_<flag>", for example "3_1". Anything that does not split
         // into exactly two parts, or whose flag is not "1", is ignored.
-        string strTemp = obj as string;
-        string[] strRet = strTemp.Split('_');
-        if (strRet.Length != 2) {
+        string message = obj as string;
+        string[] parts = message.Split('_');
+        if (parts.Length != 2) {
             return;
         }
-        if (strRet[1] != "1") {
+        if (parts[1] != "1") {
             return;
         }
         // The codes 1 to 10 are recognised, but none of them triggers any action yet.
-        switch (strRet[0])
+        switch (parts[0])
         {
             case "1": break;
             case "2": break;
