@@ -29,7 +29,7 @@ public class RestorePurchaseButtonController : MonoBehaviour
 
     public static void UpdateUIAll()
     {
-        foreach (RestorePurchaseButtonController obj in FindObjectsOfType<RestorePurchaseButtonController>())
-            obj.UpdateUI();
+        foreach (RestorePurchaseButtonController button in FindObjectsOfType<RestorePurchaseButtonController>())
+            button.UpdateUI();
     }
 }

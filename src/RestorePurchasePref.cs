@@ -62,7 +62,7 @@ public static class RestorePurchasePref
     {
         RemoveAdsPref.RemoveAds();
 
-        foreach (RemoveAdsButtonController popup in UnityEngine.Object.FindObjectsOfType<RemoveAdsButtonController>())
-            UnityEngine.Object.Destroy(popup.gameObject);
+        foreach (RemoveAdsButtonController button in UnityEngine.Object.FindObjectsOfType<RemoveAdsButtonController>())
+            UnityEngine.Object.Destroy(button.gameObject);
     }
 }
