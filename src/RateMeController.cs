@@ -24,9 +24,8 @@ public class RateMeController : MonoBehaviour
 
     void Start()
     {
-        // The amount shown here is written as 500 and is not read from coinForRate, so the two
-        // must be changed together.
-        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), 500);
+        // Shows the coins that rate() pays.
+        Description.text = string.Format(GameLanguage.getText("RateMeDescription"), coinForRate);
     }
 
     public void rate()
