@@ -86,7 +86,7 @@ public class ShowAds : MonoBehaviour {
 
     #endregion
 
-    #region "-------- Applovin -------------"
+    #region "-------- IronSource -------------"
 
     public void setupIronc() {
 

@@ -3,7 +3,7 @@ using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs that run through the stand-ins of outside code (iTween, Spine, ads, share sheet).</summary>
+/// <summary>Tests that run through the stand-ins of outside code (iTween, Spine).</summary>
 public class OutsideTests : GameTest
 {
     [Fact]
