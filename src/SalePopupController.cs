@@ -57,9 +57,9 @@ public class SalePopupController : MonoBehaviour
             // 3 pick indexes 0, 1, 2, 0.
             if (!random)
             {
-                int number = getCurrentPrefKey();
-                addCurrentPrefKey();
-                package = saleable[number % saleable.Count()];
+                int showCount = getShowCount();
+                addShowCount();
+                package = saleable[showCount % saleable.Count()];
             }
             // The content is rebuilt only when the chosen package changes, so reopening on the
             // same offer keeps the existing children.
@@ -86,7 +86,7 @@ public class SalePopupController : MonoBehaviour
                 }
                 #endregion
 
-                #region update Buttonify
+                #region update button
                 transform.Find("Content/Button/Text").GetComponent<Text>().text = topSalePackage.script.newPrice();
                 transform.Find("Content/Button/Sale").GetComponentInChildren<Text>().text = topSalePackage.script.oldPrice();
                 #endregion
@@ -104,15 +104,15 @@ public class SalePopupController : MonoBehaviour
         transform.Find("Content/ScrollPanel").GetComponent<ScrollRect>().normalizedPosition = new Vector2(0.5f, 0.5f);
     }
 
-    private int getCurrentPrefKey()
+    private int getShowCount()
     {
-        UpdateTodayAchievement();
+        UpdateTodayCount();
         return PlayerPrefs.GetInt(key, 0);
     }
 
-    private void addCurrentPrefKey()
+    private void addShowCount()
     {
-        PlayerPrefs.SetInt(key, getCurrentPrefKey() + 1);
+        PlayerPrefs.SetInt(key, getShowCount() + 1);
         PlayerPrefs.Save();
     }
 
@@ -120,7 +120,7 @@ public class SalePopupController : MonoBehaviour
     /// Resets the rotation counter when the local date string changes, so each day starts from the
     /// first offer.
     /// </summary>
-    private void UpdateTodayAchievement()
+    private void UpdateTodayCount()
     {
         string date = System.DateTime.Now.ToString("dd/MM/yyyy");
         string todayValue = PlayerPrefs.GetString(todayKey, string.Empty);
@@ -144,16 +144,16 @@ public class SalePopupController : MonoBehaviour
         // Times are stored as strings of milliseconds, from ticks divided by 10000. A missing key
         // gives 0, so the first check always passes.
         long lastTime = long.Parse(PlayerPrefs.GetString(timelyPopupKey, "0"));
-        long lgt = (System.DateTime.Now.Ticks / 10000);
-        long diff = lgt - lastTime;
+        long now = System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        long diff = now - lastTime;
         TimeSpan t = TimeSpan.FromMilliseconds(diff);
         return t.TotalMinutes >= minutes;
     }
 
     public static void resetTimelyPopupShowable()
     {
-        long lgt = (System.DateTime.Now.Ticks / 10000);
-        PlayerPrefs.SetString(timelyPopupKey, "" + lgt);
+        long now = System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
+        PlayerPrefs.SetString(timelyPopupKey, "" + now);
         PlayerPrefs.Save();
     }
 
@@ -197,9 +197,9 @@ public class SalePopupController : MonoBehaviour
 
     private static SalePopupController getAvailableSalePopup()
     {
-        foreach (Canvas popup in FindObjectsOfType<Canvas>())
+        foreach (Canvas canvas in FindObjectsOfType<Canvas>())
         {
-            SalePopupController[] scripts = popup.GetComponentsInChildren<SalePopupController>(true);
+            SalePopupController[] scripts = canvas.GetComponentsInChildren<SalePopupController>(true);
             // Returns the first popup found. The loop never goes past its first item.
             for (int i = 0; i < scripts.Length; i++)
                 return scripts[i];
