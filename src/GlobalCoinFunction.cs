@@ -79,11 +79,11 @@ public static class GlobalCoinFunction
 		{
 			// Empty groups, such as the one after the trailing ';', are skipped.
 			ShopPackageFunction.Information[] items = value.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(packageSaleValue => {
-				string[] params1 = packageSaleValue.Split(':');
+				string[] fields = packageSaleValue.Split(':');
 				return new ShopPackageFunction.Information {
-					oldPrice = params1[0].Trim(),
-					sale_percentage = int.Parse(params1[1].Trim()),
-					saled_price = params1[2].Trim()
+					oldPrice = fields[0].Trim(),
+					sale_percentage = int.Parse(fields[1].Trim()),
+					saled_price = fields[2].Trim()
 				};
 			}).ToArray();
 			if(items == null)

@@ -42,10 +42,10 @@ public class VIPMemberPopupController : MonoBehaviour
 		}
 
 		VIPMemberPopupController prefab = Resources.Load<VIPMemberPopupController>("VIP Member Popup");
-		VIPMemberPopupController controller1 = Object.Instantiate(prefab, parent, false);
+		VIPMemberPopupController created = Object.Instantiate(prefab, parent, false);
 		// Adds the caller's action to the default no-op.
-		controller1.OnBought += () => { onBought(); };
-		return controller1;
+		created.OnBought += () => { onBought(); };
+		return created;
 	}
 
 	public static VIPMemberPopupController ShowPopup(System.Action onBought)
