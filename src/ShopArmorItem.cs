@@ -324,8 +324,7 @@ public class ShopArmorItemController : MonoBehaviour
     /// </summary>
     public static void UpdateUIAll()
     {
-        ShopArmorItemController[] armors = FindObjectsOfType<ShopArmorItemController>();
-        foreach (ShopArmorItemController armorController in armors)
+        foreach (ShopArmorItemController armorController in FindObjectsOfType<ShopArmorItemController>())
         {
             armorController.UpdateUI();
         }

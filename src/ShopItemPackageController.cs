@@ -89,8 +89,7 @@ public class ShopItemPackageController : MonoBehaviour
 	{
 		this.package.script.buyPackage();
 
-		ShopItemPackageController[] packageController = FindObjectsOfType<ShopItemPackageController>();
-		foreach ( var controller in packageController ){
+		foreach ( var controller in FindObjectsOfType<ShopItemPackageController>() ){
 			controller.UpdateView();
 		}
 
