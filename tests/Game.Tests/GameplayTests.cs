@@ -207,7 +207,7 @@ public class GameplayTests : GameTest
         Host.Step();
     }
 
-    // ---- 27: endless mode ----
+    // ---- endless mode ----
 
     [Fact]
     public void EndlessModeSpawnsBothArchersAndAHeadshotKillScoresTwoAndPays()
@@ -280,7 +280,7 @@ public class GameplayTests : GameTest
         Assert.InRange(from.y + velocity.y * time + Physics2D.gravity.y * time * time / 2 - target.y, -0.5f, 0.5f);
     }
 
-    // ---- 28: level mode ----
+    // ---- level mode ----
 
     static LvLSelectManager LevelSelect()
     {
@@ -368,7 +368,7 @@ public class GameplayTests : GameTest
         Assert.Equal(2, LvLManager.HeadShoot);
     }
 
-    // ---- 29: death, revive and game over ----
+    // ---- death, revive and game over ----
 
     /// <summary>The current archer's next arrow hits the player's head.</summary>
     void EnemyKillsPlayer()
@@ -445,7 +445,7 @@ public class GameplayTests : GameTest
         Assert.False(psc.gameOverMenu.X2Tranform.gameObject.activeSelf);
     }
 
-    // ---- 30: pause ----
+    // ---- pause ----
 
     [Fact]
     public void PauseStopsTheArchersUntilResumed()
@@ -463,7 +463,7 @@ public class GameplayTests : GameTest
         Assert.NotEmpty(Object.FindObjectsOfType<ArrowController>());
     }
 
-    // ---- 31: items ----
+    // ---- items ----
 
     [Fact]
     public void ShotItemsGoToThePanelAndEachIsUsedOnThePlayer()
@@ -578,7 +578,7 @@ public class GameplayTests : GameTest
         Assert.Equal(2, Object.FindObjectsOfType<ArrowController>().Count(a => a.shooter == psc.player.archer));
     }
 
-    // ---- 32: damage, headshots and skills ----
+    // ---- damage, headshots and skills ----
 
     [Fact]
     public void TheSantaOutfitAddsHealthAndItsSkillHitsTheRival()
@@ -614,7 +614,7 @@ public class GameplayTests : GameTest
         Assert.Equal(30, Enemy().health.currentHealth);
     }
 
-    // ---- 33: tutorial ----
+    // ---- tutorial ----
 
     /// <summary>The playing scene's guide: aim (a guide spawner), bomb, item steps and the item panel.</summary>
     GamePlayGuideController Tutorial()
@@ -713,7 +713,7 @@ public class GameplayTests : GameTest
         Assert.True(GuidePref.isStartGuided.getValue());
     }
 
-    // ---- 17: character select ----
+    // ---- character select ----
 
     SelectCharacterController CharacterSelect()
     {
