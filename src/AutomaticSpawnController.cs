@@ -79,7 +79,7 @@ public class AutomaticSpawnController : MonoBehaviour
         int[] automaticStickmanChoose = getAutomaticStickmanSpawnID(score);
         // The score picks an entry round-robin, so with { 6, -1 } even scores give weapon 6 and
         // odd scores give a random weapon.
-        int randomIndex = (int)(automaticStickmanChoose[score % automaticStickmanChoose.Length]);
+        int randomIndex = automaticStickmanChoose[score % automaticStickmanChoose.Length];
         // A negative entry means "any weapon", picked at random from the whole weapon list.
         if (randomIndex < 0)
         {

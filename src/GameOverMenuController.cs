@@ -46,7 +46,6 @@ public class GameOverMenuController : MonoBehaviour
 		// rather than replacing it.
 		GamePref.addCoin (rewardedCoin);
 		CoinController.UpdateUIAll ();
-		rewardedCoin = (int)coin;
 		gameObject.SetActive (true);
 		UnityEngine.UI.Text highscoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
 		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();
@@ -97,7 +96,7 @@ public class GameOverMenuController : MonoBehaviour
 			FirstPlayCoin = FirstPlayButtonController.rewardCoin;
 			FirstPlayButtonController.Reward ();
 		}
-		rewardedCoin = (int)coin;
+		rewardedCoin = coin;
 		gameObject.SetActive (true);
 		UnityEngine.UI.Text highscoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
 		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();

@@ -100,7 +100,7 @@ public class SpidermanSkillController : MonoBehaviour
 
 
 
-                    RectTransform SpiderWeb = Instantiate(SpiderWebPrefab, HitArcher.transform, false) as RectTransform;
+                    RectTransform SpiderWeb = Instantiate(SpiderWebPrefab, HitArcher.transform, false);
 
                     // The target stays frozen for the 3 second tween, or until it dies, when the
                     // web is removed early.
