@@ -307,9 +307,7 @@ public class AutomaticSpawnController : MonoBehaviour
         // whole archer within the spawner.
         Vector2 min = rectTransform.TransformPoint(rectTransform.rect.min) + archerSize;
         Vector2 max = rectTransform.TransformPoint(rectTransform.rect.max) - archerSize;
-        Vector3 randomPositionx = new Vector2(UnityEngine.Random.Range(min.x, max.x), UnityEngine.Random.Range(min.y, max.y));
-        Vector3 randomPosition = randomPositionx;
-        return randomPosition;
+        return new Vector2(UnityEngine.Random.Range(min.x, max.x), UnityEngine.Random.Range(min.y, max.y));
     }
 
     //handle stickman die

@@ -220,16 +220,10 @@ public class AutomaticStickmanController : MonoBehaviour
         yield return new WaitForSeconds(delay);
 
 
-
-        float normalizedForce = Mathf.Max(Mathf.Min(1, (force - minForce) / maxForce));
-
-
         float bowDuration = normalizedAngle * 0.5f;
         float pullDuration = 0.3f;
 
         StartCoroutine(bow(normalizedAngle, bowDuration, 0));
-
-        float minPull = minForce / (minForce + maxForce);
 
         StartCoroutine(pull(1f, pullDuration, bowDuration));
 

@@ -17,9 +17,6 @@ public class MovableObject : MonoBehaviour {
             childs[i] = points.GetChild(i);
         }
 
-
-        float firstTime = (transform.position - childs[0].position).magnitude / speed;
-
         // First moves to waypoint 0 at the set speed, then calls move when it arrives.
         iTween.MoveTo(gameObject, iTween.Hash("position", childs[0].position, "movetopath", false,"speed", speed, "easeType", "linear", "oncomplete", "move"));
     }

@@ -81,8 +81,7 @@ public static class PlayLifePref
 
     public static void setLife(double numberOfLife)
     {
-        var currentTime = System.DateTime.Now.Ticks / 10000000.0;
-        var time = currentTime;
+        var time = System.DateTime.Now.Ticks / 10000000.0;
         // Moves the timestamp back so that getLifeDouble right after returns numberOfLife.
         time -= numberOfLife * lifeFillTime;
 

@@ -103,8 +103,7 @@ public class StickmanArcherCharacter : MonoBehaviour
 			dieSound = Resources.Load("die", typeof(AudioClip)) as AudioClip;
 		}
 		onUnfreeze.AddListener(archer.idle);
-		var componentsInChildren = GetComponentsInChildren<UnityEngine.UI.Image>();
-		foreach (var item in componentsInChildren)
+		foreach (var item in GetComponentsInChildren<UnityEngine.UI.Image>())
 		{
 			// Turns off raycasts on every child image so the fighter's graphics do not block UI
 			// clicks.
@@ -255,10 +254,9 @@ public class StickmanArcherCharacter : MonoBehaviour
 		{
 			return false;
 		}
-		StickmanArcherCharacter[] array = Object.FindObjectsOfType<StickmanArcherCharacter>();
+		StickmanArcherCharacter[] fighters = Object.FindObjectsOfType<StickmanArcherCharacter>();
 		bool result = false;
-		StickmanArcherCharacter[] array2 = array;
-		foreach (StickmanArcherCharacter stickmanArcherCharacter in array2)
+		foreach (StickmanArcherCharacter stickmanArcherCharacter in fighters)
 		{
 			if (!(stickmanArcherCharacter == this) && !stickmanArcherCharacter.gameObject.layer.Equals(gameObject.layer))
 			{
