@@ -36,10 +36,10 @@ public class GameOverMenuController : MonoBehaviour
 		if (LvLManager.Win == false) {
 			coin = 0;
 		}
-		UnityEngine.UI.Text highscore = transform.Find ("Param/Score/Text").GetComponent <UnityEngine.UI.Text> ();
-		UnityEngine.UI.Text score = transform.Find ("Param/Best/Text").GetComponent <UnityEngine.UI.Text> ();
-		highscore.text = "击杀";
-		score.text = "爆头";
+		UnityEngine.UI.Text scoreLabel = transform.Find ("Param/Score/Text").GetComponent <UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text bestLabel = transform.Find ("Param/Best/Text").GetComponent <UnityEngine.UI.Text> ();
+		scoreLabel.text = "击杀";
+		bestLabel.text = "爆头";
 		FirstPlayCoin = 0f;
 		rewardedCoin = coin;
 		// Coins are paid here, before any video; DuplicateCoin later adds the same amount again
@@ -47,11 +47,11 @@ public class GameOverMenuController : MonoBehaviour
 		GamePref.addCoin (rewardedCoin);
 		CoinController.UpdateUIAll ();
 		gameObject.SetActive (true);
-		UnityEngine.UI.Text highscoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
-		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text bestValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();
 		UnityEngine.UI.Text coinValue = transform.Find ("Param/Coin/Value").GetComponentInChildren <UnityEngine.UI.Text> ();
-		highscoreValue.text = KILL.ToString ();
-		scoreValue.text = HeadShoot.ToString ();
+		scoreValue.text = KILL.ToString ();
+		bestValue.text = HeadShoot.ToString ();
 		coinValue.text = coin.ToString ();
 		Transform firework = transform.Find ("Firework");
 		if(LvLManager.Win)
@@ -85,10 +85,10 @@ public class GameOverMenuController : MonoBehaviour
 		{
 			transform.Find ("Buttons/Next").gameObject.SetActive(false);
 		}
-		UnityEngine.UI.Text highscore = transform.Find ("Param/Score/Text").GetComponent < UnityEngine.UI.Text> ();
-		UnityEngine.UI.Text score_ = transform.Find ("Param/Best/Text").GetComponent <UnityEngine.UI.Text> ();
-		highscore.text = "分数";
-		score_.text = "最好";
+		UnityEngine.UI.Text scoreLabel = transform.Find ("Param/Score/Text").GetComponent < UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text bestLabel = transform.Find ("Param/Best/Text").GetComponent <UnityEngine.UI.Text> ();
+		scoreLabel.text = "分数";
+		bestLabel.text = "最好";
 		FirstPlayCoin = 0f;
 		// The first-play bonus is paid at most once per day; it is shown in the coin label but
 		// kept apart from rewardedCoin, so it is never doubled.
@@ -98,11 +98,11 @@ public class GameOverMenuController : MonoBehaviour
 		}
 		rewardedCoin = coin;
 		gameObject.SetActive (true);
-		UnityEngine.UI.Text highscoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
-		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text scoreValue = transform.Find ("Param/Score/Value").GetComponent <UnityEngine.UI.Text> ();
+		UnityEngine.UI.Text bestValue = transform.Find ("Param/Best/Value").GetComponent <UnityEngine.UI.Text> ();
 		UnityEngine.UI.Text coinValue = transform.Find ("Param/Coin/Value").GetComponentInChildren <UnityEngine.UI.Text> ();
-		highscoreValue.text = score.ToString ();
-		scoreValue.text = Mathf.Max(score, best).ToString ();
+		scoreValue.text = score.ToString ();
+		bestValue.text = Mathf.Max(score, best).ToString ();
 		// Example: coin 40 plus a first-play bonus of 100 shows 140.
 		coinValue.text = (coin + FirstPlayCoin).ToString ();
 		Transform firework = transform.Find ("Firework");
