@@ -54,19 +54,19 @@ public class AutomaticSpawnController : MonoBehaviour
     private void spawnStickarcher()
     {
         RectTransform spawner = GetComponent<RectTransform>();
-        RectTransform archerNewPosition = automaticStickarcher.GetComponent<RectTransform>();
+        RectTransform templateRect = automaticStickarcher.GetComponent<RectTransform>();
 
-        Vector3 randomPosition = getRandomPosition(spawner, archerNewPosition);
+        Vector3 randomPosition = getRandomPosition(spawner, templateRect);
 
         RectTransform[] allArcher = allStickman(transform);
 
         int limit = 0;
         // Gives up after 10 retries, so a crowded area can still get an overlapping archer rather
         // than an endless loop.
-        while (isOverlap(randomPosition, archerNewPosition, allArcher) && limit < 10)
+        while (isOverlap(randomPosition, templateRect, allArcher) && limit < 10)
         {
             limit++;
-            randomPosition = getRandomPosition(spawner, archerNewPosition);
+            randomPosition = getRandomPosition(spawner, templateRect);
         }
 
         //Create New Archer
@@ -95,7 +95,7 @@ public class AutomaticSpawnController : MonoBehaviour
         {
             // The random position is the rect's centre, so the rect centre offset is taken away to
             // get the pivot position.
-            newStickmanTransform.position = randomPosition - transform.TransformVector(archerNewPosition.rect.center);
+            newStickmanTransform.position = randomPosition - transform.TransformVector(templateRect.rect.center);
         }
         else
         {

@@ -4,12 +4,12 @@ using UnityEngine;
 /// Keeps a CircleCollider2D sized to the RectTransform, using the shorter side as the diameter.
 /// </summary>
 public class CircleColliderFitter: MonoBehaviour {
-    CircleCollider2D boxCollider;
+    CircleCollider2D circleCollider;
     RectTransform rectTransform;
     void Awake() {
-        boxCollider = GetComponent<CircleCollider2D>();
-        if (boxCollider == null) {
-            boxCollider = gameObject.AddComponent<CircleCollider2D>();
+        circleCollider = GetComponent<CircleCollider2D>();
+        if (circleCollider == null) {
+            circleCollider = gameObject.AddComponent<CircleCollider2D>();
         }
         rectTransform = GetComponent<RectTransform>();
         updateSize();
@@ -21,11 +21,11 @@ public class CircleColliderFitter: MonoBehaviour {
 
     void updateSize() {
         // The resize callback can fire before Awake has cached the components.
-        if (boxCollider == null || rectTransform == null) {
+        if (circleCollider == null || rectTransform == null) {
             return;
         }
-        boxCollider.offset = rectTransform.rect.center;
+        circleCollider.offset = rectTransform.rect.center;
         // A 200x100 rect gives radius 50.
-        boxCollider.radius = Mathf.Min(rectTransform.rect.width, rectTransform.rect.height) / 2;
+        circleCollider.radius = Mathf.Min(rectTransform.rect.width, rectTransform.rect.height) / 2;
     }
 }

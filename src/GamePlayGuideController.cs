@@ -54,11 +54,11 @@ public class GamePlayGuideController : MonoBehaviour
 		if(GuidePref.isBoomGuided.getValue() == false)
 		{
 			hasGuided = true;
-			bool stopAim = false;
+			bool stopBoom = false;
 			startBoomGuide (()=>{
-				stopAim = true;
+				stopBoom = true;
 			});
-			while(stopAim == false)
+			while(stopBoom == false)
 			{
 				yield return new WaitForSeconds (0.1f);
 			}
@@ -68,12 +68,12 @@ public class GamePlayGuideController : MonoBehaviour
 		if(GuidePref.isItemGuided.getValue() == false)
 		{
 			hasGuided = true;
-			bool stopAim = false;
+			bool stopItem = false;
 			itemPanelButton.showPanel();
 			startSuperDamageGuide (()=>{
-				stopAim = true;
+				stopItem = true;
 			});
-			while(stopAim == false)
+			while(stopItem == false)
 			{
 				yield return new WaitForSeconds (0.1f);
 			}

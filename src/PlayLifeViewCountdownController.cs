@@ -27,9 +27,9 @@ public class PlayLifeViewCountdownController : MonoBehaviour
         {
             TimeCountShow.Invoke();
         }
-        double now = PlayLifePref.getLifeDouble();
+        double lives = PlayLifePref.getLifeDouble();
         // Seconds left for the next life: progress 2.4 leaves 0.6 × 300 = 180 s.
-        float extra = 1 - (float)(now % 1);
+        float extra = 1 - (float)(lives % 1);
         float fullCountdown = extra * PlayLifePref.lifeFillTime;
         countdownAction = TweenAction.addTweenAction(gameObject, (value) =>
         {

@@ -31,10 +31,10 @@ public class WeaponAnimationController : MonoBehaviour
 	/// </summary>
 	public void StopTrail()
 	{
-		TrailRenderer[] ps = GetComponentsInChildren<TrailRenderer>(true);
-		foreach (TrailRenderer p in ps)
+		TrailRenderer[] trails = GetComponentsInChildren<TrailRenderer>(true);
+		foreach (TrailRenderer trail in trails)
 		{
-			p.Clear();
+			trail.Clear();
 		}
 	}
 }
