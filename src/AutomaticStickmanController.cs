@@ -167,8 +167,8 @@ public class AutomaticStickmanController : MonoBehaviour
 
     public static Vector2 getRandomPosition(RectTransform rectTransform, float randomHit)
     {
-        var m = rectTransform.GetComponentInParent<MovableObject>();
-        if (m == null)
+        var movable = rectTransform.GetComponentInParent<MovableObject>();
+        if (movable == null)
         {
             Vector2 result;
             if (randomHit >= 0)
@@ -191,7 +191,7 @@ public class AutomaticStickmanController : MonoBehaviour
         }
         else
         {
-            var allPoint = m.transform.parent.Find("StickmanMovePoint");
+            var allPoint = movable.transform.parent.Find("StickmanMovePoint");
 
 
             // For a patrolling target the aim point is a random spot on its patrol segment, raised

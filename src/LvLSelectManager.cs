@@ -66,11 +66,11 @@ public class LvLSelectManager : MonoBehaviour
         GetCurrentValue();
        
     }
-    public void OnButtonClick(GameObject obj)
+    public void OnButtonClick(GameObject button)
     {
             // The button's GameObject name holds its level number, as written by GetCurrentValue.
             // SelectLvL is 1-based, so the goal index is SelectLvL - 1.
-            SelectLvL = int.Parse(obj.name);
+            SelectLvL = int.Parse(button.name);
             SelectGoal = LvLCompleteNumber[SelectLvL - 1];
             print("当前关卡: " + SelectLvL);
             SceneManager.LoadScene("LvLScence");

@@ -398,13 +398,13 @@ public class PlayingSceneController : MonoBehaviour
 		// A level run calls this on every kill: an archer already moving keeps its one MovableObject.
 		if (player.GetComponent<MovableObject>() != null)
 			return;
-		MovableObject go = player.gameObject.AddComponent<MovableObject> ();
-		go.speed = 120;
-		go.loopType = iTween.LoopType.pingPong;
+		MovableObject mover = player.gameObject.AddComponent<MovableObject> ();
+		mover.speed = 120;
+		mover.loopType = iTween.LoopType.pingPong;
         // The move point is put level with the archer so movement runs along one axis only.
         Transform points = player.transform.parent.Find("StickmanMovePoint");
         points.position = new Vector3(player.transform.position.x, points.position.y, points.position.z);
-        go.points = points;
+        mover.points = points;
     }
 	
 	public void onPlayerDie()

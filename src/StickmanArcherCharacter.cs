@@ -289,10 +289,10 @@ public class StickmanArcherCharacter : MonoBehaviour
 		{
 			return false;
 		}
-		ShieldController componentInChildren = transform.GetComponentInChildren<ShieldController>();
+		ShieldController currentShield = transform.GetComponentInChildren<ShieldController>();
 		// An existing shield blocks a new one unless force is set; with force the old shield is
 		// replaced, which resets its duration.
-		if (componentInChildren != null && !force)
+		if (currentShield != null && !force)
 		{
 			return false;
 		}
