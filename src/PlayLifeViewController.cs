@@ -40,7 +40,7 @@ public class PlayLifeViewController : MonoBehaviour
 
     string keyToString(int key)
     {
-        if (key >= 5)
+        if (key >= PlayLifePref.maximumLife)
         {
             return "<color=\"#FDDF00\">" + key + "/5</color>";
         }
