@@ -54,19 +54,19 @@ public class AutomaticSpawnController : MonoBehaviour
     private void spawnStickarcher()
     {
         RectTransform spawner = GetComponent<RectTransform>();
-        RectTransform archerNewPosition = automaticStickarcher.GetComponent<RectTransform>();
+        RectTransform templateRect = automaticStickarcher.GetComponent<RectTransform>();
 
-        Vector3 randomPosition = getRandomPosition(spawner, archerNewPosition);
+        Vector3 randomPosition = getRandomPosition(spawner, templateRect);
 
         RectTransform[] allArcher = allStickman(transform);
 
         int limit = 0;
         // Gives up after 10 retries, so a crowded area can still get an overlapping archer rather
         // than an endless loop.
-        while (isOverlap(randomPosition, archerNewPosition, allArcher) && limit < 10)
+        while (isOverlap(randomPosition, templateRect, allArcher) && limit < 10)
         {
             limit++;
-            randomPosition = getRandomPosition(spawner, archerNewPosition);
+            randomPosition = getRandomPosition(spawner, templateRect);
         }
 
         //Create New Archer
@@ -79,7 +79,7 @@ public class AutomaticSpawnController : MonoBehaviour
         int[] automaticStickmanChoose = getAutomaticStickmanSpawnID(score);
         // The score picks an entry round-robin, so with { 6, -1 } even scores give weapon 6 and
         // odd scores give a random weapon.
-        int randomIndex = (int)(automaticStickmanChoose[score % automaticStickmanChoose.Length]);
+        int randomIndex = automaticStickmanChoose[score % automaticStickmanChoose.Length];
         // A negative entry means "any weapon", picked at random from the whole weapon list.
         if (randomIndex < 0)
         {
@@ -95,7 +95,7 @@ public class AutomaticSpawnController : MonoBehaviour
         {
             // The random position is the rect's centre, so the rect centre offset is taken away to
             // get the pivot position.
-            newStickmanTransform.position = randomPosition - transform.TransformVector(archerNewPosition.rect.center);
+            newStickmanTransform.position = randomPosition - transform.TransformVector(templateRect.rect.center);
         }
         else
         {
@@ -307,9 +307,7 @@ public class AutomaticSpawnController : MonoBehaviour
         // whole archer within the spawner.
         Vector2 min = rectTransform.TransformPoint(rectTransform.rect.min) + archerSize;
         Vector2 max = rectTransform.TransformPoint(rectTransform.rect.max) - archerSize;
-        Vector3 randomPositionx = new Vector2(UnityEngine.Random.Range(min.x, max.x), UnityEngine.Random.Range(min.y, max.y));
-        Vector3 randomPosition = randomPositionx;
-        return randomPosition;
+        return new Vector2(UnityEngine.Random.Range(min.x, max.x), UnityEngine.Random.Range(min.y, max.y));
     }
 
     //handle stickman die

@@ -167,8 +167,8 @@ public class AutomaticStickmanController : MonoBehaviour
 
     public static Vector2 getRandomPosition(RectTransform rectTransform, float randomHit)
     {
-        var m = rectTransform.GetComponentInParent<MovableObject>();
-        if (m == null)
+        var movable = rectTransform.GetComponentInParent<MovableObject>();
+        if (movable == null)
         {
             Vector2 result;
             if (randomHit >= 0)
@@ -191,7 +191,7 @@ public class AutomaticStickmanController : MonoBehaviour
         }
         else
         {
-            var allPoint = m.transform.parent.Find("StickmanMovePoint");
+            var allPoint = movable.transform.parent.Find("StickmanMovePoint");
 
 
             // For a patrolling target the aim point is a random spot on its patrol segment, raised
@@ -220,16 +220,10 @@ public class AutomaticStickmanController : MonoBehaviour
         yield return new WaitForSeconds(delay);
 
 
-
-        float normalizedForce = Mathf.Max(Mathf.Min(1, (force - minForce) / maxForce));
-
-
         float bowDuration = normalizedAngle * 0.5f;
         float pullDuration = 0.3f;
 
         StartCoroutine(bow(normalizedAngle, bowDuration, 0));
-
-        float minPull = minForce / (minForce + maxForce);
 
         StartCoroutine(pull(1f, pullDuration, bowDuration));
 
