@@ -226,7 +226,7 @@ public class OnlineTests : GameTest, IDisposable
 
     static string Text(string key) { return GameLanguage.getText(key); }
 
-    // ---- jobs ----
+    // ---- tests ----
 
     [Fact]
     public void LobbyLogsInUnderTheChosenNameShowsPlayersPerModeAndGoesToPairingWithTheStake()
