@@ -68,18 +68,18 @@ public class OnlineTopPlayerArranger : MonoBehaviour
         for (int i = 0; i < players.Length; i++)
         {
             OnlineTopPlayerItemController defaultItem = i == playersInformation.playerIndex ? player : anotherPlayer;
-            var _player = Instantiate(defaultItem, defaultItem.transform.parent, false);
+            var item = Instantiate(defaultItem, defaultItem.transform.parent, false);
             // Rows are spaced from the top by row centre. Example: paddingTop 10, space 60 puts
             // row 2 at y = -(10 + 30 + 120) = -160.
-            _player.rectTransform.anchoredPosition = new Vector2(_player.rectTransform.anchoredPosition.x, -(paddingTop + (space / 2) + (space * i)));
-            _player.setValue(players[i], players[i].rank);
-            _player.gameObject.SetActive(true);
+            item.rectTransform.anchoredPosition = new Vector2(item.rectTransform.anchoredPosition.x, -(paddingTop + (space / 2) + (space * i)));
+            item.setValue(players[i], players[i].rank);
+            item.gameObject.SetActive(true);
 
-            items[i] = _player;
+            items[i] = item;
 
             if (i == playersInformation.playerIndex)
             {
-                playerY = _player.rectTransform.anchoredPosition.y;
+                playerY = item.rectTransform.anchoredPosition.y;
             }
         }
 
@@ -120,44 +120,44 @@ public class OnlineTopPlayerArranger : MonoBehaviour
         FOnTopPlayer.PlayerInformation player = playersInformation.playersInformation[playerIndex];
         // Old slot: the player's place when the list is sorted with the player still at the old
         // rank.
-        int newIndex = playersInformation.playersInformation.OrderBy(
+        int startIndex = playersInformation.playersInformation.OrderBy(
             info => info == player ? oldRank : info.rank).ToList().IndexOf(player);
 
         // If the saved old index still holds the old rank, it is used as the start slot.
         if(oldIndex >= 0 && playersInformation.playersInformation[oldIndex].rank == oldRank)
         {
-            newIndex = oldIndex;
+            startIndex = oldIndex;
         }
 
         OnlineTopPlayerItemController playerItem = items[playerIndex];
 
         float playerY = playerItem.rectTransform.anchoredPosition.y;
-        float newPlayerY = items[newIndex].rectTransform.anchoredPosition.y;
-        float duration = Mathf.Abs(playerY - newPlayerY) / speed;
+        float startY = items[startIndex].rectTransform.anchoredPosition.y;
+        float duration = Mathf.Abs(playerY - startY) / speed;
 
 
         // The player row starts at the old slot and tweens back to its real y.
-        playerItem.rectTransform.anchoredPosition = new Vector2(playerItem.rectTransform.anchoredPosition.x, newPlayerY);
-        updateScrollRectCenter(newPlayerY);
+        playerItem.rectTransform.anchoredPosition = new Vector2(playerItem.rectTransform.anchoredPosition.x, startY);
+        updateScrollRectCenter(startY);
         playerItem.StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
         {
             TweenAction.addTweenAction(playerItem.gameObject, value =>
             {
                 playerItem.rectTransform.anchoredPosition = new Vector2(playerItem.rectTransform.anchoredPosition.x, value);
                 updateScrollRectCenter(value);
-            }, new Vector2(newPlayerY, playerY), duration, playerMoveCurve).ignoreTimeScale(true);
+            }, new Vector2(startY, playerY), duration, playerMoveCurve).ignoreTimeScale(true);
 
         }, delay));
 
 
         // Each row between the two slots first moves one space the other way, then tweens back;
         // the delays are staggered so rows shift about as the player passes them.
-        if(playerIndex < newIndex) // go up
+        if(playerIndex < startIndex) // go up
         {
-            for (int i = playerIndex + 1, j = 0; i <= newIndex; i++,j++)
+            for (int i = playerIndex + 1, j = 0; i <= startIndex; i++,j++)
             {
                 OnlineTopPlayerItemController item = items[i];
-                float jumpSpace = Mathf.Abs(playerIndex - newIndex);
+                float jumpSpace = Mathf.Abs(playerIndex - startIndex);
                 float _duration = duration / jumpSpace;
 
                 item.rectTransform.anchoredPosition = new Vector2(item.rectTransform.anchoredPosition.x, item.rectTransform.anchoredPosition.y + space);
@@ -171,12 +171,12 @@ public class OnlineTopPlayerArranger : MonoBehaviour
                 }, Mathf.Max((((jumpSpace - j) * _duration) - (_duration * 0.8f)),0) + delay));
             }
         }
-        else if(playerIndex > newIndex) // go down
+        else if(playerIndex > startIndex) // go down
         {
-            for (int i = playerIndex - 1,j=0; i >= newIndex; i--,j++)
+            for (int i = playerIndex - 1,j=0; i >= startIndex; i--,j++)
             {
                 OnlineTopPlayerItemController item = items[i];
-                float jumpSpace = Mathf.Abs(playerIndex - newIndex);
+                float jumpSpace = Mathf.Abs(playerIndex - startIndex);
                 float _duration = duration / jumpSpace;
 
                 item.rectTransform.anchoredPosition = new Vector2(item.rectTransform.anchoredPosition.x, item.rectTransform.anchoredPosition.y - space);

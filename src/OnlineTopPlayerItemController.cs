@@ -37,8 +37,8 @@ public class OnlineTopPlayerItemController : MonoBehaviour
 		flag.sprite = CountryList.getCountryByCode(info.countryCode).getFlag();
 		// Backgrounds cycle by row index, so with two sprites the rows alternate.
 		background.sprite = backgroundSprite[index%backgroundSprite.Length];
-		foreach(Transform transform in rankIndexs){
-			transform.gameObject.SetActive(false);
+		foreach(Transform marker in rankIndexs){
+			marker.gameObject.SetActive(false);
 		}
 		// Rows past the last rank marker reuse the last one; with 4 markers, index 7 shows marker
 		// 3.
