@@ -212,12 +212,11 @@ public class OnlineSurvivalGameOverController : MonoBehaviour
     public static void StopAllSound()
     {
         // Includes inactive child sources so none of them can start playing again.
-        StickmanArcherCharacter[] stickman = FindObjectsOfType<StickmanArcherCharacter>();
-        foreach (StickmanArcherCharacter s in stickman)
+        foreach (StickmanArcherCharacter archer in FindObjectsOfType<StickmanArcherCharacter>())
         {
-            foreach (AudioSource a in s.GetComponentsInChildren<AudioSource>(true))
+            foreach (AudioSource source in archer.GetComponentsInChildren<AudioSource>(true))
             {
-                a.enabled = false;
+                source.enabled = false;
             }
         }
     }

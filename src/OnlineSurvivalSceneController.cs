@@ -113,9 +113,9 @@ public class OnlineSurvivalSceneController : MonoBehaviour
             if (player != null)
             {
                 Destroy(player.transform.parent.parent.gameObject);
-                foreach (var i in FindObjectsOfType<StickmanArcherController>())
-                    if(!i.alive && i.gameObject.layer == LayerMask.NameToLayer("StickmanA"))
-                        Destroy(i.gameObject);
+                foreach (var archer in FindObjectsOfType<StickmanArcherController>())
+                    if(!archer.alive && archer.gameObject.layer == LayerMask.NameToLayer("StickmanA"))
+                        Destroy(archer.gameObject);
             }
 
             player = newStickmanUpdater.stickman;
@@ -239,9 +239,9 @@ public class OnlineSurvivalSceneController : MonoBehaviour
         // and a 3.5 s shoot delay, kill 20 gives exactly 1 and adds a second spawner.
         if (score == 4)
         {
-            foreach (var i in FindObjectsOfType<AutomaticSpawnController>())
+            foreach (var spawner in FindObjectsOfType<AutomaticSpawnController>())
             {
-                i.isStickmanMove = true;
+                spawner.isStickmanMove = true;
             }
         }
         if (score == 7)
@@ -489,9 +489,9 @@ public class OnlineSurvivalSceneController : MonoBehaviour
 
     public Transform find(string name)
     {
-        foreach (var i in FindObjectsOfType<Canvas>())
+        foreach (var canvas in FindObjectsOfType<Canvas>())
         {
-            Transform child = i.transform.Find(name);
+            Transform child = canvas.transform.Find(name);
             if (child != null)
             {
                 return child;
@@ -503,9 +503,9 @@ public class OnlineSurvivalSceneController : MonoBehaviour
 
     private void stickmanSuperHealth()
     {
-        foreach(var i in FindObjectsOfType<AutomaticSpawnController>())
+        foreach(var spawner in FindObjectsOfType<AutomaticSpawnController>())
         {
-            if (i.superHealth(1.5f))
+            if (spawner.superHealth(1.5f))
                 return;
         }
     }
