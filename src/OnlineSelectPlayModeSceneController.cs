@@ -20,9 +20,8 @@ public class OnlineSelectPlayModeSceneController : MonoBehaviour
 
         // Only one popup is offered per visit, in priority order; after a chest, the daily reward
         // is chained.
-        System.Action ad = null;
-        System.Action error = null;
-        ad = () =>
+        System.Action showDailyReward = null;
+        showDailyReward = () =>
         {
             if (DailyRewardController.isAvailable())
             {
@@ -31,11 +30,11 @@ public class OnlineSelectPlayModeSceneController : MonoBehaviour
         };
         if (VIPMemberPref.isAvailableVIPChestToday())
         {
-            VIPMemberPref.OpenVIPChestToday(ad);
+            VIPMemberPref.OpenVIPChestToday(showDailyReward);
         }
         else if(OpenChestPopupController.IsAvailable())
         {
-            OpenChestPopupController.OpenChest(ad);
+            OpenChestPopupController.OpenChest(showDailyReward);
         }
         else if (DailyRewardController.isAvailable())
         {

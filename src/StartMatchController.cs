@@ -28,7 +28,7 @@ public class StartMatchController : MonoBehaviour
         // startGame; only the first takes effect.
         for (int i = 0; i < 5; i++)
         {
-            int count = 4 + i;
+            int delay = 4 + i;
             StartCoroutine(UniGOFunc.delayCoroutineRealtime(() =>
             {
                 if (onStartCompleted == null)
@@ -37,7 +37,7 @@ public class StartMatchController : MonoBehaviour
                 // Nulling the event makes all later completion paths return early, so listeners
                 // run at most once.
                 onStartCompleted = null;
-            }, count));
+            }, delay));
         }
 
         VibrateButtonController.Vibrate();
