@@ -17,18 +17,18 @@ public class OnlineCharacterSpineAvatarController : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var TrackEntry = SkeletonGraphic.AnimationState.SetAnimation(0, IdleKey, true);
+        SkeletonGraphic.AnimationState.SetAnimation(0, IdleKey, true);
         StartCoroutine(PlaySkill(Random.Range(SkillDelayTime.x, SkillDelayTime.y)));
     }
 
     private IEnumerator PlaySkill(float delay)
     {
         yield return new WaitForSeconds(delay);
-        var SkillTrack = SkeletonGraphic.AnimationState.SetAnimation(0, SkillKey, false);
+        SkeletonGraphic.AnimationState.SetAnimation(0, SkillKey, false);
 
         // A SkillTime of zero or less uses the skill animation's own length.
         yield return new WaitForSeconds(SkillTime > 0 ? SkillTime : SkeletonGraphic.Skeleton.data.FindAnimation(SkillKey).duration);
-        var IdleTrack = SkeletonGraphic.AnimationState.SetAnimation(0, IdleKey, true);
+        SkeletonGraphic.AnimationState.SetAnimation(0, IdleKey, true);
         StartCoroutine(PlaySkill(Random.Range(SkillDelayTime.x, SkillDelayTime.y)));
     }
 }

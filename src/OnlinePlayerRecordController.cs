@@ -24,11 +24,11 @@ public class OnlinePlayerRecordController : MonoBehaviour
 
         // The callback runs when a fresh record arrives; the return value, if not null, is shown
         // at once.
-        FOnPlayerRecord.Records records = FOnPlayerRecord.requestPlayerRecord((FOnPlayerRecord.Records Records) =>
+        FOnPlayerRecord.Records records = FOnPlayerRecord.requestPlayerRecord((FOnPlayerRecord.Records fresh) =>
         {
             // Deferred to the end of the frame so the record is applied outside the request
             // callback.
-            StartCoroutine(_setRecord(Records));
+            StartCoroutine(_setRecord(fresh));
         });
         if (records != null) setRecord(records);
 
@@ -84,7 +84,7 @@ public class OnlinePlayerRecordController : MonoBehaviour
 
         // With no wins and no losses this is 0/0, giving NaN, which is shown as 0%. Example: 3
         // wins, 1 loss gives 75%.
-        float r = (float)records.win/(float)(records.win + records.lose);
+        float r = (float)records.win/(records.win + records.lose);
         if (float.IsNaN(r)) r = 0;
         win_ratio.text = Mathf.RoundToInt(r * 100f) + "%";
 
