@@ -28,9 +28,9 @@ public static class StartScreenNotificationController
         InitNotification();
         // Until a queue has been stored, the default order 0..5 matches the six entries of
         // Notifications.
-        string Str = PlayerPrefs.GetString(StartScreenNotificationKey + "queue", "{\"value\":[0,1,2,3,4,5]}");
+        string queueJson = PlayerPrefs.GetString(StartScreenNotificationKey + "queue", "{\"value\":[0,1,2,3,4,5]}");
         // The queue is wrapped in QueueArray because JsonUtility cannot serialize a bare array.
-        return JsonUtility.FromJson<QueueArray>(Str).value;
+        return JsonUtility.FromJson<QueueArray>(queueJson).value;
     }
     public static void SetNotificationQueue(int[] queue)
     {
@@ -71,7 +71,7 @@ public static class StartScreenNotificationController
     /// <summary>
     /// Queue position of the last pop-up shown; -1 means none yet this run.
     /// </summary>
-    static int count = -1;
+    static int lastShownIndex = -1;
 
     public static void ShowNotification(bool OldShow = false)
     {
@@ -86,21 +86,20 @@ public static class StartScreenNotificationController
         // Each queue value must be a valid index into Notifications, or this throws.
         NotificationInfo[] notifications = notificationQueue.Select(index => Notifications[index]).ToArray();
         
-        int previousCount = count;
         // Starting at 1 steps past the last shown slot, so the same pop-up is not shown twice in a
-        // row. Example: with 6 entries and count 2, it checks 3, 4, 5, 0, 1. With count -1 the
+        // row. Example: with 6 entries and lastShownIndex 2, it checks 3, 4, 5, 0, 1. With -1 the
         // first pass checks every slot, 0..5.
-        for (int i = 1; i < notifications.Length + (count < 0 ? 1 : 0); i++)
+        for (int i = 1; i < notifications.Length + (lastShownIndex < 0 ? 1 : 0); i++)
         {
-            int notificationIndex = (count + i) % notifications.Length;
+            int notificationIndex = (lastShownIndex + i) % notifications.Length;
             int notificationCount = notifications[notificationIndex].NotificationCount();
-            Debug.Log("Show notification" + count + "_" + notificationCount);
+            Debug.Log("Show notification" + lastShownIndex + "_" + notificationCount);
             if (notificationCount > 0)
             {
                 notifications[notificationIndex].ShowNotification(UnityEngine.Random.Range(0, notificationCount));
-                // Only a shown pop-up moves count; if none is available, the next call starts from
-                // the same place.
-                count = notificationIndex;
+                // Only a shown pop-up moves lastShownIndex; if none is available, the next call starts
+                // from the same place.
+                lastShownIndex = notificationIndex;
                 return;
             }
         }
