@@ -20,19 +20,19 @@ public class SpinButtonController : MonoBehaviour {
         if(countdown != null)
             Destroy(countdown.gameObject);
 
-        // Remaining wait is spinWaitTime minus the stored value; at zero or below the mark shows
-        // that a spin is ready.
-        float value = SpinRewardPref.getSpinTime();
-        float time = SpinRewardPref.spinWaitTime - value;
+        // Remaining wait is spinWaitTime minus spinTime; at zero or below the mark shows that a
+        // spin is ready.
+        float spinTime = SpinRewardPref.getSpinTime();
+        float remainingTime = SpinRewardPref.spinWaitTime - spinTime;
 
-        if(time <= 0) {
+        if(remainingTime <= 0) {
             mark.gameObject.SetActive(true);
         }
         else {
             // A new countdown is cloned from the hidden template each time and re-runs this method
             // when it ends.
             countdown = Instantiate(countdownPrefab, countdownPrefab.transform.parent, false);
-            countdown.duration = time;
+            countdown.duration = remainingTime;
             countdown.onCountFinish.AddListener(
                 () => {
                     UpdateUI();

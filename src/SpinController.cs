@@ -26,7 +26,7 @@ public class SpinController : MonoBehaviour {
 
 
     /// <summary>
-    /// return the position of perfect triger
+    /// Returns the spin duration in seconds, or 0 when a spin is still running.
     /// </summary>
     /// <returns></returns>
     public float spin() {
