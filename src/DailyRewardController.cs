@@ -51,8 +51,6 @@ public class DailyRewardController : MonoBehaviour {
 	/// 2 ticks items[2] only.
 	/// </summary>
 	private void UpdateUI(int dayID) {
-		bool todayRewarded = DailyRewardPref.isTodayRewarded();
-
 		for (int i = 0; i < items.Length; i++) {
 			if (i < dayID) {
 				items[i].setTick(false);

@@ -25,7 +25,6 @@ public class SpineSkeletonFlipClip : PlayableAsset, ITimelineClipAsset
 
     public override Playable CreatePlayable(PlayableGraph graph, GameObject owner)
     {
-        var playable = ScriptPlayable<SpineSkeletonFlipBehaviour>.Create(graph, template);
-        return playable;
+        return ScriptPlayable<SpineSkeletonFlipBehaviour>.Create(graph, template);
     }
 }

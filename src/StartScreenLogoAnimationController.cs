@@ -13,7 +13,7 @@ public class StartScreenLogoAnimationController : MonoBehaviour
     {
         // The intro loops until the loop animation is queued after it; a delay of 0 starts it at
         // the end of the intro's current cycle.
-        var start = anim.AnimationState.SetAnimation(0, StartKey, true);
-        var loop = anim.AnimationState.AddAnimation(0, LoopKey, true, 0f);
+        anim.AnimationState.SetAnimation(0, StartKey, true);
+        anim.AnimationState.AddAnimation(0, LoopKey, true, 0f);
     }
 }
