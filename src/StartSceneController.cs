@@ -127,8 +127,8 @@ public class StartSceneController : MonoBehaviour
         else
         {
             // Rate-limits the notice to once every 30 seconds of real time.
-            float diffNoticeA = Time.unscaledTime - lastNotificationTime;
-            if (diffNoticeA > 30f)
+            float sinceLastNotice = Time.unscaledTime - lastNotificationTime;
+            if (sinceLastNotice > 30f)
             {
                 StartScreenNotificationController.ShowNotification();
                 lastNotificationTime = Time.unscaledTime;

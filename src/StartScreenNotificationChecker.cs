@@ -7,8 +7,8 @@ public class StartScreenNotificationChecker : MonoBehaviour
     {
         // Shares the 30-second window with StartSceneController, so the two never show the notice
         // back to back.
-        float diffNoticeA = Time.unscaledTime - StartSceneController.lastNotificationTime;
-        if (diffNoticeA > 30f)
+        float sinceLastNotice = Time.unscaledTime - StartSceneController.lastNotificationTime;
+        if (sinceLastNotice > 30f)
         {
             StartScreenNotificationController.ShowNotification();
             StartSceneController.lastNotificationTime = Time.unscaledTime;
