@@ -110,7 +110,7 @@ public class UniversalFunc
 	}
 
 
-	public static int laydau(float param)
+	public static int getSign(float param)
 	{
 		return param < 0 ? -1 : 1;
 	}
@@ -200,10 +200,10 @@ public class UniversalFunc
 		{
 			return new Color(1, 1, 1, 1);
 		}
-		byte a = byte.Parse(hexstring.Substring(0, 2), NumberStyles.HexNumber);
-		byte b = byte.Parse(hexstring.Substring(2, 2), NumberStyles.HexNumber);
-		byte c = byte.Parse(hexstring.Substring(4, 2), NumberStyles.HexNumber);
-		byte d = hexstring.Length == 8 ? byte.Parse(hexstring.Substring(6, 2), NumberStyles.HexNumber) : (byte)255;
-		return new Color32(a, b, c, d);
+		byte r = byte.Parse(hexstring.Substring(0, 2), NumberStyles.HexNumber);
+		byte g = byte.Parse(hexstring.Substring(2, 2), NumberStyles.HexNumber);
+		byte b = byte.Parse(hexstring.Substring(4, 2), NumberStyles.HexNumber);
+		byte a = hexstring.Length == 8 ? byte.Parse(hexstring.Substring(6, 2), NumberStyles.HexNumber) : (byte)255;
+		return new Color32(r, g, b, a);
 	}
 }
