@@ -42,9 +42,9 @@ public class BlankBehaviour : MonoBehaviour
     /// <summary>
     /// Public wrapper so inspector events can destroy any object.
     /// </summary>
-    public void Destroy(Object gameObject)
+    public void Destroy(Object target)
     {
-        UnityEngine.Object.Destroy(gameObject);
+        UnityEngine.Object.Destroy(target);
     }
 
     public void DestroyGameObject()

@@ -25,16 +25,16 @@ public class RectTransformCloneSize : MonoBehaviour
     void Awake()
     {
         // Adds a size listener to the follow object at Awake, so follow must be assigned in the
-        // Inspector. The lambda parameter shadows the field name and refers to follow's rect.
-        follow.gameObject.AddComponent<RectTransformDimensionsCallback>().onDimensionChanged = (_rectTransform) =>
+        // Inspector.
+        follow.gameObject.AddComponent<RectTransformDimensionsCallback>().onDimensionChanged = (followRect) =>
         {
             bool changedWidth = false, changedHeight = false;
             if (smaller)
             {
                 if (FitWidth)
-                    rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, _rectTransform.rect.width);
+                    rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, followRect.rect.width);
                 if(FitHeight)
-                    rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, _rectTransform.rect.height);
+                    rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, followRect.rect.height);
                 // In smaller mode both flags are set even when a Fit flag is off. The position
                 // step checks FitWidth and FitHeight again to cover that case.
                 changedWidth = true;
@@ -46,17 +46,17 @@ public class RectTransformCloneSize : MonoBehaviour
                 {
                     // Grows only when follow is larger, so a rect that is already wider keeps its
                     // size and position.
-                    if (rectTransform.rect.width < _rectTransform.rect.width)
+                    if (rectTransform.rect.width < followRect.rect.width)
                     {
-                        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, Mathf.Max(rectTransform.rect.width, _rectTransform.rect.width));
+                        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, Mathf.Max(rectTransform.rect.width, followRect.rect.width));
                         changedWidth = true;
                     }
                 }
                 if (FitHeight)
                 {
-                    if (rectTransform.rect.height < _rectTransform.rect.height)
+                    if (rectTransform.rect.height < followRect.rect.height)
                     {
-                        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, Mathf.Max(rectTransform.rect.height, _rectTransform.rect.height));
+                        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, Mathf.Max(rectTransform.rect.height, followRect.rect.height));
                         changedHeight = true;
                     }
                 }
@@ -67,10 +67,10 @@ public class RectTransformCloneSize : MonoBehaviour
                 // Each axis is moved to follow's position only when that axis was resized.
                 Vector3 newPosition = new Vector3(rectTransform.position.x, rectTransform.position.y, rectTransform.position.z);
                 if (FitWidth && changedWidth)
-                    newPosition.x = _rectTransform.position.x;
+                    newPosition.x = followRect.position.x;
 
                 if (FitHeight && changedHeight)
-                    newPosition.y = _rectTransform.position.y;
+                    newPosition.y = followRect.position.y;
 
                 rectTransform.position = newPosition;
             }

@@ -28,7 +28,7 @@ public class RectTransformPositionFlip : MonoBehaviour
         Vector2 old_pivot = rectTransform.pivot;
 
         Vector2 old_anchoredPosition = rectTransform.anchoredPosition;
-        Vector2 old_localScale = rectTransform.rect.size;
+        Vector2 old_size = rectTransform.rect.size;
 
         // An anchor x of 0.2 becomes 0.8. The y values are left unchanged.
         rectTransform.anchorMin = new Vector2(1 - old_anchorMin.x, old_anchorMin.y);
@@ -36,8 +36,8 @@ public class RectTransformPositionFlip : MonoBehaviour
         rectTransform.pivot = new Vector2(1 - old_pivot.x, old_pivot.y);
 
         // Restores the size the rect had before the anchor change.
-        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, old_localScale.x);
-        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, old_localScale.y);
+        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, old_size.x);
+        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, old_size.y);
 
         RectTransform parentRect = rectTransform.parent.GetComponent<RectTransform>();
         if (parentRect != null)
