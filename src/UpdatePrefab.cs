@@ -15,7 +15,7 @@ public class UpdatePrefab : MonoBehaviour
 		Transform pref = getPrefab();
 		if (pref != null)
 		{
-			Transform prefabTransform = (Transform)Instantiate(pref, transform.parent, false);
+			Transform prefabTransform = Instantiate(pref, transform.parent, false);
 			prefabTransform.position = transform.position;
 			prefabTransform.rotation = transform.rotation;
 
@@ -45,7 +45,6 @@ public class UpdatePrefab : MonoBehaviour
 				prefabTf.position = transform.position;
 				prefabTf.localRotation = transform.localRotation;
 
-				Vector2 pos = tf.position;
 				Vector2 sourcePivot = tf.pivot;
 				Vector2 targetPivot = prefabTf.pivot;
 
