@@ -7,8 +7,8 @@ public class OnlineButtonCameraController : MonoBehaviour {
     public static Camera camera;
 
     /// <summary>
-    /// count is static and shared. The camera is active only while no Show(false) call is left
-    /// without a matching Show(true).
+    /// count is static and shared. The camera is active only while no Show(true) call is left
+    /// without a matching Show(false).
     /// </summary>
     private void Awake()
     {
